@@ -1,0 +1,50 @@
+using UnityEngine;
+using TMPro;
+
+public class DiceRoll : MonoBehaviour
+{
+
+    public SptiteChangeAnimation[] Dice;
+    public TMP_InputField Dice1Number;
+    public TMP_InputField Dice2Number;
+    public TMP_InputField Dice3Number;
+    public TextMeshProUGUI Msg;
+    
+    public void DiceRollStart()
+    {
+        string Dice1 = Dice1Number.text;
+        string Dice2 = Dice2Number.text;
+        string Dice3 = Dice3Number.text;
+
+        // Empty check
+        if (string.IsNullOrEmpty(Dice1) ||
+            string.IsNullOrEmpty(Dice2) ||
+            string.IsNullOrEmpty(Dice3))
+        {
+            Msg.text = "Required Three Dice Number";
+            Debug.Log("Input is EMPTY!");
+            return;
+        }
+
+        int d1 = int.Parse(Dice1);
+        int d2 = int.Parse(Dice2);
+        int d3 = int.Parse(Dice3);
+
+        if (!IsValid(d1) || !IsValid(d2) || !IsValid(d3))
+        {
+            Msg.text = "Your Input Only 1 to 6";
+            return;
+        }
+
+        foreach (var item in Dice)
+        {
+            item.Play();
+            item.MoveNext();
+        }
+    }
+
+    bool IsValid(int n)
+    {
+        return n >= 1 && n <= 6;
+    }
+}

@@ -1,0 +1,9 @@
+/*
+ * Interface with one method, OnCurrentDrag, for objects reacting to drags.
+ */
+using UnityEngine;
+
+public interface IcustomDrag
+{
+    void OnCurrentDrag();
+}
