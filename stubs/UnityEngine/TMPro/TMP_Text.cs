@@ -1,0 +1,54 @@
+// Stand-in for TextMesh Pro's TMP_Text / TextMeshProUGUI / TMP_FontAsset (not TextMesh Pro): text and its style settings.
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace TMPro
+{
+    [Flags]
+    public enum FontStyles
+    {
+        Normal = 0, Bold = 1, Italic = 2, Underline = 4, LowerCase = 8, UpperCase = 16, SmallCaps = 32,
+        Strikethrough = 64, Superscript = 128, Subscript = 256, Highlight = 512
+    }
+
+    public enum TextAlignmentOptions
+    {
+        TopLeft = 257, Top = 258, TopRight = 260, TopJustified = 264,
+        Left = 513, Center = 514, Right = 516, Justified = 520,
+        BottomLeft = 1025, Bottom = 1026, BottomRight = 1028,
+        BaselineLeft = 2049, Baseline = 2050, BaselineRight = 2052,
+        MidlineLeft = 4097, Midline = 4098, MidlineRight = 4100,
+        CaplineLeft = 8193, Capline = 8194, CaplineRight = 8196,
+        Converted = 65535
+    }
+
+    public class TMP_FontAsset : ScriptableObject { }
+
+    public abstract class TMP_Text : MaskableGraphic
+    {
+        [SerializeField] protected string m_text = "";
+        [SerializeField] float m_fontSize = 36f;
+        [SerializeField] float m_fontSizeMin = 18f;
+        [SerializeField] float m_fontSizeMax = 72f;
+        [SerializeField] bool m_enableAutoSizing;
+        [SerializeField] bool m_enableWordWrapping = true;
+        [SerializeField] FontStyles m_fontStyle = FontStyles.Normal;
+        [SerializeField] TextAlignmentOptions m_textAlignment = TextAlignmentOptions.TopLeft;
+        [SerializeField] TMP_FontAsset m_fontAsset;
+
+        public virtual string text { get { return m_text; } set { m_text = value ?? ""; } }
+        public float fontSize { get { return m_fontSize; } set { m_fontSize = value; } }
+        public float fontSizeMin { get { return m_fontSizeMin; } set { m_fontSizeMin = value; } }
+        public float fontSizeMax { get { return m_fontSizeMax; } set { m_fontSizeMax = value; } }
+        public bool enableAutoSizing { get { return m_enableAutoSizing; } set { m_enableAutoSizing = value; } }
+        public bool enableWordWrapping { get { return m_enableWordWrapping; } set { m_enableWordWrapping = value; } }
+        public FontStyles fontStyle { get { return m_fontStyle; } set { m_fontStyle = value; } }
+        public TextAlignmentOptions alignment { get { return m_textAlignment; } set { m_textAlignment = value; } }
+        public TMP_FontAsset font { get { return m_fontAsset; } set { m_fontAsset = value; } }
+
+        public void SetText(string sourceText) { text = sourceText; }
+    }
+
+    public class TextMeshProUGUI : TMP_Text { }
+}
