@@ -43,8 +43,7 @@ static class Program
             var start = clock.Elapsed.TotalSeconds;
             if (perFrame.Count > 0) perFrame.Dequeue()();
             else if (start >= waitUntil && commands.TryDequeue(out var cmd)) Run(cmd.Trim());
-            if (Player.QuitRequested) break;
-            Player.Frame();
+            Player.Frame();   // also the frame that sends OnApplicationQuit after a quit
             var left = 1.0 / 60 - (clock.Elapsed.TotalSeconds - start);
             if (left > 0) Thread.Sleep(TimeSpan.FromSeconds(left));
         }
