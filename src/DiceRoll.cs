@@ -36,8 +36,11 @@ public class DiceRoll : MonoBehaviour
             return;
         }
 
+        int[] faces = { d1, d2, d3 };
+        int n = 0;
         foreach (var item in Dice)
         {
+            item.DiceNumber = faces[n++];
             item.Play();
             item.MoveNext();
         }

@@ -168,7 +168,7 @@ public class HighlightNumbers : MonoBehaviour
         for (int i = 0; i < 18; i++)
         {
             Numbers[value].color = alphaZero;
-            Numbers[value].sprite = highlights[value];
+            Numbers[value].sprite = normals[value];
             value++;
         }
     }
