@@ -153,7 +153,7 @@ static partial class TripleChanceScene
         var infoBtn = B.Button("InfoButton", board, info, "Open");
         locked.AddRange(new[] { play, doubleUp, repeat, clear, remove,
             B.Button("DoubleClearButton", board, bet, "DoubleClearBet"), B.Button("TripleClearButton", board, bet, "TripleClearBet") });
-        foreach (int n in new[] { 5, 10, 20, 50 })
+        foreach (int n in new[] { 5, 10, 20, 50, 99 })
         {
             locked.Add(B.Button("DoubleRandom" + n, board, bet, "DoubleRandomNumberClick", n));
             locked.Add(B.Button("TripleRandom" + n, board, bet, "TripleeRandomNumberClick", n));
