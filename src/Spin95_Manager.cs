@@ -500,7 +500,7 @@ public class Spin95_Manager : MonoBehaviour
             DataHandler.Instance.GetUserDetails().coin_balance = DataHandler.Instance.GetUserDetails().coin_balance + Spin95_BetManager.Instance.TotalBetAmount;
         }
         MainController.Instance.UnloadSceneAsync(gameObject.scene.name);
-        MainController.Instance.LoadScene("Lobby", UnityEngine.SceneManagement.LoadSceneMode.Single);
+        MainController.Instance.LoadScene("Lobby", UnityEngine.SceneManagement.LoadSceneMode.Additive);
     }
     public void Logout()
     {
@@ -511,7 +511,7 @@ public class Spin95_Manager : MonoBehaviour
         string jsonData = "{\"msg\":\"" + msgType + "\",\"session_key\":\"" + session + "\",\"CONNECTIVITY_DEVICE\":\"" + device + "\",\"soft\":\"" + Receiver.Software + "\"}";
         SendServerMsg.SendMsg(jsonData);
         MainController.Instance.UnloadSceneAsync(gameObject.scene.name);
-        MainController.Instance.LoadScene("MainMenu", UnityEngine.SceneManagement.LoadSceneMode.Single);
+        MainController.Instance.LoadScene("MainMenu", UnityEngine.SceneManagement.LoadSceneMode.Additive);
         EventDispatcher.Instance.Dispatch("SOCKET_RESET");
     }
 }
