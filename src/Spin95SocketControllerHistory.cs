@@ -69,7 +69,7 @@ public class Spin95SocketControllerHistory : MonoBehaviour
                 }
             }
         }
-        catch (SocketException socketException)
+        catch (Exception socketException)   // ConnectionStop closes the stream under Read (IOException), which would end the process
         {
             Debug.Log("Socket exception: " + socketException);
            
