@@ -34,9 +34,9 @@ static class LuckyCardScene
     static TextMeshProUGUI DateBox(string name, Transform parent)
     {
         var box = B.Input(name, parent);
-        var label = B.Tmp(name + "Text", box.transform, System.DateTime.Now.ToString("yyyy-MM-dd"));
+        box.text = System.DateTime.Now.ToString("yyyy-MM-dd");
+        var label = B.Tmp(name + "Text", box.transform);
         box.textComponent = label;
-        box.text = label.text;
         return label;
     }
 
@@ -75,8 +75,8 @@ static class LuckyCardScene
 
         var print = B.Button("PrintCheck", root, desk, "TogglePrintCheck");
         var auto = B.Button("AutoClaimCheck", root, desk, "ToggleAutoClaim");
-        B.Image("Tick", print.transform);
-        B.Image("Tick", auto.transform);
+        B.Text("Tick", print.transform, "ON");   // the check mark, shown while on
+        B.Text("Tick", auto.transform, "ON");
         desk.Set("Print_Check", print.GetComponent<Image>()).Set("AC_Check", auto.GetComponent<Image>());
         return new[] { claim, scan, print };
     }

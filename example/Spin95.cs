@@ -103,7 +103,7 @@ static class Spin95Scene
         var hist = B.Add<Spin95TimerHistoryReceiver>("HistoryReceiver", root);
         var prefabs = B.Obj("Prefabs", root, false).transform;
         var row = B.Obj("HistoryRow", prefabs);
-        foreach (var c in new[] { "No", "HandId", "TotalBet", "Won" }) B.Tmp(c, row.transform);
+        foreach (var c in new[] { "RowNo", "RowHandId", "RowTotalBet", "RowWon" }) B.Tmp(c, row.transform);
         var panel = B.Obj("HistoryPanel", root, false).transform;
         hist.Set("socket", hist.gameObject.AddComponent<Spin95SocketControllerHistory>())
             .Set("historyDetailsPrefab", row).Set("historyParent", B.Obj("HistoryRows", panel).transform)
