@@ -12,6 +12,8 @@ using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Tests")]
+
 static class Program
 {
     static readonly ConcurrentQueue<string> commands = new ConcurrentQueue<string>();
