@@ -29,9 +29,9 @@ namespace DG.Tweening
             {
                 if (t.killed || t.sequenced) continue;
                 if (t.TargetDestroyed) { t.DoKill(false); continue; }
-                if (!t.playing || t.completed) continue;
+                if (t.completed) continue;
                 float dt = t.unscaled ? Time.unscaledDeltaTime : Time.deltaTime;
-                t.Goto(t.position + dt * t.timeScale);
+                t.Goto(t.position + dt);
                 if (t.completed) t.DoKill(false);
             }
         }
@@ -52,10 +52,6 @@ namespace DG.Tweening
                 (a, b, t) => (int)Math.Round(a + (b - a) * (double)t));
         }
 
-        public static TweenerCore<Vector3, Vector3, VectorOptions> To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)
-        {
-            return new TweenerCore<Vector3, Vector3, VectorOptions>(getter, setter, endValue, duration, v => v, Lerp);
-        }
 
         internal static TweenerCore<Vector3, Vector3, VectorOptions> Vector(UnityEngine.Object target, DOGetter<Vector3> getter,
             DOSetter<Vector3> setter, Vector3 endValue, float duration, Func<Vector3, Vector3, float, Vector3> lerp = null)
@@ -65,12 +61,6 @@ namespace DG.Tweening
             return t;
         }
 
-        public static int KillAll(bool complete = false)
-        {
-            var all = running.ToArray();
-            foreach (var t in all) t.DoKill(complete);
-            return all.Length;
-        }
     }
 
     public static class DOVirtual
@@ -92,69 +82,24 @@ namespace DG.Tweening
             return DOTween.Vector(target, () => target.position, v => target.position = v, endValue, duration);
         }
 
-        public static TweenerCore<Vector3, Vector3, VectorOptions> DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
-        {
-            return DOTween.Vector(target, () => target.localPosition, v => target.localPosition = v, endValue, duration);
-        }
 
-        public static TweenerCore<Vector3, Vector3, VectorOptions> DOScale(this Transform target, Vector3 endValue, float duration)
-        {
-            return DOTween.Vector(target, () => target.localScale, v => target.localScale = v, endValue, duration);
-        }
 
-        public static TweenerCore<Vector3, Vector3, VectorOptions> DOScale(this Transform target, float endValue, float duration)
-        {
-            return target.DOScale(new Vector3(endValue, endValue, endValue), duration);
-        }
 
-        // Rotates to the given Euler angles along the shortest way per axis.
-        public static TweenerCore<Vector3, Vector3, VectorOptions> DORotate(this Transform target, Vector3 endValue, float duration)
-        {
-            return DOTween.Vector(target, () => target.eulerAngles, v => target.eulerAngles = v, endValue, duration,
-                (a, b, t) => new Vector3(a.x + Delta(a.x, b.x) * t, a.y + Delta(a.y, b.y) * t, a.z + Delta(a.z, b.z) * t));
-        }
 
-        static float Delta(float from, float to)
-        {
-            float d = (to - from) % 360f;
-            if (d > 180f) d -= 360f;
-            if (d < -180f) d += 360f;
-            return d;
-        }
     }
 
     public static class TweenSettingsExtensions
     {
         public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease; return t; }
         public static T SetLoops<T>(this T t, int loops) where T : Tween { t.loops = loops == 0 ? 1 : loops; return t; }
-        public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween { t.loopType = loopType; return t.SetLoops(loops); }
-        public static T SetDelay<T>(this T t, float delay) where T : Tween { t.delay = Math.Max(0, delay); return t; }
         public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween { t.unscaled = isIndependentUpdate; return t; }
-        public static T SetTarget<T>(this T t, UnityEngine.Object target) where T : Tween { t.target = target; return t; }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
-        public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween { t.onUpdate = action; return t; }
-        public static T OnStepComplete<T>(this T t, TweenCallback action) where T : Tween { t.onStepComplete = action; return t; }
-        public static T OnKill<T>(this T t, TweenCallback action) where T : Tween { t.onKill = action; return t; }
         public static Sequence Append(this Sequence s, Tween t) { return s.Append(t); }
-        public static Sequence Join(this Sequence s, Tween t) { return s.Join(t); }
-        public static Sequence Insert(this Sequence s, float atPosition, Tween t) { return s.Insert(atPosition, t); }
-        public static Sequence AppendInterval(this Sequence s, float interval) { return s.AppendInterval(interval); }
-        public static Sequence AppendCallback(this Sequence s, TweenCallback callback)
-        {
-            var c = new CallbackTween();
-            c.onComplete = callback;
-            return s.Append(c);
-        }
     }
 
     public static class TweenExtensions
     {
         public static bool IsActive(this Tween t) { return t != null && !t.killed; }
-        public static bool IsPlaying(this Tween t) { return t != null && !t.killed && t.playing && !t.completed; }
-        public static bool IsComplete(this Tween t) { return t != null && t.completed; }
         public static void Kill(this Tween t, bool complete = false) { if (t != null) t.DoKill(complete); }
-        public static void Complete(this Tween t) { if (t != null && !t.killed && t.loops >= 0) t.DoKill(true); }
-        public static T Pause<T>(this T t) where T : Tween { if (t != null) t.playing = false; return t; }
-        public static T Play<T>(this T t) where T : Tween { if (t != null) t.playing = true; return t; }
     }
 }

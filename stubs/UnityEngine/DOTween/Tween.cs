@@ -6,44 +6,37 @@ using DG.Tweening.Core;
 namespace DG.Tweening
 {
     public delegate void TweenCallback();
-    public delegate void TweenCallback<in T>(T value);
-    public enum LoopType { Restart, Yoyo, Incremental }
 
     public abstract class Tween
     {
-        internal float duration, delay, position;
+        internal float duration, position;
         internal int loops = 1;
-        internal LoopType loopType;
         internal Ease ease = Ease.OutQuad;
-        internal bool unscaled, killed, completed, started, playing = true, sequenced;
+        internal bool unscaled, killed, completed, started, sequenced;
         internal UnityEngine.Object target;
         int stepsDone;
-        public float timeScale = 1f;
-        public TweenCallback onComplete, onUpdate, onStepComplete, onKill;
+                public TweenCallback onComplete, onUpdate, onStepComplete;
 
         internal Tween() { DOTween.Add(this); }
 
-        internal float FullDuration => loops < 0 ? float.PositiveInfinity : delay + duration * loops;
+        internal float FullDuration => loops < 0 ? float.PositiveInfinity : duration * loops;
         internal bool TargetDestroyed => target is object && target == null;
 
         internal virtual void Startup() { }
         internal abstract void Apply(float eased, int loop);
 
-        // Moves the tween to pos seconds after its creation (delay included), firing its callbacks.
+        // Moves the tween to pos seconds after its creation, firing its callbacks.
         internal void Goto(float pos)
         {
             if (killed || completed) return;
             position = pos;
-            if (pos < delay) return;
             if (!started) { started = true; Startup(); }
-            float local = pos - delay;
-            bool end = loops >= 0 && local >= duration * loops;
+            bool end = loops >= 0 && pos >= duration * loops;
             int loop; float inLoop;
             if (end) { loop = Math.Max(0, loops - 1); inLoop = duration; }
             else if (duration <= 0) { loop = 0; inLoop = 0; }
-            else { loop = (int)(local / duration); inLoop = local - loop * duration; }
+            else { loop = (int)(pos / duration); inLoop = pos - loop * duration; }
             float t = duration <= 0 ? 1f : Math.Clamp(inLoop / duration, 0f, 1f);
-            if (loopType == LoopType.Yoyo && loop % 2 == 1) t = 1f - t;
             Apply(EaseCurves.Evaluate(ease, t), loop);
             onUpdate?.Invoke();
             int steps = end ? Math.Max(1, loops) : loop;
@@ -59,17 +52,11 @@ namespace DG.Tweening
             if (complete && !completed && loops >= 0) Goto(FullDuration);
             killed = true;
             DOTween.Remove(this);
-            onKill?.Invoke();
         }
     }
 
     public abstract class Tweener : Tween { }
 
-    // Runs callbacks only (AppendCallback, DelayedCall steps).
-    internal sealed class CallbackTween : Tweener
-    {
-        internal override void Apply(float eased, int loop) { }
-    }
 
     public sealed class Sequence : Tween
     {
@@ -92,7 +79,6 @@ namespace DG.Tweening
         }
 
         internal Sequence Append(Tween t) { return Insert(duration, t); }
-        internal Sequence Join(Tween t) { float d = duration; Insert(lastStart, t); duration = Math.Max(d, duration); return this; }
         internal Sequence AppendInterval(float interval) { duration += Math.Max(0, interval); return this; }
 
         internal override void Apply(float eased, int loop)
@@ -113,7 +99,6 @@ namespace DG.Tweening
         public T2 startValue, endValue;
         public DOGetter<T1> getter;
         public DOSetter<T1> setter;
-        public TPlugOptions plugOptions;
         readonly Func<T1, T2> read;
         readonly Func<T2, T2, float, T1> lerp;
 
@@ -143,7 +128,6 @@ namespace DG.Tweening.Core
 namespace DG.Tweening.Plugins.Options
 {
     public struct NoOptions { }
-    public struct FloatOptions { public bool snapping; }
-    public struct VectorOptions { public bool snapping; }
-    public struct QuaternionOptions { }
+    public struct FloatOptions { }
+    public struct VectorOptions { }
 }

@@ -60,9 +60,6 @@ namespace UnityEngine
         public bool activeSelf => activeSelfField;
         public bool activeInHierarchy { get { for (var t = transformField; t != null; t = t.parentField) if (!t.go.activeSelfField) return false; return true; } }
         public Scene scene => new Scene(destroyed ? null : Root.sceneData);
-        public int layer { get; set; }
-        public string tag { get; set; } = "Untagged";
-        public bool CompareTag(string t) => tag == t;
 
         public void SetActive(bool value)
         {
@@ -120,11 +117,8 @@ namespace UnityEngine
 
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(Type type) { foreach (var c in components) if (!c.destroyed && type.IsInstanceOfType(c)) return c; return null; }
-        public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null; }
         public T[] GetComponents<T>() => components.Where(c => !c.destroyed && c is T).Cast<T>().ToArray();
-        public Component[] GetComponents(Type type) => components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray();
 
-        public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
         public Component GetComponentInChildren(Type type, bool includeInactive = false) => InChildren(type, includeInactive).FirstOrDefault();
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
@@ -137,7 +131,6 @@ namespace UnityEngine
                 foreach (var c in ch.go.InChildren(type, includeInactive)) yield return c;
         }
 
-        public T GetComponentInParent<T>() => GetComponentInParent<T>(false);
         public T GetComponentInParent<T>(bool includeInactive) => (T)(object)GetComponentInParent(typeof(T), includeInactive);
         public Component GetComponentInParent(Type type, bool includeInactive = false)
         {
@@ -148,13 +141,6 @@ namespace UnityEngine
                 if (c != null) return c;
             }
             return null;
-        }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            var r = new List<T>();
-            for (var t = transformField; t != null; t = t.parentField)
-                if (includeInactive || t.go.activeInHierarchy) r.AddRange(t.go.GetComponents<T>());
-            return r.ToArray();
         }
     }
 
@@ -172,22 +158,10 @@ namespace UnityEngine
 
         public GameObject gameObject => go;
         public Transform transform => go?.transformField;
-        public string tag { get => go.tag; set => go.tag = value; }
-        public bool CompareTag(string t) => go.CompareTag(t);
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(Type type) => go.GetComponent(type);
-        public bool TryGetComponent<T>(out T component) => go.TryGetComponent(out component);
-        public T[] GetComponents<T>() => go.GetComponents<T>();
-        public Component[] GetComponents(Type type) => go.GetComponents(type);
-        public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive) => go.GetComponentInChildren<T>(includeInactive);
-        public Component GetComponentInChildren(Type type, bool includeInactive = false) => go.GetComponentInChildren(type, includeInactive);
-        public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>(false);
-        public T[] GetComponentsInChildren<T>(bool includeInactive) => go.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => go.GetComponentInParent<T>(false);
         public T GetComponentInParent<T>(bool includeInactive) => go.GetComponentInParent<T>(includeInactive);
-        public Component GetComponentInParent(Type type, bool includeInactive = false) => go.GetComponentInParent(type, includeInactive);
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) => go.GetComponentsInParent<T>(includeInactive);
     }
 
     public class Behaviour : Component

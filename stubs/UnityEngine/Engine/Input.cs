@@ -37,14 +37,8 @@ namespace UnityEngine
 
         public static string inputString => text;
         public static Vector3 mousePosition { get; set; }
-        public static bool anyKeyDown => keys.Count > 0 || clicks.Count > 0;
-        public static bool anyKey => anyKeyDown;
         public static bool GetKeyDown(KeyCode key) => keys.Contains(key);
-        public static bool GetKey(KeyCode key) => keys.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => false;
         public static bool GetMouseButtonDown(int button) => clicks.Contains(button);
-        public static bool GetMouseButton(int button) => clicks.Contains(button);
-        public static bool GetMouseButtonUp(int button) => clicks.Contains(button);
 
         /// <summary>Host hook: the key goes down during the next frame (printable keys also add their character to inputString).</summary>
         public static void PressKey(KeyCode k)
@@ -70,8 +64,6 @@ namespace UnityEngine
                 }
             }
         }
-        /// <summary>Host hook: mouse button (0 left, 1 right, 2 middle) clicked during the next frame.</summary>
-        public static void ClickMouse(int button) { lock (gate) pendingClicks.Add(button); }
 
         internal static void BeginFrame()
         {
@@ -124,8 +116,6 @@ namespace UnityEngine.InputSystem.Controls
         readonly KeyCode key;
         internal ButtonControl(KeyCode key) { this.key = key; }
         public bool wasPressedThisFrame => Input.GetKeyDown(key);
-        public bool isPressed => Input.GetKey(key);
-        public bool wasReleasedThisFrame => false;
     }
     public class KeyControl : ButtonControl { internal KeyControl(KeyCode key) : base(key) { } }
 }
@@ -140,9 +130,5 @@ namespace UnityEngine.InputSystem
         public static Keyboard current { get; set; } = new Keyboard();
         public KeyControl enterKey { get; } = new KeyControl(KeyCode.Return);
         public KeyControl numpadEnterKey { get; } = new KeyControl(KeyCode.KeypadEnter);
-        public KeyControl escapeKey { get; } = new KeyControl(KeyCode.Escape);
-        public KeyControl spaceKey { get; } = new KeyControl(KeyCode.Space);
-        public KeyControl backspaceKey { get; } = new KeyControl(KeyCode.Backspace);
-        public KeyControl tabKey { get; } = new KeyControl(KeyCode.Tab);
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's small engine services and plain components (not Unity): Time, Application, Screen, Debug (Player.log), PlayerPrefs, Resources,
+// Stand-in for Unity's small engine services and plain components (not Unity): Time, Application, Screen, Debug (Player.log), Resources,
 // JsonUtility (Unity's field rules over Newtonsoft.Json), attributes, Android bridge (logs only), RectTransformUtility, Camera, Canvas, CanvasRenderer,
 // Animator, AudioSource, Sprite, Texture2D, ScriptableObject.
 using System;
@@ -20,14 +20,10 @@ namespace UnityEngine
         internal static double timeD, unscaledTimeD;
         public static float time => (float)timeD;
         public static float unscaledTime => (float)unscaledTimeD;
-        public static float timeSinceLevelLoad => (float)timeD;
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float smoothDeltaTime => deltaTime;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
-        public static float realtimeSinceStartup => (float)Player.RealTime;
         internal static void Advance(float dt)
         {
             frameCount++;
@@ -39,35 +35,18 @@ namespace UnityEngine
         internal static void Clear() { timeD = unscaledTimeD = 0; deltaTime = unscaledDeltaTime = 0; timeScale = 1; frameCount = 0; }
     }
 
-    public enum RuntimePlatform
-    {
-        OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11,
-        LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17,
-    }
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
     public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
 
     public static class Application
     {
         public static string version { get; set; } = "1.0";
-        public static string productName { get; set; } = "Game";
-        public static string companyName { get; set; } = "Company";
-        public static string identifier { get; set; } = "com.company.game";
-        public static string unityVersion => "2021.3.0f1";
-        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
-        public static bool isEditor => false;
-        public static bool isPlaying => true;
-        public static bool isMobilePlatform => false;
-        public static bool isFocused => true;
-        public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; } = true;
 
         static string Sub(string n) { var p = Path.Combine(Player.DataFolder, n); Directory.CreateDirectory(p); return p; }
         /// <summary>The data folder itself (as on Linux, where Player.log sits beside the saved data).</summary>
         public static string persistentDataPath => Player.DataFolder;
         public static string temporaryCachePath => Sub("cache");
         public static string dataPath => Sub("Data");
-        public static string streamingAssetsPath => Sub(Path.Combine("Data", "StreamingAssets"));
 
         static NetworkReachability cached; static double cachedAt = -10;
         /// <summary>From the machine's network interfaces: any non-loopback interface up counts as LAN (re-read at most once a second); Player.ReachabilityOverride wins.</summary>
@@ -94,17 +73,12 @@ namespace UnityEngine
         }
 
         public static void Quit() => Player.QuitRequested = true;
-        public static void Quit(int exitCode) => Player.QuitRequested = true;
         public static void ExternalEval(string script) => Debug.Log("Application.ExternalEval (no browser here): " + script);
-        public static void ExternalCall(string functionName, params object[] args) => Debug.Log("Application.ExternalCall (no browser here): " + functionName);
-        public static void OpenURL(string url) => Debug.Log("Application.OpenURL: " + url);
 
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
         public static event LogCallback logMessageReceived;
-        public static event LogCallback logMessageReceivedThreaded;
         internal static void RaiseLog(string msg, string stack, LogType type)
         {
-            try { logMessageReceivedThreaded?.Invoke(msg, stack, type); } catch (Exception) { }
             try { logMessageReceived?.Invoke(msg, stack, type); } catch (Exception) { }
         }
     }
@@ -115,19 +89,12 @@ namespace UnityEngine
         public static NetworkReachability? ReachabilityOverride { get; set; }
     }
 
-    public enum FullScreenMode { ExclusiveFullScreen, FullScreenWindow, MaximizedWindow, Windowed }
-    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+    public static class SleepTimeout { public const int SystemSetting = -2; }
 
     public static class Screen
     {
         public static bool fullScreen { get; set; } = true;
-        public static FullScreenMode fullScreenMode { get => fullScreen ? FullScreenMode.FullScreenWindow : FullScreenMode.Windowed; set => fullScreen = value != FullScreenMode.Windowed; }
-        public static int width { get; private set; } = 1920;
-        public static int height { get; private set; } = 1080;
-        public static float dpi => 96f;
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-        public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
-        public static void SetResolution(int w, int h, FullScreenMode mode) { width = w; height = h; fullScreenMode = mode; }
     }
 
     /// <summary>Writes to Player.log in the data folder; errors, exceptions and failed asserts also go to stderr.</summary>
@@ -135,7 +102,6 @@ namespace UnityEngine
     {
         static readonly object gate = new object();
         static StreamWriter log;
-        public static bool isDebugBuild => true;
 
         internal static void CloseLog() { lock (gate) { log?.Dispose(); log = null; } }
 
@@ -158,65 +124,10 @@ namespace UnityEngine
         static string Str(object m) => m == null ? "Null" : m is Object o && o == null ? "null" : m.ToString();
 
         public static void Log(object message) => Write(LogType.Log, Str(message));
-        public static void Log(object message, Object context) => Write(LogType.Log, Str(message));
-        public static void LogFormat(string format, params object[] args) => Write(LogType.Log, string.Format(format, args));
         public static void LogWarning(object message) => Write(LogType.Warning, Str(message));
-        public static void LogWarning(object message, Object context) => Write(LogType.Warning, Str(message));
-        public static void LogWarningFormat(string format, params object[] args) => Write(LogType.Warning, string.Format(format, args));
         public static void LogError(object message) => Write(LogType.Error, Str(message));
-        public static void LogError(object message, Object context) => Write(LogType.Error, Str(message));
-        public static void LogErrorFormat(string format, params object[] args) => Write(LogType.Error, string.Format(format, args));
         public static void LogException(Exception exception) => Write(LogType.Exception, $"{exception.GetType().FullName}: {exception.Message}", exception.StackTrace);
         public static void LogException(Exception exception, Object context) => LogException(exception);
-        public static void Assert(bool condition) { if (!condition) Write(LogType.Assert, "Assertion failed"); }
-        public static void Assert(bool condition, object message) { if (!condition) Write(LogType.Assert, Str(message)); }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0f) { }
-    }
-
-    /// <summary>Key/value settings kept in memory and written through to PlayerPrefs.json in the data folder.</summary>
-    public static class PlayerPrefs
-    {
-        static readonly object gate = new object();
-        static Dictionary<string, object> data;
-        static string FilePath => Path.Combine(Player.DataFolder, "PlayerPrefs.json");
-        static Dictionary<string, object> Data
-        {
-            get
-            {
-                if (data != null) return data;
-                data = new Dictionary<string, object>();
-                try
-                {
-                    if (File.Exists(FilePath))
-                        foreach (var p in JObject.Parse(File.ReadAllText(FilePath)).Properties())
-                            data[p.Name] = p.Value.Type == JTokenType.Integer ? (object)(int)p.Value : p.Value.Type == JTokenType.Float ? (object)(float)p.Value : (string)p.Value;
-                }
-                catch (Exception e) { Debug.LogWarning("PlayerPrefs: could not read " + FilePath + ": " + e.Message); }
-                return data;
-            }
-        }
-        static void Set(string key, object v) { lock (gate) { Data[key] = v; Save(); } }
-        static T Get<T>(string key, T def) { lock (gate) return Data.TryGetValue(key, out var v) && v is T t ? t : def; }
-        public static void SetInt(string key, int value) => Set(key, value);
-        public static void SetFloat(string key, float value) => Set(key, value);
-        public static void SetString(string key, string value) => Set(key, value ?? "");
-        public static int GetInt(string key, int defaultValue = 0) => Get(key, defaultValue);
-        public static float GetFloat(string key, float defaultValue = 0f) => Get(key, defaultValue);
-        public static string GetString(string key, string defaultValue = "") => Get(key, defaultValue);
-        public static bool HasKey(string key) { lock (gate) return Data.ContainsKey(key); }
-        public static void DeleteKey(string key) { lock (gate) { if (Data.Remove(key)) Save(); } }
-        public static void DeleteAll() { lock (gate) { Data.Clear(); Save(); } }
-        public static void Save()
-        {
-            lock (gate)
-            {
-                if (data == null) return;
-                try { File.WriteAllText(FilePath, JsonConvert.SerializeObject(data, Formatting.Indented)); }
-                catch (Exception e) { Debug.LogWarning("PlayerPrefs: could not write " + FilePath + ": " + e.Message); }
-            }
-        }
-        internal static void ClearMemory() { lock (gate) data = null; }
     }
 
     /// <summary>Assets the host registers by path (no file extension), loaded by path and type.</summary>
@@ -227,16 +138,8 @@ namespace UnityEngine
         /// <summary>Host hook: makes an asset loadable under the given path.</summary>
         public static void Register(string path, Object asset) { assets[Norm(path)] = asset; }
         public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
-        public static Object Load(string path) => Load(path, typeof(Object));
         public static Object Load(string path, Type systemTypeInstance) =>
             assets.TryGetValue(Norm(path), out var a) && a != null && systemTypeInstance.IsInstanceOfType(a) ? a : null;
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            var dir = Norm(path);
-            return assets.Where(kv => (dir.Length == 0 || kv.Key.StartsWith(dir + "/") || kv.Key == dir) && kv.Value is T && kv.Value != null).Select(kv => (T)kv.Value).ToArray();
-        }
-        public static void UnloadAsset(Object assetToUnload) { }
-        public static AsyncOperation UnloadUnusedAssets() { var op = new AsyncOperation(); op.MarkDone(); return op; }
         internal static void Clear() => assets.Clear();
     }
 
@@ -342,12 +245,6 @@ namespace UnityEngine
             try { return JsonConvert.DeserializeObject(json, type, settings); }
             catch (JsonException e) { throw new ArgumentException("JSON parse error: " + e.Message, e); }
         }
-        public static void FromJsonOverwrite(string json, object objectToOverwrite)
-        {
-            if (string.IsNullOrEmpty(json) || objectToOverwrite == null) return;
-            try { JsonConvert.PopulateObject(json, objectToOverwrite, settings); }
-            catch (JsonException e) { throw new ArgumentException("JSON parse error: " + e.Message, e); }
-        }
     }
 
     // ---------- attributes ----------
@@ -357,17 +254,12 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class HeaderAttribute : PropertyAttribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class SpaceAttribute : PropertyAttribute { public readonly float height; public SpaceAttribute() { height = 8; } public SpaceAttribute(float height) { this.height = height; } }
     [AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : PropertyAttribute { public readonly string tooltip; public TooltipAttribute(string tooltip) { this.tooltip = tooltip; } }
-    [AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : PropertyAttribute { public readonly float min, max; public RangeAttribute(float min, float max) { this.min = min; this.max = max; } }
-    [AttributeUsage(AttributeTargets.Field)] public class TextAreaAttribute : PropertyAttribute { public TextAreaAttribute() { } public TextAreaAttribute(int minLines, int maxLines) { } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class CreateAssetMenuAttribute : Attribute { public string menuName { get; set; } public string fileName { get; set; } public int order { get; set; } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class CreateAssetMenuAttribute : Attribute { public string menuName { get; set; } }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
         public Type m_Type0, m_Type1, m_Type2;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; m_Type2 = requiredComponent3; }
     }
 
     // ---------- Android bridge (there is no Android here: calls are logged) ----------
@@ -375,11 +267,7 @@ namespace UnityEngine
     {
         protected readonly string className;
         public AndroidJavaObject(string className, params object[] args) { this.className = className; Debug.Log($"AndroidJavaObject({className}) (no Android here)"); }
-        public void Call(string methodName, params object[] args) => Debug.Log($"AndroidJavaObject {className}.{methodName}({string.Join(", ", args ?? new object[0])}) (no Android here)");
-        public T Call<T>(string methodName, params object[] args) { Call(methodName, args); return default; }
         public void CallStatic(string methodName, params object[] args) => Debug.Log($"AndroidJavaClass {className}.{methodName}({string.Join(", ", args ?? new object[0])}) (no Android here)");
-        public T CallStatic<T>(string methodName, params object[] args) { CallStatic(methodName, args); return default; }
-        public T GetStatic<T>(string fieldName) => default;
         public void Dispose() { }
     }
     public class AndroidJavaClass : AndroidJavaObject { public AndroidJavaClass(string className) : base(className) { } }
@@ -396,58 +284,34 @@ namespace UnityEngine
             localPoint = new Vector2(s.x != 0 ? d.x / s.x : 0, s.y != 0 ? d.y / s.y : 0);
             return true;
         }
-        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint) => RectangleContainsScreenPoint(rect, screenPoint, null);
-        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam) =>
-            ScreenPointToLocalPointInRectangle(rect, screenPoint, cam, out var p) && rect.rect.Contains(p);
     }
 
     // ---------- plain components and assets ----------
-    public class Camera : Behaviour { public static Camera main => Object.FindObjectOfType<Camera>(); }
+    public class Camera : Behaviour { }
 
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
     public sealed class Canvas : Behaviour
     {
-        public RenderMode renderMode { get; set; }
-        public int sortingOrder { get; set; }
-        public bool overrideSorting { get; set; }
-        public float scaleFactor { get; set; } = 1f;
-        public Camera worldCamera { get; set; }
         /// <summary>Layout is immediate here, so there is nothing to flush.</summary>
         public static void ForceUpdateCanvases() { }
     }
 
     public sealed class CanvasRenderer : Component
     {
-        float alpha = 1f;
-        public bool cull { get; set; }
-        public void SetAlpha(float a) => alpha = a;
-        public float GetAlpha() => alpha;
     }
 
     /// <summary>Keeps the parameters it is given (no state machine runs).</summary>
     public class Animator : Behaviour
     {
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        public float speed { get; set; } = 1f;
-        public string currentStateName { get; private set; } = "";
         public void SetBool(string name, bool value) => parameters[name] = value;
         public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;
         public void SetTrigger(string name) => parameters[name] = true;
         public void ResetTrigger(string name) => parameters[name] = false;
-        public void SetInteger(string name, int value) => parameters[name] = value;
-        public int GetInteger(string name) => parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
-        public void SetFloat(string name, float value) => parameters[name] = value;
-        public float GetFloat(string name) => parameters.TryGetValue(name, out var v) && v is float f ? f : 0f;
-        public void Play(string stateName) => currentStateName = stateName;
-        public void Play(string stateName, int layer, float normalizedTime = 0f) => currentStateName = stateName;
-        public void Rebind() => parameters.Clear();
     }
 
     public sealed class AudioClip : Object
     {
         public float length { get; set; }
-        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) =>
-            new AudioClip { name = name, length = frequency > 0 ? (float)lengthSamples / frequency : 0 };
     }
 
     /// <summary>Plays nothing; keeps the playing state (a non-looping clip with a length stops after it).</summary>
@@ -456,17 +320,10 @@ namespace UnityEngine
         bool playing, paused; double startedAt;
         public AudioClip clip { get; set; }
         public bool loop { get; set; }
-        public bool mute { get; set; }
         public bool playOnAwake { get; set; } = true;
-        public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
         public bool isPlaying => playing && !paused && (loop || clip == null || clip.length <= 0 || Time.unscaledTimeD - startedAt < clip.length);
         public void Play() { playing = true; paused = false; startedAt = Time.unscaledTimeD; }
         public void Stop() { playing = false; paused = false; }
-        public void Pause() => paused = true;
-        public void UnPause() => paused = false;
-        public void PlayOneShot(AudioClip clip) { }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { }
         void OnEnable() { if (playOnAwake && clip != null) Play(); }
         void OnDisable() => Stop();
     }

@@ -26,7 +26,6 @@ namespace UnityEngine
             return co;
         }
         public void StopCoroutine(Coroutine routine) { if (routine != null && routine.owner == this) routine.Stop(); }
-        public void StopCoroutine(IEnumerator routine) { foreach (var c in Player.coroutines.ToList()) if (c.owner == this && c.routine == routine) c.Stop(); }
         public void StopAllCoroutines() => Player.StopCoroutines(this);
 
         public void Invoke(string methodName, float time) => InvokeRepeating(methodName, time, -1);
@@ -36,8 +35,6 @@ namespace UnityEngine
         }
         public void CancelInvoke() => Player.invokes.RemoveAll(i => i.owner == this);
         public void CancelInvoke(string methodName) => Player.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
-        public bool IsInvoking() => Player.invokes.Any(i => i.owner == this);
-        public bool IsInvoking(string methodName) => Player.invokes.Any(i => i.owner == this && i.method == methodName);
     }
 
     public class YieldInstruction { }
@@ -60,7 +57,6 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
 
     public abstract class CustomYieldInstruction : IEnumerator
     {
@@ -106,14 +102,7 @@ namespace UnityEngine
         Action<AsyncOperation> completedHandlers;
         bool completedRaised;
         public virtual bool isDone => doneField;
-        public virtual float progress => doneField ? 1f : progressField;
         public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
-        public event Action<AsyncOperation> completed
-        {
-            add { if (completedRaised) Invoke(value); else completedHandlers += value; }
-            remove { completedHandlers -= value; }
-        }
         /// <summary>Marks the operation done (progress 1) and raises completed once.</summary>
         internal void MarkDone()
         {

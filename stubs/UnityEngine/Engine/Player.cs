@@ -28,10 +28,9 @@ namespace UnityEngine
         public static event Action Resetting;
         /// <summary>Set by Application.Quit; the host stops after the frame.</summary>
         public static bool QuitRequested { get; internal set; }
-        public static string Version { get => Application.version; set => Application.version = value; }
 
         static string dataFolder;
-        /// <summary>Folder for Player.log, PlayerPrefs and Application paths: GAME_DATA_DIR, else ./data; created on demand.</summary>
+        /// <summary>Folder for Player.log and Application paths: GAME_DATA_DIR, else ./data; created on demand.</summary>
         public static string DataFolder
         {
             get
@@ -60,8 +59,6 @@ namespace UnityEngine
         {
             registry[name] = (build, registry.TryGetValue(name, out var old) ? old.index : registry.Count);
         }
-        internal static int RegisteredSceneCount => registry.Count;
-        internal static string RegisteredSceneName(int index) => registry.FirstOrDefault(r => r.Value.index == index).Key;
 
         internal static SceneData DdolScene => ddol ??= new SceneData { name = "DontDestroyOnLoad", loaded = true, isDdol = true, handle = nextHandle++ };
 
@@ -180,7 +177,6 @@ namespace UnityEngine
             }
         }
 
-        internal static bool Has(Object o, Msg m) => Methods(o.GetType())[(int)m] != null;
 
         internal static void Call(Object o, Msg m)
         {
@@ -335,8 +331,6 @@ namespace UnityEngine
         static bool inFrame, quitSent;
         internal static double RealTime => clock.Elapsed.TotalSeconds;
 
-        /// <summary>Runs an action on the frame thread during the next frame (like a Unity main-thread dispatcher); async continuations started inside frames land here too.</summary>
-        public static void Post(Action action) { if (action != null) syncCtx.Post(_ => action(), null); }
 
         /// <summary>One frame with delta = real time since the previous frame, capped at 0.1 s.</summary>
         public static void Frame()
@@ -404,7 +398,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Destroys every object and scene and clears registrations, Resources, Input, Time, PlayerPrefs (memory) and the quit flag.</summary>
+        /// <summary>Destroys every object and scene and clears registrations, Resources, Input, Time and the quit flag.</summary>
         public static void Reset()
         {
             try { Resetting?.Invoke(); } catch (Exception e) { Debug.LogException(e); }
@@ -415,7 +409,7 @@ namespace UnityEngine
             scenes.Clear(); ddol = null; active = null; building = null;
             registry.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); ScriptableObjects.Clear();
             SceneManager.ClearEvents();
-            Resources.Clear(); Input.Clear(); Time.Clear(); PlayerPrefs.ClearMemory();
+            Resources.Clear(); Input.Clear(); Time.Clear();
             QuitRequested = false; quitSent = false; lastFrameReal = -1;
             syncCtx = new MainThreadContext();
             Debug.CloseLog();

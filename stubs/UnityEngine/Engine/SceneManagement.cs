@@ -6,21 +6,16 @@ using UnityEngine.Events;
 namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode { Single = 0, Additive = 1 }
-    public enum UnloadSceneOptions { None = 0, UnloadAllEmbeddedSceneObjects = 1 }
 
     public struct Scene
     {
         internal readonly SceneData d;
         internal Scene(SceneData d) { this.d = d; }
         public string name => d?.name;
-        public string path => d == null ? null : "Assets/Scenes/" + d.name + ".unity";
-        public int buildIndex => d?.buildIndex ?? -1;
         public int handle => d?.handle ?? 0;
         public bool isLoaded => d != null && d.loaded && !d.unloaded;
         public bool IsValid() => d != null && !d.unloaded;
-        public int rootCount => d?.roots.Count(r => !r.destroyed) ?? 0;
         public GameObject[] GetRootGameObjects() => d == null ? new GameObject[0] : d.roots.Where(r => !r.destroyed).ToArray();
-        public void GetRootGameObjects(List<GameObject> roots) { roots.Clear(); roots.AddRange(GetRootGameObjects()); }
         public static bool operator ==(Scene a, Scene b) => a.d == b.d;
         public static bool operator !=(Scene a, Scene b) => a.d != b.d;
         public override bool Equals(object o) => o is Scene s && s.d == d;
@@ -48,28 +43,12 @@ namespace UnityEngine.SceneManagement
         internal static void ClearEvents() { sceneLoaded = null; sceneUnloaded = null; activeSceneChanged = null; }
 
         public static int sceneCount => Player.scenes.Count;
-        public static int loadedSceneCount => Player.scenes.Count(s => s.loaded);
-        public static int sceneCountInBuildSettings => Player.RegisteredSceneCount;
         public static Scene GetSceneAt(int index) => new Scene(Player.scenes[index]);
         public static Scene GetActiveScene() => new Scene(Player.active);
-        public static bool SetActiveScene(Scene scene)
-        {
-            if (!scene.isLoaded || scene.d.isDdol) return false;
-            Player.SetActive(scene.d);
-            return true;
-        }
         public static Scene GetSceneByName(string name) => new Scene(Player.scenes.FirstOrDefault(s => s.name == name && !s.unloaded));
-        public static Scene GetSceneByBuildIndex(int buildIndex) => new Scene(Player.scenes.FirstOrDefault(s => s.buildIndex == buildIndex && !s.unloaded));
 
         public static void LoadScene(string sceneName) => Player.RequestLoad(sceneName, LoadSceneMode.Single);
         public static void LoadScene(string sceneName, LoadSceneMode mode) => Player.RequestLoad(sceneName, mode);
-        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single) => Player.RequestLoad(Player.RegisteredSceneName(sceneBuildIndex), mode);
-        public static AsyncOperation LoadSceneAsync(string sceneName) => Player.RequestLoad(sceneName, LoadSceneMode.Single);
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) => Player.RequestLoad(sceneName, mode);
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single) => Player.RequestLoad(Player.RegisteredSceneName(sceneBuildIndex), mode);
         public static AsyncOperation UnloadSceneAsync(string sceneName) => Player.RequestUnload(Player.scenes.FirstOrDefault(s => s.name == sceneName && !s.unloaded && !s.unloadRequested));
-        public static AsyncOperation UnloadSceneAsync(Scene scene) => Player.RequestUnload(scene.d);
-        public static AsyncOperation UnloadSceneAsync(string sceneName, UnloadSceneOptions options) => UnloadSceneAsync(sceneName);
-        public static AsyncOperation UnloadSceneAsync(Scene scene, UnloadSceneOptions options) => UnloadSceneAsync(scene);
     }
 }

@@ -5,22 +5,14 @@ namespace UnityEngine.EventSystems
     {
         public BaseEventData(EventSystem eventSystem) { currentInputModuleSystem = eventSystem; }
         readonly EventSystem currentInputModuleSystem;
-        public bool used { get; private set; }
-        public void Use() { used = true; }
-        public GameObject selectedObject
-        {
-            get { return currentInputModuleSystem != null ? currentInputModuleSystem.currentSelectedGameObject : null; }
-            set { if (currentInputModuleSystem != null) currentInputModuleSystem.SetSelectedGameObject(value); }
-        }
     }
 
     public class PointerEventData : BaseEventData
     {
-        public enum InputButton { Left = 0, Right = 1, Middle = 2 }
+        public enum InputButton { Left = 0, Right = 1 }
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
         public InputButton button { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 delta { get; set; }
         public int clickCount { get; set; }
         public GameObject pointerPress { get; set; }
         public Camera pressEventCamera { get; set; }
@@ -32,7 +24,7 @@ namespace UnityEngine.EventSystems
     public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
     public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
     public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
+    public interface IDragHandler : IEventSystemHandler { }
     public interface ISelectHandler : IEventSystemHandler { void OnSelect(BaseEventData eventData); }
     public interface IDeselectHandler : IEventSystemHandler { void OnDeselect(BaseEventData eventData); }
 }

@@ -60,13 +60,5 @@ namespace UnityEngine.EventSystems
                          : Send<IPointerExitHandler>(go, h => h.OnPointerExit(data)) != null;
         }
 
-        // A drag over go to the given screen position.
-        public static bool Drag(GameObject go, Vector2 position)
-        {
-            if (go == null || !go.activeInHierarchy) return false;
-            var data = Data(go, PointerEventData.InputButton.Left);
-            data.position = position;
-            return Send<IDragHandler>(go, h => h.OnDrag(data)) != null;
-        }
     }
 }

@@ -141,7 +141,6 @@ namespace NativeWebSocket
             catch (Exception) { cancel?.Cancel(); }
         }
 
-        public void CancelConnection() { cancel?.Cancel(); }
 
         // Raises the queued open / message / error / close events on the calling (main) thread, in arrival order.
         public void DispatchMessageQueue()

@@ -25,19 +25,10 @@ namespace UnityEngine
             return sb.ToString();
         }
 
-        public static Hash128 Parse(string hashString)
-        {
-            var hex = (hashString ?? "").PadRight(32, '0').Substring(0, 32);
-            var u = new uint[4];
-            for (int i = 0; i < 16; i++) u[i / 4] |= (uint)Convert.ToByte(hex.Substring(i * 2, 2), 16) << (8 * (i % 4));
-            return new Hash128(u[0], u[1], u[2], u[3]);
-        }
 
         public bool Equals(Hash128 o) { return u0 == o.u0 && u1 == o.u1 && u2 == o.u2 && u3 == o.u3; }
         public override bool Equals(object o) { return o is Hash128 h && Equals(h); }
         public override int GetHashCode() { return HashCode.Combine(u0, u1, u2, u3); }
-        public static bool operator ==(Hash128 a, Hash128 b) { return a.Equals(b); }
-        public static bool operator !=(Hash128 a, Hash128 b) { return !a.Equals(b); }
     }
 
     public class AssetBundle : Object
@@ -72,9 +63,7 @@ namespace UnityEngine
             return true;
         }
 
-        public bool isStreamedSceneAssetBundle => scenePaths.Length > 0;
         public string[] GetAllScenePaths() { return (string[])scenePaths.Clone(); }
-        public string[] GetAllAssetNames() { return new string[0]; }
 
         public void Unload(bool unloadAllLoadedObjects)
         {
@@ -83,7 +72,6 @@ namespace UnityEngine
             destroyed = true; // Unity destroys the bundle object at once
         }
 
-        public static IEnumerable<AssetBundle> GetAllLoadedAssetBundles() { return loaded.Where(x => x != null && !x.unloaded).ToArray(); }
         public static void UnloadAllAssetBundles(bool unloadAllObjects) { foreach (var b in loaded.ToArray()) b.Unload(unloadAllObjects); loaded.Clear(); }
     }
 
@@ -91,14 +79,11 @@ namespace UnityEngine
     {
         internal Cache(string path) { this.path = path; }
         public string path { get; }
-        public bool valid => path != null;
-        public bool ready => valid;
     }
 
     public static class Caching
     {
         public static Cache defaultCache => new Cache(Path.Combine(Application.temporaryCachePath, "Cache"));
-        public static bool ready => true;
 
         // Unity keys cached bundles by the url's file name (domain, path and query stripped) and the version hash.
         internal static string FileFor(string url, Hash128 hash)
@@ -114,11 +99,6 @@ namespace UnityEngine
 
         public static bool IsVersionCached(string url, Hash128 hash) { return File.Exists(FileFor(url, hash)); }
 
-        public static bool ClearCache()
-        {
-            try { var dir = defaultCache.path; if (Directory.Exists(dir)) Directory.Delete(dir, true); return true; }
-            catch (IOException) { return false; }
-        }
     }
 }
 

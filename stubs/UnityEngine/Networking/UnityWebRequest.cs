@@ -19,7 +19,7 @@ namespace UnityEngine.Networking
         volatile bool done;
         volatile Result state = Result.InProgress;
         volatile string errorText;
-        long code, received, length = -1;
+        long received, length = -1;
 
         public UnityWebRequest(string url) { this.url = url; }
 
@@ -35,8 +35,6 @@ namespace UnityEngine.Networking
         public string error => errorText;
         public bool isNetworkError => state == Result.ConnectionError;
         public bool isHttpError => state == Result.ProtocolError;
-        public long responseCode => Interlocked.Read(ref code);
-        public ulong downloadedBytes => (ulong)Interlocked.Read(ref received);
 
         public float downloadProgress
         {
@@ -56,11 +54,6 @@ namespace UnityEngine.Networking
             return operation;
         }
 
-        public void Abort()
-        {
-            if (!done) cancel.Cancel();
-        }
-
         async Task Run()
         {
             var handler = downloadHandler;
@@ -70,33 +63,22 @@ namespace UnityEngine.Networking
                 if (!Uri.TryCreate(url, UriKind.Absolute, out var uri)) { Finish(Result.ConnectionError, "Malformed URL"); return; }
                 if (handler != null && handler.TryServeFromCache(url)) { Finish(Result.Success, null); ok = true; return; }
                 handler?.Begin();
-                if (uri.IsFile)
+                using var request = new HttpRequestMessage(new HttpMethod(method), uri);
+                using var response = await client.SendAsync(request, HttpCompletionOption.ResponseHeadersRead, cancel.Token);
+                Interlocked.Exchange(ref length, response.Content.Headers.ContentLength ?? -1);
+                using var stream = await response.Content.ReadAsStreamAsync(cancel.Token);
+                var buffer = new byte[81920];
+                int n;
+                while ((n = await stream.ReadAsync(buffer, 0, buffer.Length, cancel.Token)) > 0)
                 {
-                    byte[] bytes = await File.ReadAllBytesAsync(uri.LocalPath, cancel.Token);
-                    Interlocked.Exchange(ref length, bytes.Length);
-                    handler?.Receive(bytes, bytes.Length);
-                    Interlocked.Exchange(ref received, bytes.Length);
+                    handler?.Receive(buffer, n);
+                    Interlocked.Add(ref received, n);
                 }
-                else
+                if (!response.IsSuccessStatusCode)
                 {
-                    using var request = new HttpRequestMessage(new HttpMethod(method), uri);
-                    using var response = await client.SendAsync(request, HttpCompletionOption.ResponseHeadersRead, cancel.Token);
-                    Interlocked.Exchange(ref code, (long)response.StatusCode);
-                    Interlocked.Exchange(ref length, response.Content.Headers.ContentLength ?? -1);
-                    using var stream = await response.Content.ReadAsStreamAsync(cancel.Token);
-                    var buffer = new byte[81920];
-                    int n;
-                    while ((n = await stream.ReadAsync(buffer, 0, buffer.Length, cancel.Token)) > 0)
-                    {
-                        handler?.Receive(buffer, n);
-                        Interlocked.Add(ref received, n);
-                    }
-                    if (!response.IsSuccessStatusCode)
-                    {
-                        handler?.End(false);
-                        Finish(Result.ProtocolError, $"HTTP/{response.Version.Major}.{response.Version.Minor} {(int)response.StatusCode} {response.ReasonPhrase}");
-                        return;
-                    }
+                    handler?.End(false);
+                    Finish(Result.ProtocolError, $"HTTP/{response.Version.Major}.{response.Version.Minor} {(int)response.StatusCode} {response.ReasonPhrase}");
+                    return;
                 }
                 string processError = handler?.End(true);
                 if (processError != null) { Finish(Result.DataProcessingError, processError); return; }
@@ -127,7 +109,7 @@ namespace UnityEngine.Networking
 
         public void Dispose()
         {
-            Abort();
+            if (!done) cancel.Cancel();
             if (disposeDownloadHandlerOnDispose) downloadHandler?.Dispose();
         }
     }
@@ -137,14 +119,12 @@ namespace UnityEngine.Networking
         internal UnityWebRequestAsyncOperation(UnityWebRequest request) { webRequest = request; }
         public UnityWebRequest webRequest { get; }
         public override bool isDone => webRequest.isDone;
-        public override float progress => webRequest.downloadProgress;
     }
 
     // Receives the body of a request (on the request's background task).
     public abstract class DownloadHandler : IDisposable
     {
         protected volatile bool finished;
-        public bool isDone => finished;
         public virtual byte[] data => null;
         public virtual string text
         {
@@ -181,8 +161,6 @@ namespace UnityEngine.Networking
         public bool removeFileOnAbort { get; set; }
 
         public DownloadHandlerFile(string path) { this.path = path; }
-        public DownloadHandlerFile(string path, bool append) { this.path = path; this.append = append; }
-        readonly bool append;
 
         public override string text => null;
 
@@ -190,7 +168,7 @@ namespace UnityEngine.Networking
         {
             var dir = Path.GetDirectoryName(Path.GetFullPath(path));
             if (!string.IsNullOrEmpty(dir)) Directory.CreateDirectory(dir);
-            file = new FileStream(path, append ? FileMode.Append : FileMode.Create, FileAccess.Write, FileShare.Read);
+            file = new FileStream(path, FileMode.Create, FileAccess.Write, FileShare.Read);
         }
 
         internal override void Receive(byte[] b, int count) { lock (this) file?.Write(b, 0, count); }

@@ -8,19 +8,13 @@ namespace TMPro
     [Flags]
     public enum FontStyles
     {
-        Normal = 0, Bold = 1, Italic = 2, Underline = 4, LowerCase = 8, UpperCase = 16, SmallCaps = 32,
-        Strikethrough = 64, Superscript = 128, Subscript = 256, Highlight = 512
+        Normal = 0, Bold = 1
     }
 
     public enum TextAlignmentOptions
     {
-        TopLeft = 257, Top = 258, TopRight = 260, TopJustified = 264,
-        Left = 513, Center = 514, Right = 516, Justified = 520,
-        BottomLeft = 1025, Bottom = 1026, BottomRight = 1028,
-        BaselineLeft = 2049, Baseline = 2050, BaselineRight = 2052,
-        MidlineLeft = 4097, Midline = 4098, MidlineRight = 4100,
-        CaplineLeft = 8193, Capline = 8194, CaplineRight = 8196,
-        Converted = 65535
+        TopLeft = 257,
+        Left = 513, Center = 514
     }
 
     public class TMP_FontAsset : ScriptableObject { }
@@ -47,7 +41,6 @@ namespace TMPro
         public TextAlignmentOptions alignment { get { return m_textAlignment; } set { m_textAlignment = value; } }
         public TMP_FontAsset font { get { return m_fontAsset; } set { m_fontAsset = value; } }
 
-        public void SetText(string sourceText) { text = sourceText; }
     }
 
     public class TextMeshProUGUI : TMP_Text { }

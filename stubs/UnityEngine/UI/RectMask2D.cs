@@ -5,6 +5,5 @@ namespace UnityEngine.UI
 {
     public class RectMask2D : UIBehaviour
     {
-        public RectTransform rectTransform => transform as RectTransform;
     }
 }

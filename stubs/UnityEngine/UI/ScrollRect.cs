@@ -11,14 +11,12 @@ namespace UnityEngine.UI
         [SerializeField] RectTransform m_Content;
         [SerializeField] RectTransform m_Viewport;
         [SerializeField] bool m_Horizontal = true;
-        [SerializeField] bool m_Vertical = true;
         [SerializeField] MovementType m_MovementType = MovementType.Elastic;
         [SerializeField] float m_ScrollSensitivity = 1f;
 
         public RectTransform content { get { return m_Content; } set { m_Content = value; } }
         public RectTransform viewport { get { return m_Viewport; } set { m_Viewport = value; } }
         public bool horizontal { get { return m_Horizontal; } set { m_Horizontal = value; } }
-        public bool vertical { get { return m_Vertical; } set { m_Vertical = value; } }
         public MovementType movementType { get { return m_MovementType; } set { m_MovementType = value; } }
         public float scrollSensitivity { get { return m_ScrollSensitivity; } set { m_ScrollSensitivity = value; } }
 
@@ -62,12 +60,6 @@ namespace UnityEngine.UI
             m_Content.anchoredPosition = p;
         }
 
-        public float horizontalNormalizedPosition { get { return GetNormalized(0); } set { SetNormalized(0, value); } }
         public float verticalNormalizedPosition { get { return GetNormalized(1); } set { SetNormalized(1, value); } }
-        public Vector2 normalizedPosition
-        {
-            get { return new Vector2(horizontalNormalizedPosition, verticalNormalizedPosition); }
-            set { SetNormalized(0, value.x); SetNormalized(1, value.y); }
-        }
     }
 }
