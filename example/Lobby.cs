@@ -50,7 +50,8 @@ static class LobbyScene
         B.Button("MinimizeButton", t, B.Add<WindowMinimizer>("WindowMinimizer", t), "Minimize");
 
         B.Button("ReportButton", t, BuildReport(), "Open");
-        B.Button("InfoButton", t, BuildInfoPage(), "Open");
+        // the info page in report-only mode: Report tab only, dates reset to today on each open, game_name "all"
+        B.Button("InfoButton", t, B.InfoPage(B.Add<InfoPageController>("InfoController"), "all", "", "", "", reportOnly: true), "Open");
     }
 
     // Agent report: the controller builds its two DatePickers under "cale" and wires these buttons itself.
@@ -69,34 +70,5 @@ static class LobbyScene
               .Set("Values_txt", B.Tmp("Totals", page))
               .Set("Loading_go", B.Obj("ReportLoading", page, false));
         return report;
-    }
-
-    // The lobby's info page in report-only mode (Report tab only, dates reset to today on each open,
-    // game_name "all"); no result/history/claim messages.
-    static InfoPageController BuildInfoPage()
-    {
-        var info = B.Add<InfoPageController>("InfoPageController");
-        var page = B.Obj("InfoPage", info.transform, false).transform;
-        var report = B.Obj("Report_Details", page).transform;
-        B.Tmp("SDate_txt", report);
-        B.Tmp("EDate_txt", report);
-        B.Button("SDate_Btn", report);
-        B.Button("EDate_Btn", report);
-        B.Button("Report_View", report);
-        B.Button("Print_Report", report);
-        B.Image("HeaderRow", report).rectTransform.sizeDelta = new Vector2(1920, 76);
-        var table = B.Obj("Table", page);
-        ((RectTransform)table.transform).sizeDelta = new Vector2(1920, 1080);
-        info.Set("gameId", "all").Set("resultMsg", "").Set("historyMsg", "").Set("allClaimMsg", "")
-            .Set("reportOnly", true).Set("claimCancelEnabled", false)
-            .Set("Info_page", page.gameObject)
-            .Set("Info_Msg", B.Tmp("Info_Msg", page))
-            .Set("Report_Btn", B.Button("Report_Btn", page))
-            .Set("Close_mc", B.Button("Close_mc", page))
-            .Set("Report_Details", report.gameObject)
-            .Set("Table", table)
-            .Set("Info_Loader", B.Obj("Info_Loader", page, false))
-            .Set("cale", (RectTransform)B.Obj("cale", page).transform);
-        return info;
     }
 }

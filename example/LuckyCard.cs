@@ -1,6 +1,6 @@
 // Host side: builds the "Lucky_Card" scene (what its Unity scene file would hold): the ticket desk
-// (LuckyCardScanController) and the info page (InfoPageController, gameId lc). The desk and info-page
-// parts are shared with the Spin 95 scene, whose controllers read the same field names.
+// (LuckyCardScanController) and the info page (InfoPageController, gameId lc, built by Build.InfoPage). The desk
+// part is shared with the Spin 95 scene, whose controller reads the same field names.
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -26,8 +26,9 @@ static class LuckyCardScene
         desk.Set("Report_Det", det.gameObject).Set("Rep_txt", B.Tmp("Rep_txt", det));
         B.Button("ReportDetCloseButton", det, desk, "CloseReportDet");
 
-        var info = InfoPage(root, "lc", "GiveLuckyResult", "GiveLuckyGameDetails", "LuckyCardAutoCliam");
+        var info = B.InfoPage(B.Add<InfoPageController>("InfoController", root), "lc", "GiveLuckyResult", "GiveLuckyGameDetails", "LuckyCardAutoCliam");
         info.Set("rankSprites", B.Sprites("rank", 3)).Set("suitSprites", B.Sprites("suit", 4));
+        B.Button("InfoButton", root, info, "Open");
     }
 
     // A date box: an input the user types into, whose text component is the label the script reads.
@@ -79,44 +80,5 @@ static class LuckyCardScene
         B.Text("Tick", auto.transform, "ON");
         desk.Set("Print_Check", print.GetComponent<Image>()).Set("AC_Check", auto.GetComponent<Image>());
         return new[] { claim, scan, print };
-    }
-
-    // The info page: controller on an always-active holder, the page itself hidden until InfoButton opens it.
-    // Its buttons are hooked by the controller in code; only Open is wired here.
-    public static InfoPageController InfoPage(Transform root, string gameId, string resultMsg, string historyMsg, string allClaimMsg)
-    {
-        var info = B.Add<InfoPageController>("InfoPage", root);
-        var page = B.Obj("Info_page", info.transform, false).transform;
-        info.Set("gameId", gameId).Set("resultMsg", resultMsg).Set("historyMsg", historyMsg).Set("allClaimMsg", allClaimMsg)
-            .Set("Info_page", page.gameObject).Set("Info_Msg", B.Tmp("Info_Msg", page))
-            .Set("Result_Btn", B.Button("ResultTab", page)).Set("GameHistory_Btn", B.Button("GameHistoryTab", page))
-            .Set("Rules_Btn", B.Button("RulesTab", page)).Set("Report_Btn", B.Button("ReportTab", page))
-            .Set("Unclaim_Btn", B.Button("UnclaimedTab", page)).Set("Close_mc", B.Button("InfoCloseButton", page));
-
-        var hist = B.Obj("History_Details", page, false).transform;
-        B.Tmp("SDate_txt", hist); B.Tmp("EDate_txt", hist);
-        info.Set("History_Details", hist.gameObject)
-            .Set("SDate_Btn", B.Button("SDate_Btn", hist)).Set("EDate_Btn", B.Button("EDate_Btn", hist))
-            .Set("History_View", B.Button("History_View", hist));
-        var res = B.Obj("Result_Details", page, false).transform;
-        B.Tmp("SDate_txt", res); B.Tmp("EDate_txt", res);
-        B.Button("SDate_Btn", res); B.Button("Result_View", res);
-        var rep = B.Obj("Report_Details", page, false).transform;
-        B.Tmp("SDate_txt", rep); B.Tmp("EDate_txt", rep);
-        B.Button("SDate_Btn", rep); B.Button("EDate_Btn", rep); B.Button("Report_View", rep); B.Button("Print_Report", rep);
-        B.Image("HeaderRow", rep).rectTransform.sizeDelta = new Vector2(1920, 76);
-        info.Set("Result_Details", res.gameObject).Set("Report_Details", rep.gameObject);
-
-        var table = B.Obj("Table", page, false);
-        ((RectTransform)table.transform).sizeDelta = new Vector2(1920, 1080);
-        var loader = B.Obj("Info_Loader", page, false).transform;
-        B.Image("Loader", loader);
-        info.Set("Table", table).Set("Info_Loader", loader.gameObject).Set("loaderFrames", B.Sprites("loader", 4))
-            .Set("cale", (RectTransform)B.Obj("cale", page).transform).Set("calendarSprite", B.Sprite())
-            .Set("AllClaim_mc", B.Button("AllClaim_mc", page)).Set("Claim_mc", B.Button("InfoClaim_mc", page))
-            .Set("Cancel_mc", B.Button("InfoCancel_mc", page)).Set("Details_mc", B.Button("Details_mc", page))
-            .Set("Reprint_mc", B.Button("InfoReprint_mc", page));
-        B.Button("InfoButton", root, info, "Open");
-        return info;
     }
 }

@@ -112,6 +112,7 @@ static class Spin95Scene
         B.Button("HistoryButton", root, hist, "RequestHistory");
         B.Button("HistoryCloseButton", panel, panel.gameObject, "SetActive", false);
 
-        LuckyCardScene.InfoPage(root, "sp", "GiveSpin95Result", "GiveSpin95GameDetails", "Spin95AutoClaim");
+        var info = B.InfoPage(B.Add<InfoPageController>("InfoController", root), "sp", "GiveSpin95Result", "GiveSpin95GameDetails", "Spin95AutoClaim");
+        B.Button("InfoButton", root, info, "Open");
     }
 }

@@ -36,7 +36,7 @@ static partial class TripleChanceScene
         BuildWheels(root, mgr, timer);
         BuildBoard(root, mgr, bet, info);
         BuildDesk(root, scan);
-        BuildInfoPage(root, info);
+        B.InfoPage(info, "tr", "GiveTripleResult", "GiveTripleGameDetails", "TripleAutoClaim", root);
     }
 
     // Three wheels (hundreds, tens, ones), the centre reveal and the history strip.
@@ -271,37 +271,6 @@ static partial class TripleChanceScene
         var f = B.Input(name, parent);
         f.textComponent = B.Tmp("Text", f.transform);
         return f;
-    }
-
-    // Info page (InfoPageController, gameId tr): tabs, date panels, table, bottom row. The controller hooks
-    // the tab and bottom-row buttons itself; the request names are the ones the game server stand-in answers.
-    static void BuildInfoPage(Transform root, InfoPageController info)
-    {
-        var page = B.Obj("InfoPage", root, false).transform;
-        info.Set("gameId", "tr").Set("resultMsg", "GiveTripleResult").Set("historyMsg", "GiveTripleGameDetails")
-            .Set("allClaimMsg", "TripleAutoClaim")
-            .Set("Info_page", page.gameObject).Set("Info_Msg", B.Tmp("InfoMsg", page))
-            .Set("Result_Btn", B.Button("ResultTab", page)).Set("GameHistory_Btn", B.Button("HistoryTab", page))
-            .Set("Rules_Btn", B.Button("RulesTab", page)).Set("Report_Btn", B.Button("ReportTab", page))
-            .Set("Unclaim_Btn", B.Button("UnclaimedTab", page)).Set("Close_mc", B.Button("InfoClose", page));
-        var history = B.Obj("History_Details", page, false).transform;
-        B.Tmp("SDate_txt", history); B.Tmp("EDate_txt", history);
-        info.Set("History_Details", history.gameObject).Set("SDate_Btn", B.Button("HistoryFrom", history))
-            .Set("EDate_Btn", B.Button("HistoryTo", history)).Set("History_View", B.Button("HistoryView", history));
-        var result = B.Obj("Result_Details", page, false).transform;
-        B.Tmp("SDate_txt", result); B.Button("SDate_Btn", result); B.Button("Result_View", result);
-        var report = B.Obj("Report_Details", page, false).transform;
-        B.Tmp("SDate_txt", report); B.Tmp("EDate_txt", report);
-        foreach (var n in new[] { "SDate_Btn", "EDate_Btn", "Report_View", "Print_Report" }) B.Button(n, report);
-        B.Image("HeaderRow", report);
-        var table = B.Add<RectTransform>("Table", page);
-        table.sizeDelta = new Vector2(1920, 1080);
-        var cale = B.Add<RectTransform>("Calendars", page);
-        info.Set("Result_Details", result.gameObject).Set("Report_Details", report.gameObject)
-            .Set("Table", table.gameObject).Set("Info_Loader", B.Obj("InfoLoader", page, false)).Set("cale", cale)
-            .Set("AllClaim_mc", B.Button("AllClaim", page)).Set("Cancel_mc", B.Button("InfoCancel", page))
-            .Set("Claim_mc", B.Button("InfoClaim", page)).Set("Details_mc", B.Button("InfoDetails", page))
-            .Set("Reprint_mc", B.Button("InfoReprint", page));
     }
 
     static AudioSource Snd(string name, Transform parent) => B.Add<AudioSource>(name, parent);

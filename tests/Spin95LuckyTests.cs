@@ -118,7 +118,7 @@ public class Spin95LuckyTests
         {
             EnterLucky();
             Click("InfoButton");
-            Assert.True(Shown("Info_page"));
+            Assert.True(Shown("InfoPage"));
             Click("GameHistoryTab");
             RunUntil(() => GameKit.TextsUnder("Table").Contains("40000004"), 3);
             var cells = GameKit.TextsUnder("Table");
@@ -154,7 +154,7 @@ public class Spin95LuckyTests
             Click("Report_Details/Print_Report");
             Assert.Contains("Lucky Card Timer Report", GameKit.NewReceipt(before));
             Click("InfoCloseButton");
-            Assert.False(Shown("Info_page"));
+            Assert.False(Shown("InfoPage"));
         }
     }
 

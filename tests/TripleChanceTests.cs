@@ -478,28 +478,28 @@ public class TripleChanceTests
             RunUntil(() => GameKit.TextsUnder("InfoPage/Table").Contains(ack), 3);
 
             GameKit.PickRow("InfoPage/Table", ack);
-            Click("InfoDetails");
+            Click("Details_mc");
             RunUntil(() => Shown("Desk/TicketPanel") && Text("RecAckNo") == ack, 3);
             Assert.False(Shown("TicketPanel/ClaimTicket"));
             Click("CloseTicket");
             var before = GameKit.Receipts();
-            Click("InfoReprint");
+            Click("InfoReprint_mc");
             Assert.Equal(ack, GameKit.Field(GameKit.NewReceipt(before), "Ticket No"));
-            Click("InfoCancel");
+            Click("InfoCancel_mc");
             RunUntil(() => Text("ScanMsg/Text") == "bet_cancelled", 3);
             Click("ScanMsgOk");
-            Click("HistoryTab");
+            Click("GameHistoryTab");
             RunUntil(() => GameKit.TextsUnder("InfoPage/Table").Contains("CANCELLED"), 3);
 
             // a won ticket, drawn: claim all takes it
-            Click("InfoClose");
+            Click("InfoCloseButton");
             RunUntil(() => Status == "Place your Chips", 3);
             PlayAllSingles();
             var (no, _) = GameKit.Draw("tr");
             RunUntil(() => Status == "Please wait", 3);
             double coins = ServerFixture.Coins(User);
             Click("InfoButton");
-            Click("AllClaim");
+            Click("AllClaim_mc");
             RunUntil(() => Text("ScanMsg/Text") == "ALL Tickets Claimed Successfully", 3);
             Assert.True(ServerFixture.Coins(User) >= coins + 90);   // with any earlier test's unclaimed win
             Assert.Equal(Coins, Balance);
@@ -509,7 +509,7 @@ public class TripleChanceTests
 
             Click("ReportTab");
             Click("Report_Details/Print_Report");
-            Assert.Equal("View the report first", Text("InfoMsg"));
+            Assert.Equal("View the report first", Text("Info_Msg"));
             Click("Report_Details/Report_View");
             RunUntil(() => GameKit.TextsUnder("InfoPage/Table").Contains(GameKit.Today), 3);
             before = GameKit.Receipts();
