@@ -1,5 +1,5 @@
-// Host side: builds the "Lucky_Card" scene (what its Unity scene file would hold): the ticket desk
-// (LuckyCardScanController) and the info page (InfoPageController, gameId lc, built by Build.InfoPage). The desk
+// Host side: builds the "Lucky_Card" scene (what its Unity scene file would hold): the felt's manager
+// (Lucky_Card_BetManager; the felt itself is not in the project), the ticket desk (LuckyCardScanController) and the info page (InfoPageController, gameId lc, built by Build.InfoPage). The desk
 // part is shared with the Spin 95 scene, whose controller reads the same field names.
 using TMPro;
 using UnityEngine;
@@ -11,6 +11,7 @@ static class LuckyCardScene
     public static void Build()
     {
         var root = B.Obj("LuckyCardCanvas").transform;
+        B.Add<Lucky_Card_BetManager>("BetManager", root);
         var desk = B.Add<LuckyCardScanController>("TicketDesk", root);
         TicketDesk(desk, root);
         desk.Set("rankSprites", B.Sprites("rank", 3)).Set("suitSprites", B.Sprites("suit", 4));
@@ -35,7 +36,6 @@ static class LuckyCardScene
     static TextMeshProUGUI DateBox(string name, Transform parent)
     {
         var box = B.Input(name, parent);
-        box.text = System.DateTime.Now.ToString("yyyy-MM-dd");
         var label = B.Tmp(name + "Text", box.transform);
         box.textComponent = label;
         return label;

@@ -10,6 +10,8 @@ static class MainScene
 {
     // --webgl: the WebSocket transport instead of the TCP SocketController.
     public static bool WebGL;
+    // --windows: the Receiver's Windows layout flag (_isWindow), as its Inspector would set it.
+    public static bool Windows;
 
     public static void Build()
     {
@@ -25,7 +27,7 @@ static class MainScene
             B.Add<WebSocketControllerForWEBGL>("WebSocketController");
         }
         else B.Add<SocketController>("SocketController");
-        B.Add<Receiver>("Receiver").Set("_soft", "UNITY").Set("_isWebGL", WebGL);
+        B.Add<Receiver>("Receiver").Set("_soft", "UNITY").Set("_isWebGL", WebGL).Set("_isWindow", Windows);
 
         var events = B.Add<EventSystem>("EventSystem");
         events.gameObject.AddComponent<EventSystemAutoKiller>();

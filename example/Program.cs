@@ -24,12 +24,8 @@ static class Program
     static int Main(string[] args)
     {
         MainScene.WebGL = args.Contains("--webgl");
-        Player.RegisterScene("Main", MainScene.Build);
-        Player.RegisterScene("MainMenu", MainMenuScene.Build);
-        Player.RegisterScene("Lobby", LobbyScene.Build);
-        Player.RegisterScene("TripleChance", TripleChanceScene.Build);
-        Player.RegisterScene("Lucky_Card", LuckyCardScene.Build);
-        Player.RegisterScene("Spin_95_Timer", Spin95Scene.Build);
+        MainScene.Windows = args.Contains("--windows");
+        RegisterScenes();
         SceneManager.LoadScene("Main");
 
         var reader = new Thread(() =>
@@ -51,6 +47,16 @@ static class Program
         }
         Console.Out.Flush();
         return 0;
+    }
+
+    internal static void RegisterScenes()
+    {
+        Player.RegisterScene("Main", MainScene.Build);
+        Player.RegisterScene("MainMenu", MainMenuScene.Build);
+        Player.RegisterScene("Lobby", LobbyScene.Build);
+        Player.RegisterScene("TripleChance", TripleChanceScene.Build);
+        Player.RegisterScene("Lucky_Card", LuckyCardScene.Build);
+        Player.RegisterScene("Spin_95_Timer", Spin95Scene.Build);
     }
 
     static void Run(string line)
@@ -91,7 +97,7 @@ static class Program
     // Active objects in scene order (depth first, siblings in order).
     static IEnumerable<GameObject> Active() => Player.AllObjects.Where(g => g != null && g.activeInHierarchy);
 
-    static string PathOf(GameObject g)
+    internal static string PathOf(GameObject g)
     {
         var names = new List<string>();
         for (var t = g.transform; t != null; t = t.parent) names.Insert(0, t.name);

@@ -7,7 +7,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using B = Build;
 
-static partial class TripleChanceScene
+static class TripleChanceScene
 {
     public static void Build()
     {
@@ -48,7 +48,7 @@ static partial class TripleChanceScene
             var wheel = B.Add<SpinWheel>("Wheel" + n, w);
             var parent = B.Obj("Wheel" + n + "Numbers", wheel.transform, false);
             var prize = new List<string>(); var nums = new List<GameObject>(); var angles = new List<int>();
-            for (int i = 0; i < 10; i++) { prize.Add(i.ToString()); nums.Add(B.Obj("W" + n + "Digit" + i, parent.transform, false)); angles.Add(i * 36); }
+            for (int i = 0; i < 10; i++) { prize.Add(i.ToString()); nums.Add(B.Obj("W" + n + "Digit" + i, parent.transform, false)); angles.Add((360 - i * 36) % 360); }
             wheel.prize = prize; wheel.numbers = nums; wheel.NumberAngle = angles; wheel.numbersParent = parent;
             wheel.animationCurves = new List<AnimationCurve> { AnimationCurve.EaseInOut(0, 0, 1, 1) };
             wheel.wheelStopSound = Snd("Wheel" + n + "StopSound", wheel.transform);
@@ -57,7 +57,8 @@ static partial class TripleChanceScene
         }
         var c = B.Obj("Center", root).transform;
         mgr.Set("winningNumberBG", B.Obj("WinningNumberBG", c, false)).Set("winningImage", B.Obj("WinningImage", c, false))
-           .Set("diamondBG", B.Obj("DiamondBG", c, false)).Set("centerNumberText", B.Tmp("CenterNumber", c));
+           .Set("diamondBG", B.Obj("DiamondBG", c, false)).Set("centerNumberText", B.Tmp("CenterNumber", c))
+           .Set("diamondImage", B.Obj("DiamondImage", c, false)).Set("centerDummy", B.Obj("CenterDummy", c)).Set("centerAnim", B.Obj("CenterAnim", c, false));
         mgr.Set("firstNumber", Objs("Hundreds", c, 10)).Set("SecondNumber", Objs("Tens", c, 10)).Set("ThirdNumber", Objs("Ones", c, 10));
         foreach (var color in new[] { "Red", "Green", "Pink" })
         {
@@ -298,14 +299,16 @@ static partial class TripleChanceScene
         return go;
     }
 
-    // A bet cell: Image + Button; child 0 number, child 1 stake caption, child 2 details (No / Play / payout).
+    // A bet cell: Image + Button + the EventTrigger the Windows layout turns off; child 0 number, child 1 stake
+    // caption, child 2 details (No / Play / payout), shown in the Windows layout.
     static GameObject Cell(string name, Transform parent, Sprite sprite)
     {
         var b = B.Button(name, parent);
         b.GetComponent<Image>().sprite = sprite;
+        b.gameObject.AddComponent<EventTrigger>();
         B.Tmp("Number", b.transform, name.StartsWith("Single") ? name.Substring(6) : "");
         B.Tmp("Bet", b.transform);
-        var d = B.Obj("Details", b.transform, false).transform;
+        var d = B.Obj("Details", b.transform, MainScene.Windows).transform;
         B.Tmp("No", d); B.Tmp("Play", d); B.Tmp("Payout", d);
         return b.gameObject;
     }

@@ -52,6 +52,7 @@ public class Receiver : MonoBehaviour
         connectDevice = _connecDevice;
         Version = Globe.Version;
         Software = _soft;
+        isWindow = _isWindow;
     }
 
     void Update()
@@ -92,8 +93,8 @@ public class Receiver : MonoBehaviour
             Debug.Log("UserCoin.session_key ----> " + UserCoin.session_id);
             if (UserCoin.session_id == Globe.SessionKey)
             {
+                Coin = (UserAddCoinMsg ? Coin : 0) + UserCoin.coins;
                 UserAddCoinMsg = true;
-                Coin = UserCoin.coins;
             }
             Globe.jsonMessage = null;
             return;

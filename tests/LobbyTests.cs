@@ -20,7 +20,7 @@ public class LobbyTests
     {
         using var _ = Start();
         Login("agent2", "5678");
-        double coins = ServerFixture.InProcess ? ServerFixture.Coins("agent2") : Globe.userCoins;
+        double coins = ServerFixture.Coins("agent2");
         Assert.Equal(coins.ToString("F2"), Text("Lobby/Balance"));
         Assert.Equal(Application.version, Text("Lobby/Version"));
         Assert.True(Shown("TripleChanceSlot") && Shown("Spin95Slot"));
@@ -55,13 +55,14 @@ public class LobbyTests
     }
 
     // Job 12: a pushed top-up (add_user_coins) and an Admin_Coin_Add raise the shown and stored balance; another
-    // session's top-up and an empty coin_update change nothing.
+    // session's top-up and an empty coin_update change nothing. In a game, top-ups pushed before its timer is
+    // under 90 wait for it, and add up.
     [Fact]
     public void Job12_PushedCoinsRaiseBalance()
     {
         using var _ = Start();
+        using var rounds = GameKit.RealRounds();
         Login("agent1", "1234");
-        if (!ServerFixture.InProcess) return;   // pushing needs the in-process server's console
         double start = Balance();
         try
         {
@@ -70,13 +71,23 @@ public class LobbyTests
             string key = Globe.SessionKey;
             ServerFixture.SendTo("agent1", "{\"msg\":\"add_user_coins\",\"coins\":500,\"session_id\":\"someone-else\",\"total_coin\":1}");
             ServerFixture.SendTo("agent1", "{\"msg\":\"Admin_Coin_Add\",\"coin_update\":null,\"session_id\":\"" + key + "\"}");
-            ServerFixture.SendTo("agent1", "{\"msg\":\"Admin_Coin_Add\",\"coin_update\":\"10.5\",\"session_id\":\"" + key + "\"}");
+            ServerFixture.Command("coins agent1 10.5 admin");
             RunUntil(() => Balance() != start + 25, 3);
             Run(0.2);
             Assert.Equal(start + 35.5, Balance());
             Assert.Equal(start + 35.5, DataHandler.Instance.GetUserDetails().coin_balance);
+
+            GameKit.Left("tr", 96);
+            Click("TripleChanceSlot");
+            RunUntil(() => Loaded("TripleChance") && Text("Header/SingleMax") != "", 10);
+            ServerFixture.Command("coins agent1 500");
+            ServerFixture.Command("coins agent1 250");
+            Run(0.5);
+            Assert.Equal((start + 35.5).ToString("F2"), Text("Header/Balance"));
+            GameKit.Left("tr", 84);
+            RunUntil(() => Text("Header/Balance") == (start + 785.5).ToString("F2"), 3);
         }
-        finally { ServerFixture.Command("coins agent1 -25"); }
+        finally { ServerFixture.Command("coins agent1 -785.5"); }
     }
 
     // Job 13: change password: validation messages, then the server's "Old Password Wrong" / "Password update success".
@@ -116,10 +127,10 @@ public class LobbyTests
         string key = Globe.SessionKey;
         Click("LogoutButton");
         RunUntil(() => Loaded("MainMenu") && !Loaded("Lobby"), 5);
-        if (ServerFixture.InProcess) RunUntil(() => ServerFixture.Received(mark, key, "\"logout_me\"", key), 3);
+        RunUntil(() => ServerFixture.Received(mark, key, "\"logout_me\"", key), 3);
         RunUntil(() => Globe.SessionKey != key && Globe.socketConnection.Connected, 5);
         Assert.False(Shown("NoInternetPanel"));
-        if (ServerFixture.InProcess) Assert.False(ServerFixture.Online("agent2"));
+        Assert.False(ServerFixture.Online("agent2"));
         Login("agent2", "5678");
     }
 
@@ -154,8 +165,7 @@ public class LobbyTests
         int mark = ServerFixture.Mark;
         Click("ReportRefresh");
         RunUntil(() => replies.Got.Count == 2, 3);
-        if (ServerFixture.InProcess)
-            Assert.True(ServerFixture.Received(mark, Globe.SessionKey, "\"report_summary\"", "\"start_date\":\"" + first.ToString("yyyy-MM-dd") + "\"", "\"end_date\":\"" + today + "\""));
+        Assert.True(ServerFixture.Received(mark, Globe.SessionKey, "\"report_summary\"", "\"start_date\":\"" + first.ToString("yyyy-MM-dd") + "\"", "\"end_date\":\"" + today + "\""));
         Assert.Equal(Totals(replies.Got[1].json), Text("Totals"));
         Click("ReportClose");
         Assert.False(Shown("ReportPage"));

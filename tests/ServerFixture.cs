@@ -1,4 +1,4 @@
-// Test side: the game server stand-in in this process (or a developer's server already on the ports), and the
+// Test side: the game server stand-in in this process (the ports must be free), and the
 // host's scenes run in real-time frames with find / text / click helpers.
 using System;
 using System.Collections.Concurrent;
@@ -35,16 +35,13 @@ static class ServerFixture
         Environment.SetEnvironmentVariable("no_proxy", "127.0.0.1,localhost");
     }
 
-    // True when the server runs in this process (its statics and log are reachable).
-    public static bool InProcess { get; private set; }
-
     public static void Ensure()
     {
         lock (gate)
         {
             if (started) return;
             started = true;
-            if (Listening(20019)) return;   // a developer's server: use it as it is
+            if (Listening(20019)) throw new InvalidOperationException("port 20019 is taken: stop the game server stand-in first");
             server = Assembly.Load("GameServer").GetType("Server", true);
             var main = server.GetMethod("Main", All);
             var data = Path.Combine(Path.GetDirectoryName(server.Assembly.Location), "users.json");
@@ -57,7 +54,6 @@ static class ServerFixture
                 if (sw.Elapsed.TotalSeconds > 10) throw new InvalidOperationException("game server stand-in did not start");
                 Thread.Sleep(20);
             }
-            InProcess = true;
         }
     }
 
@@ -114,7 +110,7 @@ static class Host
 
     // Resets the engine, registers the host's scenes, loads "Main" and waits for MainMenu and a session key unless told
     // not to. Disposing the result closes the connections (the server logs the user out).
-    public static IDisposable Start(bool waitMenu = true, bool webgl = false)
+    public static IDisposable Start(bool waitMenu = true, bool webgl = false, bool windows = false)
     {
         ServerFixture.Ensure();
         Stop();
@@ -126,12 +122,8 @@ static class Host
         SocketController.ActiveGame = null;
         Receiver.UserAddCoinMsg = false;
         MainScene.WebGL = webgl;
-        Player.RegisterScene("Main", MainScene.Build);            // as example/Program.cs registers them
-        Player.RegisterScene("MainMenu", MainMenuScene.Build);
-        Player.RegisterScene("Lobby", LobbyScene.Build);
-        Player.RegisterScene("TripleChance", TripleChanceScene.Build);
-        Player.RegisterScene("Lucky_Card", LuckyCardScene.Build);
-        Player.RegisterScene("Spin_95_Timer", Spin95Scene.Build);
+        MainScene.Windows = windows;
+        Program.RegisterScenes();
         SceneManager.LoadScene("Main");
         if (waitMenu) RunUntil(() => Loaded("MainMenu") && Globe.SessionKey != "", 15);
         return new Stopper();
@@ -169,15 +161,8 @@ static class Host
 
     public static bool Loaded(string scene) => SceneManager.GetSceneByName(scene).isLoaded;
 
-    static string PathOf(GameObject g)
-    {
-        var names = new List<string>();
-        for (var t = g.transform; t != null; t = t.parent) names.Insert(0, t.name);
-        return "/" + string.Join("/", names);
-    }
-
     // The first object, active or not, named NAME or ending in the path Parent/Child.
-    public static GameObject Obj(string name) => Player.AllObjects.FirstOrDefault(g => PathOf(g).EndsWith("/" + name));
+    public static GameObject Obj(string name) => Player.AllObjects.FirstOrDefault(g => ("/" + Program.PathOf(g)).EndsWith("/" + name));
     public static bool Shown(string name) { var g = Obj(name); return g != null && g.activeInHierarchy; }
 
     public static string Text(string name)

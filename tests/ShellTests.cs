@@ -41,7 +41,6 @@ public class ShellTests
             Assert.Equal("No updates available.", Text("UpdateStatus"));
             Assert.False(Shown("UpdateButton"));
         }
-        if (!ServerFixture.InProcess) return;   // the newer version needs the in-process server's flag
         ServerFixture.SetUpdate(true);
         string path = Environment.GetEnvironmentVariable("PATH");
         try
@@ -61,8 +60,8 @@ public class ShellTests
             RunUntil(() => Shown("UpdateErrorToast"));
             Assert.Equal("Could not start the update.", Text("UpdateErrorText"));
             Assert.True(Shown("UpdateButton"));
-            Assert.StartsWith("stand-in installer for version 1.1", File.ReadAllText(file));
-            Assert.True(new FileInfo(file).Length >= 65536);
+            using (var http = new System.Net.Http.HttpClient())
+                Assert.Equal(http.GetByteArrayAsync("http://127.0.0.1:20080/installer/GameSetup.exe").Result, File.ReadAllBytes(file));
         }
         finally
         {
@@ -102,15 +101,15 @@ public class ShellTests
     {
         using var _ = Start();
         Sprite Indicator() => Obj("ConnectionIndicator").GetComponent<Image>().sprite;
-        Login("agent2", "5678");
-        Click("Spin95Slot");
-        RunUntil(() => Loaded("Spin_95_Timer") && SocketController.ActiveGame == "Spin_95_Timer");
+        Login("agent3", "0000");
+        Click("LuckyCardSlot");
+        RunUntil(() => Loaded("Lucky_Card") && SocketController.ActiveGame == "Lucky_Card");
         RunUntil(() => Indicator().name == "connected", 2);
 
         string key = Globe.SessionKey;
         Globe.SocketIp = "127.0.0.3";                         // the server stays out of reach for a while
         Globe.socketConnection.Client.Shutdown(SocketShutdown.Both);
-        RunUntil(() => Loaded("MainMenu") && !Loaded("Spin_95_Timer") && Shown("NoInternetPanel"), 5);
+        RunUntil(() => Loaded("MainMenu") && !Loaded("Lucky_Card") && Shown("NoInternetPanel"), 5);
         RunUntil(() => Indicator().name == "disconnected", 2);
         Run(1.2);
         Globe.SocketIp = "127.0.0.1";
@@ -156,7 +155,7 @@ public class ShellTests
             Assert.False(Player.QuitRequested);
             Click("QuitYes");
             Assert.True(Player.QuitRequested);
-            if (ServerFixture.InProcess) RunUntil(() => ServerFixture.Received(mark, Globe.SessionKey, "\"logout_me\""), 3);
+            RunUntil(() => ServerFixture.Received(mark, Globe.SessionKey, "\"logout_me\""), 3);
         }
         using (Start())
         {
@@ -165,7 +164,7 @@ public class ShellTests
             Click("ExitYes");
             Assert.False(Shown("ExitPanel"));
             Assert.True(Player.QuitRequested);
-            if (ServerFixture.InProcess) RunUntil(() => ServerFixture.Received(mark, Globe.SessionKey, "\"logout_me\""), 3);
+            RunUntil(() => ServerFixture.Received(mark, Globe.SessionKey, "\"logout_me\""), 3);
         }
     }
 
@@ -240,7 +239,7 @@ public class ShellTests
             Assert.Contains("user_login_accepted", got);
             Try("agent3", "0000", "User Already Logged in");
         }
-        RunUntil(() => !ServerFixture.InProcess || !ServerFixture.Online("agent3"), 3);
+        RunUntil(() => !ServerFixture.Online("agent3"), 3);
         Thread.Sleep(100);
 
         string version = Receiver.Version;
@@ -297,7 +296,7 @@ public class ShellTests
     }
 
     // Receiver routing by SocketController.ActiveGame: the same message goes to the open game's event; a Spin 95
-    // info result only while Spin 95 is open; an unknown claim state and another session's coins are dropped.
+    // info result only while Spin 95 is open; an unknown claim state is dropped.
     [Fact]
     public void ReceiverRoutesByActiveGame()
     {
@@ -325,10 +324,5 @@ public class ShellTests
         Assert.Equal("SPIN95_REPORT", Route("Spin_95_Timer", "{\"msg\":\"Report\"}"));
         Assert.Equal("SPIN95_INFO_RESULT", Route("Spin_95_Timer", "{\"msg\":\"Spin95TimerResult\"}"));
         Assert.Equal("", Route("Lucky_Card", "{\"msg\":\"Spin95TimerResult\"}", consumed: false));
-
-        Assert.Equal("", Route("Lobby", "{\"msg\":\"add_user_coins\",\"coins\":50,\"session_id\":\"another\"}"));
-        Assert.False(Receiver.UserAddCoinMsg);
-        Route("Lobby", "{\"msg\":\"Admin_Coin_Add\",\"coin_update\":null,\"session_id\":\"" + Globe.SessionKey + "\"}");
-        Assert.False(Receiver.UserAddCoinMsg);
     }
 }

@@ -15,7 +15,6 @@ public class Spin95LuckyTests
 
     static void EnterLucky()
     {
-        Assert.True(ServerFixture.InProcess, "these tests read the in-process server");
         GameKit.Enter(LuckyUser, "1234", "LuckyCardSlot", "Lucky_Card");
     }
 
@@ -64,6 +63,8 @@ public class Spin95LuckyTests
 
             Click("ReportButton");
             Assert.True(Shown("Report_Send"));
+            Type("ReportStartDate", GameKit.Today);
+            Type("ReportEndDate", GameKit.Today);
             Click("ReportSendButton");
             RunUntil(() => Shown("Report_Det"), 3);
             Assert.StartsWith("Total Play : ", Text("Rep_txt"));

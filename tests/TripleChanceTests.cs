@@ -31,7 +31,6 @@ static class GameKit
     /// fixture's round length again, no round left longer than that.</summary>
     public static IDisposable RealRounds()
     {
-        Assert.True(ServerFixture.InProcess, "these tests move the in-process server's round clock");
         int rs, hour;
         lock (Lock)
         {
@@ -200,8 +199,8 @@ public class TripleChanceTests
                 Assert.Equal((history[i] % 10).ToString(), Text($"History/History{i}/Last"));
             }
             int last = history[history.Count - 1];
-            Assert.Equal(last % 10 * 36, Angle("Wheels/Wheel3"));
-            Assert.Equal(last / 100 * 36, Angle("Wheels/Wheel1"));
+            Assert.Equal((360 - last % 10 * 36) % 360, Angle("Wheels/Wheel3"));   // where a spin lands the digit
+            Assert.Equal((360 - last / 100 * 36) % 360, Angle("Wheels/Wheel1"));
 
             mark = ServerFixture.Mark;
             GameKit.Left("tr", 96);
@@ -297,6 +296,28 @@ public class TripleChanceTests
             Assert.Equal(("240", "20"), (Text("Header/TotalBet"), Text("DoubleGrid/07/Bet")));
             Click("ClearButton");
             Assert.Equal(("", Coins), (Text("Header/TotalBet"), Balance));
+        }
+    }
+
+    // Rules: the Windows layout (--windows, the Receiver's _isWindow): the cells show "Play: N" and the win, the bet
+    // is accepted and printed, and the next result is revealed.
+    [Fact]
+    public void Rules_WindowsLayout()
+    {
+        using (Start(windows: true))
+        using (GameKit.RealRounds())
+        {
+            EnterBetting();
+            Click("Chips/10");
+            Click("Singles/Single3");
+            Click("DoubleRow1");
+            Assert.Equal(("Play: 10", "90"), (Text("Single3/Details/Play"), Text("Single3/Details/Payout")));
+            Assert.Equal(("Play: 10", "900"), (Text("DoubleGrid/15/Details/Play"), Text("DoubleGrid/15/Details/Payout")));
+            var before = GameKit.Receipts();
+            Click("PlayButton");
+            Assert.Equal("110.00", GameKit.Field(GameKit.NewReceipt(before), "TOTAL"));
+            GameKit.Draw("tr");
+            RunUntil(() => Shown("Center/DiamondImage"), 12);
         }
     }
 

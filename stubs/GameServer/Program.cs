@@ -12,7 +12,8 @@
 //          --update (version.json announces a newer version and its installer url)
 //          --round-seconds N (round length, default 108)   --server-hour H (hour reported in timer messages)
 //          --seed N (random draws)   --data FILE (default users.json beside the program)
-// Console: `coins USER AMOUNT` pushes a top-up (add_user_coins) to USER's session; `users` lists balances.
+// Console: `coins USER AMOUNT` pushes a top-up (add_user_coins) to USER's session, `coins USER AMOUNT admin` the
+// admin's (Admin_Coin_Add); `users` lists balances.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -169,19 +170,21 @@ static partial class Server
         if (p.Length == 0) return;
         lock (Lock)
         {
-            if (p[0] == "coins" && p.Length == 3 && double.TryParse(p[2], NumberStyles.Float, Inv, out double amt))
+            if (p[0] == "coins" && (p.Length == 3 || p.Length == 4 && p[3] == "admin") && double.TryParse(p[2], NumberStyles.Float, Inv, out double amt))
             {
                 if (!Users.TryGetValue(p[1], out User u)) { Console.WriteLine("no user " + p[1]); return; }
                 u.coins = Math.Round(u.coins + amt, 2);
                 u.Purchases.Add((DateTime.Now, amt));
                 Console.WriteLine(u.name + " balance " + u.coins.ToString("F2", Inv) + (u.Session == null ? " (not logged in)" : ""));
-                if (u.Session != null)
+                if (u.Session != null && p.Length == 4)
+                    u.Session.Send(J("msg", "Admin_Coin_Add", "coin_update", amt, "session_id", u.Session.Key));
+                else if (u.Session != null)
                     u.Session.Send(J("msg", "add_user_coins", "coins", amt, "session_id", u.Session.Key, "total_coin", u.coins));
             }
             else if (p[0] == "users")
                 foreach (User u in Users.Values)
                     Console.WriteLine(u.name + " " + u.coins.ToString("F2", Inv) + (u.Session != null ? " online" : ""));
-            else Console.WriteLine("commands: coins USER AMOUNT | users");
+            else Console.WriteLine("commands: coins USER AMOUNT [admin] | users");
         }
     }
 
