@@ -46,20 +46,9 @@ public class DataHandler : MonoBehaviour
 
     private void OnUserData(string json)
     {
-        UserDetails details;
-        try
-        {
-            details = JsonConvert.DeserializeObject<UserDetails>(json);
-        }
-        catch (Exception e)
-        {
-            Debug.LogWarning("User data parse: " + e.Message);
-            return;
-        }
-        if (details == null) return;
-        userDetails = details;
-        Globe.userName = details.user_name ?? "";
-        Globe.userCoins = Math.Round(details.coin_balance, 2);
+        userDetails = JsonConvert.DeserializeObject<UserDetails>(json);
+        Globe.userName = userDetails.user_name;
+        Globe.userCoins = userDetails.coin_balance;
         EventDispatcher.Instance.Dispatch("USER_DATA_UPDATED");
     }
 

@@ -2,12 +2,10 @@
  * Named events between the Receiver and the controllers. Handlers are kept per event name, with no
  * argument (Action) or one argument (Action<T>); a dispatch calls the handlers of its own shape.
  * A dispatch walks a copy of the list, so handlers may subscribe or unsubscribe while it runs (a
- * handler removed during the dispatch is not called any more), and an exception in one handler is
- * logged without stopping the others.
+ * handler removed during the dispatch is not called any more).
  */
 using System;
 using System.Collections.Generic;
-using UnityEngine;
 
 public class EventDispatcher
 {
@@ -34,8 +32,7 @@ public class EventDispatcher
         {
             Action a = d as Action;
             if (a == null || !IsSubscribed(eventName, d)) continue;
-            try { a(); }
-            catch (Exception e) { Debug.LogException(e); }
+            a();
         }
     }
 
@@ -45,14 +42,12 @@ public class EventDispatcher
         {
             Action<T> a = d as Action<T>;
             if (a == null || !IsSubscribed(eventName, d)) continue;
-            try { a(arg); }
-            catch (Exception e) { Debug.LogException(e); }
+            a(arg);
         }
     }
 
     private void Add(string eventName, Delegate handler)
     {
-        if (eventName == null || handler == null) return;
         List<Delegate> list;
         if (!handlers.TryGetValue(eventName, out list))
         {
@@ -65,7 +60,7 @@ public class EventDispatcher
     private void Remove(string eventName, Delegate handler)
     {
         List<Delegate> list;
-        if (eventName == null || handler == null || !handlers.TryGetValue(eventName, out list)) return;
+        if (!handlers.TryGetValue(eventName, out list)) return;
         int i = list.LastIndexOf(handler);
         if (i >= 0) list.RemoveAt(i);
         if (list.Count == 0) handlers.Remove(eventName);
@@ -74,7 +69,7 @@ public class EventDispatcher
     private Delegate[] Snapshot(string eventName)
     {
         List<Delegate> list;
-        if (eventName == null || !handlers.TryGetValue(eventName, out list)) return new Delegate[0];
+        if (!handlers.TryGetValue(eventName, out list)) return new Delegate[0];
         return list.ToArray();
     }
 

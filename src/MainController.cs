@@ -19,12 +19,9 @@ public class MainController : MonoBehaviour
 
     [SerializeField] string bundleManifestUrl = "http://127.0.0.1:20080/bundles/manifest.json";
 
-    const float ManifestWaitSeconds = 10f;
-
     public Dictionary<string, AssetBundle> loadedBundles = new Dictionary<string, AssetBundle>();
 
     BundleWrapper manifest;
-    bool manifestFetched;
     string homeScene;
     string lastUnloadedScene;   // where to go back to when a game's bundle fails
 
@@ -46,7 +43,7 @@ public class MainController : MonoBehaviour
         StartCoroutine(FetchManifest());
     }
 
-    // Every root object of the Main scene survives the Single loads the games use.
+    // Every root object of the Main scene survives scene loads (a Single load too).
     void KeepHomeSceneObjects()
     {
         Scene home = SceneManager.GetSceneByName(homeScene);
@@ -77,29 +74,9 @@ public class MainController : MonoBehaviour
                 Debug.LogWarning("Bundle manifest not loaded (" + request.error + "); scenes load directly.");
             }
         }
-        manifestFetched = true;
     }
 
     public void LoadScene(string sceneName, LoadSceneMode mode)
-    {
-        if (string.IsNullOrEmpty(sceneName))
-        {
-            Debug.LogWarning("LoadScene: no scene name");
-            return;
-        }
-        if (manifestFetched) LoadNow(sceneName, mode);
-        else StartCoroutine(LoadAfterManifest(sceneName, mode));
-    }
-
-    IEnumerator LoadAfterManifest(string sceneName, LoadSceneMode mode)
-    {
-        // A manifest that does not come within ManifestWaitSeconds does not hold the game up.
-        float deadline = Time.unscaledTime + ManifestWaitSeconds;
-        while (!manifestFetched && Time.unscaledTime < deadline) yield return null;
-        LoadNow(sceneName, mode);
-    }
-
-    void LoadNow(string sceneName, LoadSceneMode mode)
     {
         bool inManifest = manifest != null && manifest.bundles != null && manifest.bundles.ContainsKey(sceneName);
         if (inManifest && !loadedBundles.ContainsKey(sceneName) && AssetBundleLoader.instance != null)
@@ -140,13 +117,7 @@ public class MainController : MonoBehaviour
     public void Logout()
     {
         Receiver.isLoginSuccess = false;
-        SendServerMsg.SendMsg(JsonConvert.SerializeObject(new Dictionary<string, string>
-        {
-            { "msg", "logout_me" },
-            { "session_key", Globe.SessionKey ?? "" },
-            { "CONNECTIVITY_DEVICE", Receiver.connectDevice ?? "" },
-            { "soft", Receiver.Software ?? "" }
-        }));
+        SendServerMsg.SendMsg("{\"msg\":\"logout_me\",\"session_key\":\"" + Globe.SessionKey + "\",\"CONNECTIVITY_DEVICE\":\"" + Receiver.connectDevice + "\", \"soft\":\"" + Receiver.Software + "\"}");
         Application.Quit();
     }
 }

@@ -21,12 +21,12 @@ public static class MonoBehaviourExtensions
     private static IEnumerator WaitRoutine(float seconds, Action action)
     {
         yield return new WaitForSeconds(seconds);
-        if (action != null) action();
+        action();
     }
 
     private static IEnumerator EndOfFrameRoutine(Action action)
     {
         yield return new WaitForEndOfFrame();
-        if (action != null) action();
+        action();
     }
 }

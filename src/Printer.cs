@@ -30,7 +30,7 @@ public static class Printer
     static readonly string[] LuckyRanks = { "Jack", "Queen", "King" };
     static readonly string[] LuckySuits = { "Heart", "Spade", "Diamond", "Club" };
 
-    public static string TriplePrint(string title, List<TripleBet> singles, List<TripleBet> doubles, List<TripleBet> triples,
+    public static void TriplePrint(string title, List<TripleBet> singles, List<TripleBet> doubles, List<TripleBet> triples,
         double total, string ticketNo, string date, double hour, double minute, double second, string drawTime)
     {
         StringBuilder sb = Header("TRIPLE CHANCE TIMER", title, ticketNo, date, hour, minute, second);
@@ -39,10 +39,10 @@ public static class Printer
         TripleSection(sb, "SINGLE", singles, 1);
         TripleSection(sb, "DOUBLE", doubles, 2);
         TripleSection(sb, "TRIPLE", triples, 3);
-        return Finish(sb, total);
+        Finish(sb, total);
     }
 
-    public static string Spin95Print(string title, double[] bets, double total, string ticketNo, string date,
+    public static void Spin95Print(string title, double[] bets, double total, string ticketNo, string date,
         double hour, double minute, double second, string drawTime, string drawNo)
     {
         StringBuilder sb = Header("SPIN 95 TIMER", title, ticketNo, date, hour, minute, second);
@@ -50,33 +50,30 @@ public static class Printer
         sb.AppendLine(Pair("Draw No", drawNo));
         sb.AppendLine(Line);
         sb.AppendLine(Pair("NUMBER", "AMOUNT"));
-        if (bets != null)
-            for (int n = 0; n < bets.Length; n++)
-                if (bets[n] > 0) sb.AppendLine(Pair(n.ToString(CultureInfo.InvariantCulture), Money(bets[n])));
-        return Finish(sb, total);
+        for (int n = 0; n < bets.Length; n++)
+            if (bets[n] > 0) sb.AppendLine(Pair(n.ToString(CultureInfo.InvariantCulture), Money(bets[n])));
+        Finish(sb, total);
     }
 
-    public static string LuckyPrint(string title, List<double> amounts, double total, string ticketNo, string date,
+    public static void LuckyPrint(string title, List<double> amounts, double total, string ticketNo, string date,
         double hour, double minute, double second, string drawTime)
     {
         StringBuilder sb = Header("LUCKY CARD TIMER", title, ticketNo, date, hour, minute, second);
         sb.AppendLine(Pair("Draw Time", drawTime));
         sb.AppendLine(Line);
         sb.AppendLine(Pair("CARD", "AMOUNT"));
-        if (amounts != null)
-            for (int i = 0; i < amounts.Count; i++)
-                if (amounts[i] > 0) sb.AppendLine(Pair(LuckyCardName(i), Money(amounts[i])));
-        return Finish(sb, total);
+        for (int i = 0; i < amounts.Count; i++)
+            if (amounts[i] > 0) sb.AppendLine(Pair(LuckyRanks[i / 4] + " " + LuckySuits[i % 4], Money(amounts[i])));
+        Finish(sb, total);
     }
 
-    public static string ReportPrint(string title, string fromDate, string toDate, string salePoint, string winPoint,
+    public static void ReportPrint(string title, string fromDate, string toDate, string salePoint, string winPoint,
         string endPoint, string operatorPoint, string commiPoint, string ntpPoint)
     {
         StringBuilder sb = new StringBuilder();
         sb.AppendLine(Center(title));
         sb.AppendLine(Line);
-        string agent = AgentName();
-        if (agent.Length > 0) sb.AppendLine(Pair("Agent", agent));
+        sb.AppendLine(Pair("Agent", Globe.userName));
         sb.AppendLine(Pair("From", fromDate));
         sb.AppendLine(Pair("To", toDate));
         sb.AppendLine(Line);
@@ -88,7 +85,7 @@ public static class Printer
         sb.AppendLine(Pair("Operator Point", operatorPoint));
         sb.AppendLine(Line);
         sb.AppendLine(Pair("Printed", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture)));
-        return ReceiptPrinter.Print(sb.ToString());
+        ReceiptPrinter.Print(sb.ToString());
     }
 
     static StringBuilder Header(string game, string title, string ticketNo, string date, double hour, double minute, double second)
@@ -97,8 +94,7 @@ public static class Printer
         sb.AppendLine(Center(game));
         if (!string.IsNullOrEmpty(title)) sb.AppendLine(Center("*** " + title + " ***"));
         sb.AppendLine(Line);
-        string agent = AgentName();
-        if (agent.Length > 0) sb.AppendLine(Pair("Agent", agent));
+        sb.AppendLine(Pair("Agent", Globe.userName));
         sb.AppendLine(Pair("Ticket No", ticketNo));
         if (!string.IsNullOrEmpty(Globe.Barcode)) sb.AppendLine(Pair("Barcode", Globe.Barcode));
         sb.AppendLine(Pair("Date", date));
@@ -106,35 +102,22 @@ public static class Printer
         return sb;
     }
 
-    static string Finish(StringBuilder sb, double total)
+    static void Finish(StringBuilder sb, double total)
     {
         sb.AppendLine(Line);
         sb.AppendLine(Pair("TOTAL", Money(total)));
         sb.AppendLine(Line);
         if (!string.IsNullOrEmpty(Globe.Barcode)) sb.AppendLine(Center("*" + Globe.Barcode + "*"));
-        return ReceiptPrinter.Print(sb.ToString());
+        ReceiptPrinter.Print(sb.ToString());
     }
 
     // Numbers keep their leading zeros: single 0-9, double 00-99, triple 000-999.
     static void TripleSection(StringBuilder sb, string name, List<TripleBet> bets, int digits)
     {
-        if (bets == null || bets.Count == 0) return;
+        if (bets.Count == 0) return;
         sb.AppendLine(name);
         foreach (TripleBet b in bets)
-            if (b != null) sb.AppendLine(Pair("  " + b.number.ToString(new string('0', digits), CultureInfo.InvariantCulture), Money(b.amount)));
-    }
-
-    static string LuckyCardName(int i)
-    {
-        return i < 12 ? LuckyRanks[i / 4] + " " + LuckySuits[i % 4] : "Card " + (i + 1);
-    }
-
-    static string AgentName()
-    {
-        if (DataHandler.Instance != null && DataHandler.Instance.GetUserDetails() != null
-            && !string.IsNullOrEmpty(DataHandler.Instance.GetUserDetails().user_name))
-            return DataHandler.Instance.GetUserDetails().user_name;
-        return Globe.userName ?? "";
+            sb.AppendLine(Pair("  " + b.number.ToString(new string('0', digits), CultureInfo.InvariantCulture), Money(b.amount)));
     }
 
     static string Pair(string label, string value)

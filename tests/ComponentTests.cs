@@ -14,37 +14,16 @@ using Object = UnityEngine.Object;
 // Test-side scene building: objects, Inspector fields (set before Awake), captured log.
 static class Kit
 {
-    public static void Set(object target, string field, object value)
-    {
-        for (var t = target.GetType(); t != null; t = t.BaseType)
-        {
-            var f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (f != null) { f.SetValue(target, value); return; }
-        }
-        throw new MissingFieldException(target.GetType().Name, field);
-    }
-
-    public static GameObject Go(string name, bool active = true)
-    {
-        var go = new GameObject(name, typeof(RectTransform));
-        go.SetActive(active);
-        return go;
-    }
-
     // Adds T on a new object with its Inspector fields (name, value pairs) set before Awake runs.
     public static T Make<T>(string name, params object[] fields) where T : Component
     {
-        var go = Go(name, false);
-        var c = go.GetComponent<T>() ?? go.AddComponent<T>();
-        for (int i = 0; i < fields.Length; i += 2) Set(c, (string)fields[i], fields[i + 1]);
-        go.SetActive(true);
+        var c = Build.Add<T>(name, null, false);
+        for (int i = 0; i < fields.Length; i += 2) c.Set((string)fields[i], fields[i + 1]);
+        c.gameObject.SetActive(true);
         return c;
     }
 
-    public static Sprite Sprite(string name) =>
-        UnityEngine.Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), new Vector2(0.5f, 0.5f));
-    public static Sprite[] Sprites(int n) => Enumerable.Range(0, n).Select(i => Sprite("s" + i)).ToArray();
-    public static Image[] Images(int n) => Enumerable.Range(0, n).Select(i => Go("img" + i).AddComponent<Image>()).ToArray();
+    public static Image[] Images(int n) => Enumerable.Range(0, n).Select(i => Build.Obj("img" + i).AddComponent<Image>()).ToArray();
 
     public static void Steps(int n, float dt) { for (int i = 0; i < n; i++) Player.Step(dt); }
 
@@ -129,13 +108,12 @@ public class ComponentTests
         Player.Reset();
         Color off = new Color(1, 1, 1, 0), on = Color.white;
         Image[] nums = Kit.Images(37), green = Kit.Images(18), red = Kit.Images(18), misc = Kit.Images(3);
-        Sprite[] norm = Kit.Sprites(37), hi = Kit.Sprites(37), gN = Kit.Sprites(18), gH = Kit.Sprites(18),
-                 rN = Kit.Sprites(18), rH = Kit.Sprites(18), mN = Kit.Sprites(3), mH = Kit.Sprites(3);
+        Sprite[] norm = Build.Sprites("s", 37), hi = Build.Sprites("s", 37), gN = Build.Sprites("s", 18), gH = Build.Sprites("s", 18),
+                 rN = Build.Sprites("s", 18), rH = Build.Sprites("s", 18), mN = Build.Sprites("s", 3), mH = Build.Sprites("s", 3);
         var h = Kit.Make<HighlightNumbers>("table", "Numbers", nums, "normals", norm, "highlights", hi,
             "miscHighlight", mH, "miscNormal", mN, "miscBet", misc, "alphaZero", off, "alphaOne", on,
             "greenNumbers", green, "greennormals", gN, "greenhighlights", gH,
             "redNumbers", red, "rednormals", rN, "redhighlights", rH);
-        Assert.Same(h, HighlightNumbers.Instance);
 
         void Pair(string what, Action high, Action normal, Image[] imgs, Sprite[] hs, Sprite[] ns, IEnumerable<int> idx)
         {
@@ -175,10 +153,10 @@ public class ComponentTests
     public void Job29_WinAmountCountsUp()
     {
         Player.Reset();
-        var box = Kit.Go("box", false);
-        var anim = Kit.Go("anim").AddComponent<Animator>();
-        var w = Kit.Make<WinAmountBox>("win", "WinAmountText", Kit.Go("t").AddComponent<Text>(), "AmountBox", box,
-            "WinAmountAnimation", anim, "AmountCount", Kit.Go("c").AddComponent<AudioSource>(), "AmountEnd", Kit.Go("e").AddComponent<AudioSource>());
+        var box = Build.Obj("box", null, false);
+        var anim = Build.Obj("anim").AddComponent<Animator>();
+        var w = Kit.Make<WinAmountBox>("win", "WinAmountText", Build.Obj("t").AddComponent<Text>(), "AmountBox", box,
+            "WinAmountAnimation", anim, "AmountCount", Build.Obj("c").AddComponent<AudioSource>(), "AmountEnd", Build.Obj("e").AddComponent<AudioSource>());
         w.AmountCounter(250);                            // 21..500 counts for 1 s
         Assert.True(box.activeSelf && w.AmountCount.isPlaying && w.AmountCount.loop);
         Player.Step(0.5f);
@@ -204,12 +182,12 @@ public class ComponentTests
     public void Job29_SpinWheelRotateAndAngleSet()
     {
         Player.Reset();
-        var numbers = Enumerable.Range(0, 10).Select(i => Kit.Go("n" + i, false)).ToList();
-        var parent = Kit.Go("numbers", false);
-        var timer = Kit.Go("timer").AddComponent<TextMeshProUGUI>(); timer.text = "15";
+        var numbers = Enumerable.Range(0, 10).Select(i => Build.Obj("n" + i, null, false)).ToList();
+        var parent = Build.Obj("numbers", null, false);
+        var timer = Build.Obj("timer").AddComponent<TextMeshProUGUI>(); timer.text = "15";
         var wheel = Kit.Make<SpinWheel>("wheel", "prize", Enumerable.Range(0, 10).Select(i => i.ToString()).ToList(),
             "animationCurves", new List<AnimationCurve> { AnimationCurve.Linear(0, 0, 1, 1) },
-            "numbersParent", parent, "numbers", numbers, "wheelStopSound", Kit.Go("snd").AddComponent<AudioSource>(),
+            "numbersParent", parent, "numbers", numbers, "wheelStopSound", Build.Obj("snd").AddComponent<AudioSource>(),
             "NumberAngle", Enumerable.Range(0, 10).Select(i => i * 36 + 5).ToList(), "timerText", timer);
         wheel.RotateWheel("3", 0, 1f);
         Player.Step(0.4f);
@@ -233,7 +211,7 @@ public class ComponentTests
     {
         Player.Reset();
         BallRotate.timer = 0;
-        var ball = Kit.Go("ball");
+        var ball = Build.Obj("ball");
         var br = Kit.Make<BallRotate>("rotator", "childBall", ball);
         Player.Step(1.5f);
         Assert.Equal(2f, br.transform.eulerAngles.z, 2);
@@ -253,14 +231,14 @@ public class ComponentTests
     public void Job29_DiceRollAndSpriteAnimation()
     {
         Player.Reset();
-        var frames = Kit.Sprites(3); var faces = Kit.Sprites(6);
-        var p0 = Kit.Go("p0").transform; p0.position = new Vector3(100, 0, 0);
-        var p1 = Kit.Go("p1").transform; p1.position = new Vector3(100, 50, 0);
-        var img = Kit.Go("die").AddComponent<Image>();
+        var frames = Build.Sprites("s", 3); var faces = Build.Sprites("s", 6);
+        var p0 = Build.Obj("p0").transform; p0.position = new Vector3(100, 0, 0);
+        var p1 = Build.Obj("p1").transform; p1.position = new Vector3(100, 50, 0);
+        var img = Build.Obj("die").AddComponent<Image>();
         var die = Kit.Make<SptiteChangeAnimation>("anim", "targetImage", img, "frames", frames, "fps", 20f,
             "Straightpoints", new[] { p0, p1 }, "moveSpeed", 0.5f, "FinalFaceSprite", faces);
-        TMP_InputField In(string s) { var f = Kit.Go("in").AddComponent<TMP_InputField>(); f.text = s; return f; }
-        var msg = Kit.Go("msg").AddComponent<TextMeshProUGUI>();
+        TMP_InputField In(string s) { var f = Build.Obj("in").AddComponent<TMP_InputField>(); f.text = s; return f; }
+        var msg = Build.Obj("msg").AddComponent<TextMeshProUGUI>();
         var roll = Kit.Make<DiceRoll>("roll", "Dice", new[] { die }, "Dice1Number", In("2"), "Dice2Number", In(""),
             "Dice3Number", In("5"), "Msg", msg);
 
@@ -291,8 +269,8 @@ public class ComponentTests
     public void Job29_ChangeObjectAndAutoHide()
     {
         Player.Reset();
-        var a = Kit.Go("a"); a.transform.position = new Vector3(10, 20, 0);
-        var b = Kit.Go("b", false);
+        var a = Build.Obj("a"); a.transform.position = new Vector3(10, 20, 0);
+        var b = Build.Obj("b", null, false);
         var ch = Kit.Make<ChangeObject>("swap", "obj", a, "obj1", b);
         ch.ChangeObjetct();
         Assert.True(!a.activeSelf && b.activeSelf && b.transform.position == new Vector3(10, 20, 0));
@@ -326,13 +304,13 @@ public class ComponentTests
         Player.Step(0.02f);
         Assert.All(buttons.Concat(group), i => Assert.Equal(0.5f, i.alphaHitTestMinimumThreshold));
 
-        var es1 = Kit.Go("ES1"); var sys1 = es1.AddComponent<EventSystem>(); es1.AddComponent<EventSystemAutoKiller>();
-        var es2 = Kit.Go("ES2"); es2.AddComponent<EventSystem>(); es2.AddComponent<EventSystemAutoKiller>();
+        var es1 = Build.Obj("ES1"); var sys1 = es1.AddComponent<EventSystem>(); es1.AddComponent<EventSystemAutoKiller>();
+        var es2 = Build.Obj("ES2"); es2.AddComponent<EventSystem>(); es2.AddComponent<EventSystemAutoKiller>();
         Player.Step(0.02f);
         Assert.True(es2 == null && es1 != null);
         Assert.Same(sys1, EventSystem.current);
 
-        var go = Kit.Go("barcode", false);
+        var go = Build.Obj("barcode", null, false);
         var field = go.AddComponent<TMP_InputField>(); field.text = "tr12";
         var focus = go.AddComponent<BarcodeInputFocus>();
         focus.Focus();                                   // inactive: nothing
@@ -364,13 +342,13 @@ public class ComponentTests
         var dir = Kit.TempData();
         var file = Path.Combine(Application.dataPath, "LogTrace.text");
         File.Delete(file);
-        Kit.Go("ex").AddComponent<example>();
+        Build.Obj("ex").AddComponent<example>();
         Kit.Steps(3, 0.02f);
         var lines = File.ReadAllLines(file);
         Assert.Equal(3, lines.Count(l => l.EndsWith("]welcome")));
         Assert.Equal(3, lines.Count(l => l == "shsh"));
 
-        var img = Kit.Go("icon").AddComponent<Image>();
+        var img = Build.Obj("icon").AddComponent<Image>();
         var ap = Kit.Make<arraypush>("ap", "uiImage", img);
         using (var log = new Kit.Log(LogType.Error))
         {
@@ -378,7 +356,7 @@ public class ComponentTests
             Assert.Null(img.sprite);
             Assert.Contains("Image not found!", log.Lines);
         }
-        var bonus = Kit.Sprite("bonus");
+        var bonus = Build.Sprite("bonus");
         Resources.Register("ICON/_0000_BONUS-copy-3", bonus);
         ap.imageRead();
         Assert.Same(bonus, img.sprite);

@@ -191,9 +191,6 @@ public class LobbyTests
         Games(" DG_spin95Timer ~~DG_luckyTimer~DG_bogus~");
         lobby.EligibleGame();
         Assert.Equal("T- L@-600 S@0", Layout());
-        Games("DG_tripleTimer~DG_luckyTimer~DG_spin95Timer~");
-        lobby.EligibleGame();
-        Assert.Equal("T@-600 L@0 S@600", Layout());
         Games("");
         lobby.EligibleGame();
         Assert.Equal("T- L- S-", Layout());

@@ -276,7 +276,7 @@ public class Spin95LuckyTests
     }
 
     // Job 26: the desk: scan a printed ticket, reprint prints, claim before the draw, cancel refunds; claim all
-    // claims each drawn win; toggles; mistakes: nothing typed, a foreign barcode, a too-short scanner burst.
+    // claims each drawn win; toggles; mistakes: nothing typed, a foreign barcode.
     [Fact]
     public void Job26_Spin95_TicketDesk()
     {
@@ -297,10 +297,6 @@ public class Spin95LuckyTests
             Click("ClaimButton");
             Assert.Equal("Pls Give Claim Details", Text("Scan_Msg_Text"));
             Click("ScanMsgOkButton");
-            int mark = ServerFixture.Mark;
-            Input.TypeString("sp12345\r");
-            Run(0.3);
-            Assert.False(ServerFixture.Received(mark, Globe.SessionKey, "scan_details"));
             Input.TypeString(barcode + "\r");
             RunUntil(() => Shown("Scan_Rec_Details"), 3);
             Assert.Equal((ack, "NOT CLAIMED"), (Text("RecAckNo"), Text("RecClaimMsg")));

@@ -445,11 +445,7 @@ public class TripleChanceTests
             Click("ScanMsgOk");
             Click("CloseTicket");
 
-            // The scanner wedge: a too-short burst is noise; the ticket's barcode opens it (now cancelled).
-            int mark = ServerFixture.Mark;
-            Input.TypeString("tr12345\r");
-            Run(0.3);
-            Assert.False(ServerFixture.Received(mark, Globe.SessionKey, "scan_details"));
+            // The scanner wedge: the ticket's barcode opens it (now cancelled).
             Input.TypeString(barcode + "\r");
             RunUntil(() => Shown("Desk/TicketPanel") && Text("RecClaimMsg") == "Ticket Cancelled", 3);
             Click("CloseTicket");

@@ -9,8 +9,8 @@ public static class ReceiptPrinter
 {
     static int count;
 
-    // Writes the receipt to receipts/receipt-<yyyyMMdd-HHmmss-fff>-<n>.txt and returns the file's path.
-    public static string Print(string receiptText)
+    // Writes the receipt to receipts/receipt-<yyyyMMdd-HHmmss-fff>-<n>.txt.
+    public static void Print(string receiptText)
     {
         int n = Interlocked.Increment(ref count);
         string dir = Path.Combine(Application.persistentDataPath, "receipts");
@@ -18,6 +18,5 @@ public static class ReceiptPrinter
         string path = Path.Combine(dir, $"receipt-{DateTime.Now:yyyyMMdd-HHmmss-fff}-{n}.txt");
         File.WriteAllText(path, receiptText ?? "");
         Debug.Log("Receipt printed: " + path);
-        return path;
     }
 }

@@ -26,15 +26,11 @@ namespace UnityEngine
             return co;
         }
         public void StopCoroutine(Coroutine routine) { if (routine != null && routine.owner == this) routine.Stop(); }
-        public void StopAllCoroutines() => Player.StopCoroutines(this);
 
-        public void Invoke(string methodName, float time) => InvokeRepeating(methodName, time, -1);
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
+        public void Invoke(string methodName, float time)
         {
-            Player.invokes.Add(new Player.InvokeEntry { owner = this, method = methodName, due = Time.timeD + Math.Max(0, time), repeat = repeatRate });
+            Player.invokes.Add(new Player.InvokeEntry { owner = this, method = methodName, due = Time.timeD + Math.Max(0, time) });
         }
-        public void CancelInvoke() => Player.invokes.RemoveAll(i => i.owner == this);
-        public void CancelInvoke(string methodName) => Player.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
     }
 
     public class YieldInstruction { }
@@ -102,7 +98,6 @@ namespace UnityEngine
         Action<AsyncOperation> completedHandlers;
         bool completedRaised;
         public virtual bool isDone => doneField;
-        public bool allowSceneActivation { get; set; } = true;
         /// <summary>Marks the operation done (progress 1) and raises completed once.</summary>
         internal void MarkDone()
         {
@@ -119,7 +114,7 @@ namespace UnityEngine
     {
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
-        internal sealed class InvokeEntry { internal MonoBehaviour owner; internal string method; internal double due; internal float repeat; }
+        internal sealed class InvokeEntry { internal MonoBehaviour owner; internal string method; internal double due; }
 
         internal static void StopCoroutines(MonoBehaviour mb) { foreach (var c in coroutines) if (c.owner == mb) c.Stop(); }
 
@@ -175,7 +170,7 @@ namespace UnityEngine
             {
                 if (!invokes.Contains(inv)) continue;
                 if (inv.owner == null) { invokes.Remove(inv); continue; }
-                if (inv.repeat > 0) inv.due += inv.repeat; else invokes.Remove(inv);
+                invokes.Remove(inv);
                 var m = FindMethod(inv.owner.GetType(), inv.method);
                 if (m == null) { Debug.LogError($"Trying to Invoke method: {inv.owner.GetType().Name}.{inv.method} couldn't be called."); continue; }
                 try { m.Invoke(inv.owner, null); }

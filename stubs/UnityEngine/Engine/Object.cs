@@ -8,7 +8,7 @@ using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
-    public enum FindObjectsSortMode { None, InstanceID }
+    public enum FindObjectsSortMode { None }
 
     public class Object
     {
@@ -98,8 +98,7 @@ namespace UnityEngine
         }
         public static T FindObjectOfType<T>() where T : Object => (T)FindAll(typeof(T), false).FirstOrDefault();
         public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object => FindAll(typeof(T), includeInactive).Cast<T>().ToArray();
-        public static T[] FindObjectsByType<T>(FindObjectsSortMode sortMode) where T : Object => Sort(FindObjectsOfType<T>(false), sortMode);
-        static T[] Sort<T>(T[] a, FindObjectsSortMode m) where T : Object { if (m == FindObjectsSortMode.InstanceID) Array.Sort(a, (x, y) => x.GetInstanceID().CompareTo(y.GetInstanceID())); return a; }
+        public static T[] FindObjectsByType<T>(FindObjectsSortMode sortMode) where T : Object => FindObjectsOfType<T>(false);
     }
 
     /// <summary>Deep copy of a GameObject hierarchy: components and their fields, with references into the copy remapped.</summary>

@@ -107,7 +107,6 @@ namespace UnityEngine
         {
             foreach (var item in sceneOps.ToList())
             {
-                if (!item.op.allowSceneActivation) { item.op.progressField = 0.9f; break; }
                 sceneOps.Remove(item);
                 item.run();
             }

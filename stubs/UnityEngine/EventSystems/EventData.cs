@@ -13,8 +13,6 @@ namespace UnityEngine.EventSystems
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
         public InputButton button { get; set; }
         public Vector2 position { get; set; }
-        public int clickCount { get; set; }
-        public GameObject pointerPress { get; set; }
         public Camera pressEventCamera { get; set; }
     }
 

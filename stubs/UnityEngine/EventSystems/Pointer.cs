@@ -24,7 +24,7 @@ namespace UnityEngine.EventSystems
 
         static PointerEventData Data(GameObject go, PointerEventData.InputButton button)
         {
-            return new PointerEventData(EventSystem.current) { button = button, pointerPress = go, clickCount = 1 };
+            return new PointerEventData(EventSystem.current) { button = button };
         }
 
         // Pointer down, up and click on go (left, right or middle button), as a real mouse click would deliver them.

@@ -26,7 +26,6 @@ namespace UnityEngine.Networking
         public string url { get; set; }
         public string method { get; set; } = "GET";
         public DownloadHandler downloadHandler { get; set; }
-        public bool disposeDownloadHandlerOnDispose { get; set; } = true;
 
         public static UnityWebRequest Get(string uri) { return new UnityWebRequest(uri) { downloadHandler = new DownloadHandlerBuffer() }; }
 
@@ -110,7 +109,7 @@ namespace UnityEngine.Networking
         public void Dispose()
         {
             if (!done) cancel.Cancel();
-            if (disposeDownloadHandlerOnDispose) downloadHandler?.Dispose();
+            downloadHandler?.Dispose();
         }
     }
 
