@@ -1,6 +1,7 @@
 // Host side: builds the "Lucky_Card" scene (what its Unity scene file would hold): the felt's manager
-// (Lucky_Card_BetManager; the felt itself is not in the project), the ticket desk (LuckyCardScanController) and the info page (InfoPageController, gameId lc, built by Build.InfoPage). The desk
-// part is shared with the Spin 95 scene, whose controller reads the same field names.
+// (Lucky_Card_BetManager; the felt itself is not in the project), the ticket desk (LuckyCardScanController)
+// and the info page (InfoPageController, gameId lc, built by Build.InfoPage). The desk part is shared with
+// the Spin 95 scene, whose controller reads the same field names.
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

@@ -70,12 +70,7 @@ public class Spin95LuckyTests
             Assert.StartsWith("Total Play : ", Text("Rep_txt"));
             Click("ReportDetCloseButton");
 
-            GameKit.Toggle("PrintCheck", false);
-            Assert.False(Globe.Lucky_Print_Check);
-            GameKit.Toggle("PrintCheck", true);
-            GameKit.Toggle("AutoClaimCheck", true);
-            Assert.True(Globe.Lucky_Auto_Claim);
-            GameKit.Toggle("AutoClaimCheck", false);
+            GameKit.CheckDeskToggles("", () => Globe.Lucky_Print_Check, () => Globe.Lucky_Auto_Claim);
         }
     }
 
@@ -314,12 +309,7 @@ public class Spin95LuckyTests
             Assert.Equal(start, ServerFixture.Coins(User));
             Click("ScanMsgOkButton");
 
-            GameKit.Toggle("PrintCheck", false);
-            Assert.False(Globe.Spin95_Print_Check);
-            GameKit.Toggle("PrintCheck", true);
-            GameKit.Toggle("AutoClaimCheck", true);
-            Assert.True(Globe.Spin95_Auto_Claim);
-            GameKit.Toggle("AutoClaimCheck", false);
+            GameKit.CheckDeskToggles("", () => Globe.Spin95_Print_Check, () => Globe.Spin95_Auto_Claim);
 
             RunUntil(() => GameKit.Interactable("PlayButton"), 3);
             PlayAllNumbers();

@@ -138,6 +138,17 @@ static class GameKit
         Assert.True(Pointer.Click(cell.transform.parent.Find("hit").gameObject, PointerEventData.InputButton.Left));
     }
 
+    /// <summary>The desk's print and auto-claim toggles switch the game's flags; leaves printing on, auto-claim off.</summary>
+    public static void CheckDeskToggles(string desk, Func<bool> print, Func<bool> autoClaim)
+    {
+        Toggle(desk + "PrintCheck", false);
+        Assert.False(print());
+        Toggle(desk + "PrintCheck", true);
+        Toggle(desk + "AutoClaimCheck", true);
+        Assert.True(autoClaim());
+        Toggle(desk + "AutoClaimCheck", false);
+    }
+
     public static string Today => DateTime.Now.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
 }
 
@@ -471,12 +482,7 @@ public class TripleChanceTests
             RunUntil(() => Shown("Desk/ReportDetails"), 3);
             Assert.StartsWith("Total Play : ", Text("ReportDetails/Text"));
 
-            GameKit.Toggle("Desk/PrintCheck", false);
-            Assert.False(Globe.Triple_Print_Check);
-            GameKit.Toggle("Desk/PrintCheck", true);
-            GameKit.Toggle("Desk/AutoClaimCheck", true);
-            Assert.True(Globe.Triple_Auto_Claim);
-            GameKit.Toggle("Desk/AutoClaimCheck", false);
+            GameKit.CheckDeskToggles("Desk/", () => Globe.Triple_Print_Check, () => Globe.Triple_Auto_Claim);
         }
     }
 

@@ -176,10 +176,9 @@ static partial class Server
                 u.coins = Math.Round(u.coins + amt, 2);
                 u.Purchases.Add((DateTime.Now, amt));
                 Console.WriteLine(u.name + " balance " + u.coins.ToString("F2", Inv) + (u.Session == null ? " (not logged in)" : ""));
-                if (u.Session != null && p.Length == 4)
-                    u.Session.Send(J("msg", "Admin_Coin_Add", "coin_update", amt, "session_id", u.Session.Key));
-                else if (u.Session != null)
-                    u.Session.Send(J("msg", "add_user_coins", "coins", amt, "session_id", u.Session.Key, "total_coin", u.coins));
+                if (u.Session != null)
+                    u.Session.Send(p.Length == 4 ? J("msg", "Admin_Coin_Add", "coin_update", amt, "session_id", u.Session.Key)
+                        : J("msg", "add_user_coins", "coins", amt, "session_id", u.Session.Key, "total_coin", u.coins));
             }
             else if (p[0] == "users")
                 foreach (User u in Users.Values)
