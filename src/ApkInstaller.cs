@@ -105,7 +105,7 @@ public class ApkInstaller : MonoBehaviour
         string currentVersion = Application.version;
 
 
-        UnityWebRequest request = UnityWebRequest.Get(Globe.versionCheckUrl);
+        using UnityWebRequest request = UnityWebRequest.Get(Globe.versionCheckUrl);
         yield return request.SendWebRequest();
 
         if (request.error != null)
@@ -179,7 +179,7 @@ public class ApkInstaller : MonoBehaviour
 
         var setupPath = Path.Combine(Application.temporaryCachePath, "GaldatorSuper_Update.exe");
 
-        var download = UnityWebRequest.Get(exeUrl);
+        using var download = UnityWebRequest.Get(exeUrl);
         download.downloadHandler = new DownloadHandlerFile(setupPath) { removeFileOnAbort = true };
         download.SendWebRequest();
 

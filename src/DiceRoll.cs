@@ -26,9 +26,9 @@ public class DiceRoll : MonoBehaviour
             return;
         }
 
-        int d1 = int.Parse(Dice1);
-        int d2 = int.Parse(Dice2);
-        int d3 = int.Parse(Dice3);
+        int.TryParse(Dice1, out int d1);
+        int.TryParse(Dice2, out int d2);
+        int.TryParse(Dice3, out int d3);
 
         if (!IsValid(d1) || !IsValid(d2) || !IsValid(d3))
         {

@@ -73,9 +73,9 @@ public class GameQuit : MonoBehaviour
 
         Sequence seq = DOTween.Sequence();
 
-        // Each move gets an equal share of the time: for example, a duration of 3 with 4 points
-        // gives 1 second per move.
-        float segmentTime = duration / (pathPoints.Length - 1);
+        // Each move, the first from where the target stands, gets an equal share of the time: for
+        // example, a duration of 3 with 3 points gives 1 second per move, with a pause after each but the last.
+        float segmentTime = duration / pathPoints.Length;
 
         for (int i = 0; i < pathPoints.Length - 1; i++)
         {
@@ -83,7 +83,7 @@ public class GameQuit : MonoBehaviour
                 target.transform.DOMove(pathPoints[i].position, segmentTime)
                       .SetEase(Ease.OutCubic)
             );
-
+            seq.AppendInterval(stopDuration);
         }
 
         // --- Final move ---

@@ -804,6 +804,7 @@ public class InfoPageController : MonoBehaviour
     //overflows, and jump back to the top
     private void FinishRows(float height)
     {
+        EnsureTable();
         if (TableContent == null) return;
         TableContent.sizeDelta = new Vector2(TableContent.sizeDelta.x, height);
         TableContent.anchoredPosition = Vector2.zero;

@@ -9,6 +9,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using Newtonsoft.Json;
 using TMPro;
 using UnityEngine.Networking;
 using UnityEngine;
@@ -215,9 +216,9 @@ public class LobbyManager : MonoBehaviour
         string newPassword = newPasswordInputField.text;
         string json = "{\"msg\":\"" + msg + "\",\"session_key\":\"" + sessionKey +
                                         "\",\"CONNECTIVITY_DEVICE\":\"" + device +
-                                        "\",\"old_password\":\"" + oldPassword +
-                                        "\",\"new_password\":\"" + newPassword +
-                                        "\",\"soft\":\"" + Receiver.Software + "\"}";
+                                        "\",\"old_password\":" + JsonConvert.ToString(oldPassword) +
+                                        ",\"new_password\":" + JsonConvert.ToString(newPassword) +
+                                        ",\"soft\":\"" + Receiver.Software + "\"}";
 
         SendServerMsg.SendMsg(json);
 

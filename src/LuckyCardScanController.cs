@@ -363,6 +363,7 @@ public class LuckyCardScanController : MonoBehaviour
 
         string[] parts = bets.Split(',');
         float x = 0f, y = 0f;
+        int shown = 0;
         for (int i = 0; i < parts.Length; i++)
         {
             string[] tok = parts[i].Split('~');
@@ -375,7 +376,7 @@ public class LuckyCardScanController : MonoBehaviour
                     if (int.TryParse(tok[0].Trim(), out card))
                         ClaimDetail(x, y, card, amt);
                     x += 325f;
-                    if ((i + 1) % 4 == 0) { x = 0f; y += 120f; }
+                    if (++shown % 4 == 0) { x = 0f; y += 120f; }
                 }
             }
         }

@@ -38,9 +38,8 @@ public class MouseHoverHighlight : MonoBehaviour
                 return;
             }
 
-            // The highlight is added, not multiplied: an original scale of 1 becomes 1 + 1.2 = 2.2
-            // on each axis.
-            imageTransform.localScale = originalScale + highlightScale;
+            // The highlight multiplies the original scale: 1 becomes 1.2 on each axis.
+            imageTransform.localScale = Vector3.Scale(originalScale, highlightScale);
         }
     }
 

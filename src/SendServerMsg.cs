@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Net.Sockets;
 using System.Text;
 using UnityEngine;
@@ -24,7 +25,7 @@ public class SendServerMsg : MonoBehaviour {
                 Debug.Log("Client sent his message - should be received by server");
             }
         }
-        catch (SocketException socketException) {
+        catch (Exception socketException) when (socketException is SocketException || socketException is IOException || socketException is InvalidOperationException) {
             Debug.Log("Socket exception: " + socketException);
 
         }

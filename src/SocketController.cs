@@ -34,6 +34,11 @@ public class SocketController : MonoBehaviour {
     void Start() {
         ConnectToTcpServer();
     }
+    private void OnDestroy()
+    {
+        shouldRun = false;
+        CloseConnection();
+    }
 
     /// <summary> 	
     /// Setup socket connection. 	
@@ -147,11 +152,12 @@ public class SocketController : MonoBehaviour {
         StartCoroutine(ResetSocketCoroutine());
     }
     private IEnumerator ResetSocketCoroutine() {
-        Debug.Log("stream.DataAvailable " + stream.DataAvailable);
-        Globe.socketConnection.Close();
-        Globe.socketConnection.Dispose();
-        if (clientReceiveThread != null && clientReceiveThread.IsAlive)
-            clientReceiveThread.Join();
+        Debug.Log("stream.DataAvailable " + (stream != null && stream.CanRead && stream.DataAvailable));
+        Globe.socketConnection?.Close();
+        Globe.socketConnection?.Dispose();
+        Thread reader = clientReceiveThread;
+        if (reader != null)
+            yield return new WaitWhile(() => reader.IsAlive);
         yield return new WaitForSeconds(3f);
     }
     private void Update()

@@ -109,6 +109,7 @@ public class AssetBundleLoader : MonoBehaviour
             else
             {
                 Debug.LogWarning("Download failed: " + bundleRequest.error);
+                bundleRequest.Dispose();
                 yield return new WaitForSeconds(1.5f); // Wait before retry
             }
         }

@@ -244,9 +244,12 @@ public class ComponentTests
 
         roll.DiceRollStart();
         Assert.Equal("Required Three Dice Number", msg.text);
-        roll.Dice2Number.text = "7";
-        roll.DiceRollStart();
-        Assert.Equal("Your Input Only 1 to 6", msg.text);
+        foreach (var typed in new[] { "7", "x" })
+        {
+            roll.Dice2Number.text = typed;
+            roll.DiceRollStart();
+            Assert.Equal("Your Input Only 1 to 6", msg.text);
+        }
         Player.Step(0.3f);
         Assert.Null(img.sprite);                         // nothing started
 

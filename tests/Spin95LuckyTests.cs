@@ -47,6 +47,8 @@ public class Spin95LuckyTests
             Assert.Equal(("40000005", "NOT CLAIMED"), (Text("RecAckNo"), Text("RecClaimMsg")));
             Assert.Equal(new[] { "10.0", "10.0" }, GameKit.TextsUnder("scont"));
             Assert.Equal(4, Obj("scont").GetComponentsInChildren<Image>().Length);   // rank + suit of each card
+            Assert.Equal(new[] { new Vector2(0, 0), new Vector2(325, 0) },   // the skipped 0.0 slots take no place in the row
+                Enumerable.Range(0, 2).Select(i => ((RectTransform)Obj("scont").transform.GetChild(i)).anchoredPosition));
 
             var before = GameKit.Receipts();
             Click("Reprint_mc");
@@ -113,6 +115,10 @@ public class Spin95LuckyTests
         using (Start())
         {
             EnterLucky();
+            var info = Obj("InfoController").GetComponent<InfoPageController>()   // content set in the Inspector,
+                .Set("TableContent", (RectTransform)Build.Obj("contentMain").transform);   // a first reply with no rows
+            info.SelectTab(InfoPageController.InfoTab.Result);
+            EventDispatcher.Instance.Dispatch("LC_INFO_RESULT", "{\"Result\":[]}");
             Click("InfoButton");
             Assert.True(Shown("InfoPage"));
             Click("GameHistoryTab");

@@ -95,6 +95,7 @@ namespace DG.Tweening
         public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween { t.unscaled = isIndependentUpdate; return t; }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
         public static Sequence Append(this Sequence s, Tween t) { return s.Append(t); }
+        public static Sequence AppendInterval(this Sequence s, float interval) { return s.AppendInterval(interval); }
     }
 
     public static class TweenExtensions
