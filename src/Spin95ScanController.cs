@@ -447,6 +447,7 @@ public class Spin95ScanController : MonoBehaviour
     // one reply per ticket queued by Claim All; the last settles pending down to zero
     bool AllClaimReply(string json)
     {
+        if (Time.unscaledTime - allClaimStarted >= AllClaimTimeout) allClaimPending = 0;   // a lost reply ends the batch
         if (allClaimPending <= 0) return false;
         ApplyCoinUpdate(json);
         if (--allClaimPending > 0) return true;

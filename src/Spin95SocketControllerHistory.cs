@@ -46,6 +46,9 @@ public class Spin95SocketControllerHistory : MonoBehaviour
         {
             socketConnection = new TcpClient(Globe.SocketIp, 24000);
             Byte[] bytes = new Byte[1024];
+            var frame = new StringBuilder();   // a reply may span reads, or two may share one
+            int depth = 0;
+            bool inString = false, escape = false;
 
             while (true)
             {
@@ -63,7 +66,20 @@ public class Spin95SocketControllerHistory : MonoBehaviour
                             // Convert byte array to string message. 						
                             string serverMessage = Encoding.ASCII.GetString(incommingData);
                             Debug.Log(serverMessage);
-                            Spin95TimerHistoryReceiver.jsonMessage = serverMessage;
+                            foreach (char c in serverMessage)   // hand on each whole top-level object
+                            {
+                                if (depth == 0 && c != '{') continue;
+                                frame.Append(c);
+                                if (escape) escape = false;
+                                else if (inString) { escape = c == '\\'; inString = c != '"'; }
+                                else if (c == '"') inString = true;
+                                else if (c == '{') depth++;
+                                else if (c == '}' && --depth == 0)
+                                {
+                                    Spin95TimerHistoryReceiver.jsonMessage = frame.ToString();
+                                    frame.Length = 0;
+                                }
+                            }
                         }
                     }
                 }
@@ -78,10 +94,10 @@ public class Spin95SocketControllerHistory : MonoBehaviour
 
     public void ConnectionStop()
     {
-        stream.Close(); 	
-        socketConnection.Close();
-        socketConnection.Dispose();
-        clientReceiveHistoryThread.Join();
+        stream?.Close(); 	
+        socketConnection?.Close();
+        socketConnection?.Dispose();
+        clientReceiveHistoryThread?.Join();
 
     }
    
@@ -113,7 +129,7 @@ public class Spin95SocketControllerHistory : MonoBehaviour
                 Debug.Log("Client sent his message - should be received by server");
             }
         }
-        catch (SocketException socketException)
+        catch (Exception socketException) when (socketException is SocketException || socketException is System.IO.IOException || socketException is InvalidOperationException)
         {
             Debug.Log("Socket exception: " + socketException);
 

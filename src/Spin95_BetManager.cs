@@ -369,15 +369,16 @@ public class Spin95_BetManager : MonoBehaviour {
 			return;
 		}
 
+		double refund = TotalBetAmount; // ClearAllBets(2) below hands the staged bets back first
 		double totalCombinedBetValue = OddBetBtnsForRepeat.Sum() + EvenBetBtnsRepeat.Sum();
-		if (!ValidateBet(totalCombinedBetValue, totalCombinedBetValue, null)) {
+		if (!ValidateBet(totalCombinedBetValue, totalCombinedBetValue - refund, null)) {
 			return;
 		}
 
 		for (int i = 0; i < OddBetBtnsForRepeat.Count; i++) {
 			var bet = OddBetBtnsForRepeat[i];
 			if (bet > 0) {
-				if (!ValidateBet(bet, bet, new List<Spin95_Bet> {OddBetBtns[i]})) {
+				if (!ValidateBet(bet - OddBetBtns[i].betValue, bet - refund, new List<Spin95_Bet> {OddBetBtns[i]})) {
 					return;
 				}
 			}
@@ -386,7 +387,7 @@ public class Spin95_BetManager : MonoBehaviour {
 		for (int i = 0; i < EvenBetBtnsRepeat.Count; i++) {
 			var bet = EvenBetBtnsRepeat[i];
 			if (bet > 0) {
-				if (!ValidateBet(bet, bet, new List<Spin95_Bet> {EvenBetBtns[i]})) {
+				if (!ValidateBet(bet - EvenBetBtns[i].betValue, bet - refund, new List<Spin95_Bet> {EvenBetBtns[i]})) {
 					return;
 				}
 			}

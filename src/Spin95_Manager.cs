@@ -137,7 +137,9 @@ public class Spin95_Manager : MonoBehaviour
         if (currentTime == null) return;
         if (!string.IsNullOrEmpty(currentTime.sp_95_game_id)) Globe.Spin95GameID = currentTime.sp_95_game_id;
         Globe.Spin95_Draw_Time = currentTime.sp_95_Next_draw_time;
+        if (currentTime.running_timer == Globe.Spin95_running_timer) return;   // the local countdown showed this second
         Globe.Spin95_running_timer = currentTime.running_timer;
+        StopGameTimer();   // the local countdown ticks a second after the server's
         StartGameTimer();
         ApplyTimer(currentTime.running_timer);
     }
@@ -253,8 +255,9 @@ public class Spin95_Manager : MonoBehaviour
         if (parts.Length > 2) double.TryParse(parts[2], out serverSecond);
         string gameId = Globe.Spin95GameID ?? "";
         string datetime = "", drawNo = gameId;
-        int firstSep = gameId.IndexOf('_');
         int lastSep = gameId.LastIndexOf('_');
+        int timeSep = lastSep > 0 ? gameId.LastIndexOf('_', lastSep - 1) : -1;   // the prefix may hold '_' too
+        int firstSep = timeSep > 0 ? gameId.LastIndexOf('_', timeSep - 1) : -1;
         if (firstSep >= 0 && lastSep > firstSep)       // "spin_95_<date>_<datetime>_<drawNo>"
         {
             string dt = gameId.Substring(firstSep + 1, lastSep - firstSep - 1);

@@ -221,7 +221,7 @@ public class Spin95LuckyTests
             string win = (45 * mult).ToString();
             Assert.Equal((win, win, "50"), (Text("Spin95Canvas/WinAmount"), Text("WinPanelAmount"), Text("WinPanelBet")));
             Assert.True(Shown("WinType" + mult));
-            Assert.StartsWith("SP95_", Text("Spin95Canvas/HandId"));
+            Assert.StartsWith("spin_95_", Text("Spin95Canvas/HandId"));
             RunUntil(() => Text("HistoryNo9") == no.ToString() && Text("HistorySlot9") == (mult == 1 ? "N" : mult + "X"), 3);
         }
     }
@@ -264,6 +264,7 @@ public class Spin95LuckyTests
             string receipt = GameKit.NewReceipt(before);
             Assert.True(Shown("BetAccepted"));
             Assert.Contains("SPIN 95 TIMER", receipt);
+            Assert.Matches(@"^\d{4}-\d\d-\d\d \d\d:\d\d:\d\d$", GameKit.Field(receipt, "Draw Time"));   // from the game id "spin_95_<date>_<time>_<no>"
             Assert.Equal(("50.00", "50.00"), (GameKit.Field(receipt, "7"), GameKit.Field(receipt, "TOTAL")));
             Assert.StartsWith("sp", GameKit.Field(receipt, "Barcode"));
             Assert.Equal(new[] { "N7~50" }, GameKit.Stakes(GameKit.Field(receipt, "Ticket No")));
@@ -346,9 +347,17 @@ public class Spin95LuckyTests
             Click("Number5");
             Click("PlayButton");
             string ack = GameKit.Field(GameKit.NewReceipt(before), "Ticket No");
+            for (int i = 0; i < 40; i++)   // a history reply longer than one 1024-byte read
+            {
+                Click("RepeatButton");
+                Click("PlayButton");
+                RunUntil(() => Text("TotalBet") == "0", 2);
+            }
 
             Click("HistoryButton");
             RunUntil(() => Shown("HistoryPanel") && GameKit.TextsUnder("HistoryRows").Contains(ack), 5);
+            Assert.Equal(41 * 4, GameKit.TextsUnder("HistoryRows").Count);
+            Assert.Null(Record.Exception(() => Spin95SocketControllerHistory.instance.SendMsg("{}")));   // the line is closed now: only logged
             int row = GameKit.TextsUnder("HistoryRows").IndexOf(ack);
             Assert.Equal("5", GameKit.TextsUnder("HistoryRows")[row + 1]);
             Click("HistoryCloseButton");

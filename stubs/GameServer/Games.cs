@@ -69,7 +69,7 @@ static partial class Server
             InfoHistoryReq = "GiveTripleGameDetails", InfoHistoryReply = "TripleGameDetailsFetch",
             AllClaimReq = "TripleAutoClaim", AllClaimOk = "SuccessfullyUpdatedTripleAllClaim",
             AllClaimAlready = "AlreadyUpdatedTripleAllClaim" },
-        ["sp"] = new GameDef { Id = "sp", Prefix = "SP95", Join = "add_me_in_spin_95_timer", Leave = "leave_me_from_spin_95_timer",
+        ["sp"] = new GameDef { Id = "sp", Prefix = "spin_95", Join = "add_me_in_spin_95_timer", Leave = "leave_me_from_spin_95_timer",
             Ping = "Spin95_Ping_Msg", Ack = "Spin95_Update_Timer_acknow", Current = "spin_95_current_time",
             Update = "spin_95_timer_update", Result = "spin_95_result", HistoryMsg = "spin_95_timer_history",
             BetMsg = "spin95_timer_bet", ScanReply = "Spin95ScanDetailsFetch", FetchReply = "Spin95BetDetailsFetch",
@@ -453,23 +453,17 @@ static partial class Server
                 "ticket_count", ts.Count(t => t.Status != "cancelled")));
     }
 
-    // Port 24000 `info`: the user's last COUNT Spin 95 tickets, kept under the client's 1024-byte read.
+    // Port 24000 `info`: the user's last COUNT Spin 95 tickets.
     static void HistoryInfo(Conn c, JObject o)
     {
         Users.TryGetValue(S(o, "USER_NAME"), out User u);
         int count = int.TryParse(S(o, "COUNT"), out int n) && n > 0 ? n : 10;
         var ts = u == null ? new List<Ticket>() :
             ByAck.Values.Where(t => t.User == u.name && t.Game.Id == "sp").OrderByDescending(t => t.Time).Take(count).ToList();
-        while (true)
-        {
-            JObject m = J("msg", "info_details_received", "session_key", c.Key, "game", "sp_97_ti",
-                "hand_id", ts.Select(t => t.Ack).ToList(), "total_bet", ts.Select(t => t.Total).ToList(),
-                "winning_money", ts.Select(t => Win(t)).ToList(),
-                "winning_no", ts.Select(t => t.Round.Drawn ? t.Round.Result : -1).ToList(),
-                "slot_no", ts.Select(t => t.Round.Drawn ? t.Round.Mult : 0).ToList());
-            string s = m.ToString(Newtonsoft.Json.Formatting.None);
-            if (s.Length < 1000 || ts.Count == 0) { c.Send(s); return; }
-            ts.RemoveAt(ts.Count - 1);
-        }
+        c.Send(J("msg", "info_details_received", "session_key", c.Key, "game", "sp_97_ti",
+            "hand_id", ts.Select(t => t.Ack).ToList(), "total_bet", ts.Select(t => t.Total).ToList(),
+            "winning_money", ts.Select(t => Win(t)).ToList(),
+            "winning_no", ts.Select(t => t.Round.Drawn ? t.Round.Result : -1).ToList(),
+            "slot_no", ts.Select(t => t.Round.Drawn ? t.Round.Mult : 0).ToList()).ToString(Newtonsoft.Json.Formatting.None));
     }
 }
