@@ -287,7 +287,7 @@ public class TripleChanceScanController : MonoBehaviour
 
         string send = "{\"msg\":\"barcode_scan\""
                       + ",\"agent_id\":" + Globe.Agent_ID.ToString(CultureInfo.InvariantCulture)
-                      + ",\"barcode_no\":" + JsonStr(Globe.Scan_BarCode)
+                      + ",\"barcode_no\":" + JsonStr(Globe.SD_barcode_no)
                       + ",\"session_key\":" + JsonStr(Globe.SessionKey) + "}";
         Send(send);
     }

@@ -743,10 +743,10 @@ public class TripleChance_BetManager : MonoBehaviour
                 betText.text = "";
                 totalBetAmount -= singlesBet[index];
                 totalAmount += singlesBet[index];
+                singlePlayAmount -= singlesBet[index];
                 singlesBet[index] = 0;
                 totalBetAmountText.text = totalBetAmount.ToString();
                 totalAmountText.text = totalAmount.ToString("F2");
-                singlePlayAmount = 0;
                 singleGameObjects[index].gameObject.GetComponent<EventTrigger>().enabled = false;
             }
         }
@@ -1695,7 +1695,7 @@ public class TripleChance_BetManager : MonoBehaviour
                     Transform tripleBetDetails = tripleBetObjects[tripleBetIndex].tripleGameObjects[increaseIndexValue].transform.GetChild(2).transform;
                     TextMeshProUGUI whiteDottedTripleUp = tripleBetDetails.GetChild(1).GetComponent<TextMeshProUGUI>();
                     TextMeshProUGUI yellowDottedTripleDown = tripleBetDetails.GetChild(2).GetComponent<TextMeshProUGUI>();
-                    whiteDottedTripleUp.text = "Play: " + tripleBet[tripleBetIndex].tripleBetList[increaseIndexValue];
+                    whiteDottedTripleUp.text = "Play: ";
                     yellowDottedTripleDown.text = "";
                     tripleBetObjects[tripleBetIndex].tripleGameObjects[increaseIndexValue].gameObject.GetComponent<EventTrigger>().enabled = false;
                     currentTotalAmount -= tripleBet[tripleBetIndex].tripleBetList[increaseIndexValue];
@@ -2371,7 +2371,7 @@ public class TripleChance_BetManager : MonoBehaviour
         {
             int randomNumber = random.Next(min, max + 1);
 
-            while (Array.Exists(result, element => element == randomNumber))
+            while (Array.IndexOf(result, randomNumber, 0, i) >= 0)
             {
                 randomNumber = random.Next(min, max + 1);
             }
@@ -2386,6 +2386,8 @@ public class TripleChance_BetManager : MonoBehaviour
     public void DoubleRandomNumberClick(int number)
     {
         Debug.Log("Number --->" + number);
+        if (!isUserAlreadyBet)
+            return;
         if (currentCoinValue < doubleBetMin)
         {
             MinBetText.text = "Minimum Bet is " + doubleBetMin;
@@ -2481,6 +2483,8 @@ public class TripleChance_BetManager : MonoBehaviour
     }
     public void TripleeRandomNumberClick(int number)
     {
+        if (!isUserAlreadyBet)
+            return;
         if (currentCoinValue < TripleBetMin)
         {
             MinBetText.text = "Minimum Bet is " + TripleBetMin;
@@ -3484,20 +3488,20 @@ public class TripleChance_BetManager : MonoBehaviour
                     print("singleBetWinAmountText ----> " + tempWin);
                 }
             }
-            if (doubleBetDetails.ContainsKey(doubleBetWinnerIndex.ToString()))
+            if (doubleBetDetails.ContainsKey(doubleBetWinnerIndex.ToString("D2")))
             {
-                if (doubleBetDetails[doubleBetWinnerIndex.ToString()] != 0)
+                if (doubleBetDetails[doubleBetWinnerIndex.ToString("D2")] != 0)
                 {
-                    int tempWin = doubleBetDetails[doubleBetWinnerIndex.ToString()] * 90;
+                    int tempWin = doubleBetDetails[doubleBetWinnerIndex.ToString("D2")] * 90;
                     doubleBetWinAmountText.text = tempWin.ToString();
                     doubleWinAmountText.text = tempWin.ToString();
                 }
             }
-            if (tripleBetDetails.ContainsKey(winningNumber.ToString()))
+            if (tripleBetDetails.ContainsKey(winningNumber.ToString("D3")))
             {
-                if (tripleBetDetails[winningNumber.ToString()] != 0)
+                if (tripleBetDetails[winningNumber.ToString("D3")] != 0)
                 {
-                    int tempWin = tripleBetDetails[winningNumber.ToString()] * 900;
+                    int tempWin = tripleBetDetails[winningNumber.ToString("D3")] * 900;
                     tripleBetWinAmountText.text = tempWin.ToString();
                     tripleWinAmountText.text = tempWin.ToString();
                 }

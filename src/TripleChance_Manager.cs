@@ -149,6 +149,7 @@ public class TripleChance_Manager : MonoBehaviour
         EventDispatcher.Instance.Subscribe<string>("TRIPLE_CHANCE_RESULT", StartResultAnimation);
         EventDispatcher.Instance.Subscribe<string>("TR_TIMER_UPDATE", OnTimerUpdateData);
         EventDispatcher.Instance.Subscribe<string>("TR_BET_TIME_REACHED", OnBetTimeReached);
+        if (pingRoutine == null) pingRoutine = StartCoroutine(PingLoop());   // resumes the keep-alive after a disable
     }
 
     /// <summary>
@@ -780,7 +781,7 @@ public class TripleChance_Manager : MonoBehaviour
             spinSingleWheel2.AngleSet(cValue1);
             spinSingleWheel3.AngleSet(cValue2);
 
-            isHistoryAngle = false;
+            isHistoryAngle = true;
         }
     }
 

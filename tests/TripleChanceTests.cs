@@ -306,6 +306,11 @@ public class TripleChanceTests
             Click("RepeatButton");
             Assert.Equal(("240", "20"), (Text("Header/TotalBet"), Text("DoubleGrid/07/Bet")));
             Click("ClearButton");
+
+            Click("Chips/10");                                    // 99 random doubles: 00 may be among them
+            for (int i = 0; i < 5 && Text("DoubleGrid/00/Bet") != "10"; i++) Click("DoubleRandom99");
+            Assert.Equal(("10", "990"), (Text("DoubleGrid/00/Bet"), Text("Header/TotalBet")));
+            Click("ClearButton");
             Assert.Equal(("", Coins), (Text("Header/TotalBet"), Balance));
         }
     }
@@ -370,6 +375,8 @@ public class TripleChanceTests
             }
             finally { GameKit.SetCoins(User, coins); }
             Click("CloseError");
+            Click("DoubleRandom5");                               // locked after the rejection: a random pick adds nothing
+            Assert.Equal("20", Text("Header/TotalBet"));
 
             // Betting time over at the server (no timer update yet): refused, the felt cleared, balance from the reply.
             // (The rejected bet left the felt locked until the phase changes: a new round's opening.)
@@ -474,6 +481,9 @@ public class TripleChanceTests
             Click("Desk/ClaimButton");
             RunUntil(() => Shown("Desk/TicketPanel") && Text("RecClaimMsg") == "Successfully_Claim", 3);
             Assert.Equal(("90", start - 10, Coins), (Text("RecWinAmt"), ServerFixture.Coins(User), Balance));
+            Click("ClaimTicket");                                 // the ticket shown, not the one scanned before
+            RunUntil(() => Text("RecClaimMsg") == "Already_claimed", 3);
+            Assert.Equal(won, Text("RecAckNo"));
 
             Click("ReportButton");
             Type("ReportFrom", GameKit.Today);
