@@ -111,9 +111,9 @@ public class LobbyTests
         Assert.Equal("Password & conform password need to be same", Msg());
         Submit("9999", "1111", "1111");
         RunUntil(() => Msg() == "Old Password Wrong", 3);
-        Submit("0000", "1\"1\\1", "1\"1\\1");                   // a quote and a backslash go through as typed
+        Submit("0000", "1\"1\\1", "1\"1\\1");                // a quote and a backslash go through as typed
         RunUntil(() => Msg() == "Password update success", 3);
-        Submit("1\"1\\1", "0000", "0000");                      // put it back
+        Submit("1\"1\\1", "0000", "0000");                   // put it back
         RunUntil(() => Msg() == "Password update success", 3);
     }
 

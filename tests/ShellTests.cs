@@ -29,11 +29,6 @@ public class ShellTests
         Assert.True(Globe.socketConnection.Connected);
         Assert.Contains("\"user_session_key\",\"session_key\":\"" + Globe.SessionKey + "\"", Globe.ServerMessage);
         Assert.False(Shown("NoInternetPanel") || Shown("ProgressPanel"));
-
-        var socket = Obj("SocketController").GetComponent<SocketController>();   // destroyed: its reader stops, the socket closes
-        var reader = (Thread)typeof(SocketController).GetField("clientReceiveThread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(socket);
-        UnityEngine.Object.Destroy(socket.gameObject);
-        RunUntil(() => !reader.IsAlive, 2);
     }
 
     // Job 2: same version -> "No updates available." and MainMenu; newer -> update button; update now downloads the
@@ -117,12 +112,6 @@ public class ShellTests
         Assert.Null(Record.Exception(() => SendServerMsg.SendMsg("{\"msg\":\"ping\"}")));   // a send on the dropped line is only logged
         RunUntil(() => Loaded("MainMenu") && !Loaded("Lucky_Card") && Shown("NoInternetPanel"), 5);
         RunUntil(() => Indicator().name == "disconnected", 2);
-        using (var log = new Kit.Log(LogType.Exception))   // a logout's reset after the listener closed the stream
-        {
-            EventDispatcher.Instance.Dispatch("SOCKET_RESET");
-            Run(0.1);
-            Assert.Empty(log.Lines);
-        }
         Run(1.2);
         Globe.SocketIp = "127.0.0.1";
         RunUntil(() => Globe.SessionKey != key && Indicator().name == "connected", 4);

@@ -115,8 +115,9 @@ public class Spin95LuckyTests
         using (Start())
         {
             EnterLucky();
-            var info = Obj("InfoController").GetComponent<InfoPageController>()   // content set in the Inspector,
-                .Set("TableContent", (RectTransform)Build.Obj("contentMain").transform);   // a first reply with no rows
+            // The table's content set in the Inspector, and a first reply with no rows.
+            var info = Obj("InfoController").GetComponent<InfoPageController>()
+                .Set("TableContent", (RectTransform)Build.Obj("contentMain").transform);
             info.SelectTab(InfoPageController.InfoTab.Result);
             EventDispatcher.Instance.Dispatch("LC_INFO_RESULT", "{\"Result\":[]}");
             Click("InfoButton");

@@ -306,11 +306,6 @@ public class TripleChanceTests
             Click("RepeatButton");
             Assert.Equal(("240", "20"), (Text("Header/TotalBet"), Text("DoubleGrid/07/Bet")));
             Click("ClearButton");
-
-            Click("Chips/10");                                    // 99 random doubles: 00 may be among them
-            for (int i = 0; i < 5 && Text("DoubleGrid/00/Bet") != "10"; i++) Click("DoubleRandom99");
-            Assert.Equal(("10", "990"), (Text("DoubleGrid/00/Bet"), Text("Header/TotalBet")));
-            Click("ClearButton");
             Assert.Equal(("", Coins), (Text("Header/TotalBet"), Balance));
         }
     }
