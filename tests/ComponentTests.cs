@@ -1,4 +1,4 @@
-// Jobs 28 and 29: the components, called directly the way the scenes that use them call them.
+// The components, called directly the way the scenes that use them call them.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -55,9 +55,9 @@ public class FrameProbe : MonoBehaviour
 
 public class ComponentTests
 {
-    // Job 28: channels raise to their subscribers; listeners reload their channel from Resources/Events and relay.
+    // Channels raise to their subscribers; listeners reload their channel from Resources/Events and relay.
     [Fact]
-    public void Job28_EventChannelsAndListeners()
+    public void EventChannelsAndListeners()
     {
         Player.Reset();
         var v = ScriptableObject.CreateInstance<VoidEventChannelSO>();
@@ -101,9 +101,9 @@ public class ComponentTests
         Assert.Contains(log.Lines, l => l.Contains("'Missing' not found in Resources/Events"));
     }
 
-    // Job 29: HighlightNumbers (every highlight/normal pair, OverAllNormal) and HoverTesting.
+    // HighlightNumbers (every highlight/normal pair, OverAllNormal) and HoverTesting.
     [Fact]
-    public void Job29_HighlightNumbersAndHover()
+    public void HighlightNumbersAndHover()
     {
         Player.Reset();
         Color off = new Color(1, 1, 1, 0), on = Color.white;
@@ -148,9 +148,9 @@ public class ComponentTests
         Assert.True(nums[4].sprite == norm[4] && nums[4].color == off);
     }
 
-    // Job 29: WinAmountBox.AmountCounter counts up over frames with the count sound, then the end sound and trigger.
+    // WinAmountBox.AmountCounter counts up over frames with the count sound, then the end sound and trigger.
     [Fact]
-    public void Job29_WinAmountCountsUp()
+    public void WinAmountCountsUp()
     {
         Player.Reset();
         var box = Build.Obj("box", null, false);
@@ -177,9 +177,9 @@ public class ComponentTests
         Assert.True(w.AmountEnd.isPlaying && anim.GetBool("winRun"));
     }
 
-    // Job 29: SpinWheel.RotateWheel spins five turns to the result's slot and shows its number; AngleSet snaps.
+    // SpinWheel.RotateWheel spins five turns to the result's slot and shows its number; AngleSet snaps.
     [Fact]
-    public void Job29_SpinWheelRotateAndAngleSet()
+    public void SpinWheelRotateAndAngleSet()
     {
         Player.Reset();
         var numbers = Enumerable.Range(0, 10).Select(i => Build.Obj("n" + i, null, false)).ToList();
@@ -205,9 +205,9 @@ public class ComponentTests
         Assert.Equal(77f, wheel.transform.eulerAngles.z, 2);
     }
 
-    // Job 29: BallRotate turns 2 degrees a frame and pulls the ball in over 3 s; Square.OnCurrentDrag follows the mouse.
+    // BallRotate turns 2 degrees a frame and pulls the ball in over 3 s; Square.OnCurrentDrag follows the mouse.
     [Fact]
-    public void Job29_BallRotateAndSquareDrag()
+    public void BallRotateAndSquareDrag()
     {
         Player.Reset();
         BallRotate.timer = 0;
@@ -226,9 +226,9 @@ public class ComponentTests
         Assert.Equal(new Vector3(120, 340, 0), sq.transform.position);
     }
 
-    // Job 29: DiceRoll.DiceRollStart checks the three inputs, then each die animates (Play), moves (MoveNext) and stops on the typed face.
+    // DiceRoll.DiceRollStart checks the three inputs, then each die animates (Play), moves (MoveNext) and stops on the typed face.
     [Fact]
-    public void Job29_DiceRollAndSpriteAnimation()
+    public void DiceRollAndSpriteAnimation()
     {
         Player.Reset();
         var frames = Build.Sprites("s", 3); var faces = Build.Sprites("s", 6);
@@ -267,9 +267,9 @@ public class ComponentTests
         Assert.Same(faces[1], img.sprite);
     }
 
-    // Job 29: ChangeObject swaps two objects in place; NotificationManager and Spin95_AutoHide hide after their delay.
+    // ChangeObject swaps two objects in place; NotificationManager and Spin95_AutoHide hide after their delay.
     [Fact]
-    public void Job29_ChangeObjectAndAutoHide()
+    public void ChangeObjectAndAutoHide()
     {
         Player.Reset();
         var a = Build.Obj("a"); a.transform.position = new Vector3(10, 20, 0);
@@ -297,9 +297,9 @@ public class ComponentTests
         Assert.False(note.gameObject.activeSelf);
     }
 
-    // Job 29: UIButtonThreshold, EventSystemAutoKiller, BarcodeInputFocus.
+    // UIButtonThreshold, EventSystemAutoKiller, BarcodeInputFocus.
     [Fact]
-    public void Job29_ButtonThresholdEventSystemKillerAndInputFocus()
+    public void ButtonThresholdEventSystemKillerAndInputFocus()
     {
         Player.Reset();
         Image[] buttons = Kit.Images(2), group = Kit.Images(1);
@@ -330,10 +330,10 @@ public class ComponentTests
         Assert.True(field.isFocused);
     }
 
-    // Job 29: MultiKeyDictionary, example (log lines each frame), arraypush.imageRead.
+    // MultiKeyDictionary, example (log lines each frame), arraypush.imageRead.
     // (BarcodeAutoScanner and DatePicker: OwnClassTests, with their rules.)
     [Fact]
-    public void Job29_DictionaryExampleAndImageRead()
+    public void DictionaryExampleAndImageRead()
     {
         Player.Reset();
         var d = new MultiKeyDictionary<string, int, double>();

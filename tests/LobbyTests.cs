@@ -1,4 +1,4 @@
-// Jobs 10-15: the lobby, through the host's scenes against the game server stand-in; then EligibleGame's packing.
+// The lobby, through the host's scenes against the game server stand-in; then EligibleGame's packing.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -14,9 +14,9 @@ public class LobbyTests
     static Vector2 Pos(string slot) => Obj(slot).GetComponent<RectTransform>().anchoredPosition;
     static double Balance() => double.Parse(Text("Lobby/Balance"), CultureInfo.InvariantCulture);
 
-    // Job 10: name, balance, version; only the allowed games, packed; welcome voice once; the announcement.
+    // Name, balance, version; only the allowed games, packed; welcome voice once; the announcement.
     [Fact]
-    public void Job10_LobbyShowsUserAndGames()
+    public void LobbyShowsUserAndGames()
     {
         using var _ = Start();
         Login("agent2", "5678");
@@ -40,9 +40,9 @@ public class LobbyTests
         Assert.False(Shown("WelcomeVoice"));
     }
 
-    // Job 11: selecting a game unloads the lobby and loads the game's scene.
+    // Selecting a game unloads the lobby and loads the game's scene.
     [Fact]
-    public void Job11_SelectGameLoadsIt()
+    public void SelectGameLoadsIt()
     {
         using var _ = Start();
         Login("agent1", "1234");
@@ -54,11 +54,11 @@ public class LobbyTests
         Assert.True(MainController.Instance.loadedBundles.ContainsKey("TripleChance"));
     }
 
-    // Job 12: a pushed top-up (add_user_coins) and an Admin_Coin_Add raise the shown and stored balance; another
+    // A pushed top-up (add_user_coins) and an Admin_Coin_Add raise the shown and stored balance; another
     // session's top-up and an empty coin_update change nothing. In a game, top-ups pushed before its timer is
     // under 90 wait for it, and add up.
     [Fact]
-    public void Job12_PushedCoinsRaiseBalance()
+    public void PushedCoinsRaiseBalance()
     {
         using var _ = Start();
         using var rounds = GameKit.RealRounds();
@@ -90,9 +90,9 @@ public class LobbyTests
         finally { ServerFixture.Command("coins agent1 -785.5"); }
     }
 
-    // Job 13: change password: validation messages, then the server's "Old Password Wrong" / "Password update success".
+    // Change password: validation messages, then the server's "Old Password Wrong" / "Password update success".
     [Fact]
-    public void Job13_ChangePassword()
+    public void ChangePassword()
     {
         using var _ = Start();
         Login("agent3", "0000");
@@ -117,9 +117,9 @@ public class LobbyTests
         RunUntil(() => Msg() == "Password update success", 3);
     }
 
-    // Job 14: logout sends logout_me, unloads the lobby, resets the socket and goes back to MainMenu; the user can log in again.
+    // Logout sends logout_me, unloads the lobby, resets the socket and goes back to MainMenu; the user can log in again.
     [Fact]
-    public void Job14_Logout()
+    public void Logout()
     {
         using var _ = Start();
         Login("agent2", "5678");
@@ -134,9 +134,9 @@ public class LobbyTests
         Login("agent2", "5678");
     }
 
-    // Job 15: the agent report opens with today's dates, shows the reply's six totals; a picked start date is sent.
+    // The agent report opens with today's dates, shows the reply's six totals; a picked start date is sent.
     [Fact]
-    public void Job15_AgentReport()
+    public void AgentReport()
     {
         using var _ = Start();
         Login("agent1", "1234");

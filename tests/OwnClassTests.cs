@@ -1,5 +1,5 @@
-// The rules the fault-prone jobs rest on: the scanner (jobs 19, 22, 26, 29), the date picker (15, 29) and the
-// project's own classes (EventDispatcher 1, Criptography 5).
+// The rules the fault-prone parts rest on: the scanner (the three ticket desks), the date picker (the agent report)
+// and the project's own classes (EventDispatcher, Criptography).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -12,9 +12,9 @@ using Xunit;
 
 public class OwnClassTests
 {
-    // Jobs 19/22/26/29: BarcodeAutoScanner, ticked each frame as the scan controllers do.
+    // BarcodeAutoScanner, ticked each frame as the scan controllers do.
     [Fact]
-    public void Job29_BarcodeAutoScanner()
+    public void BarcodeAutoScannerBursts()
     {
         Player.Reset();
         var es = Build.Obj("ES").AddComponent<EventSystem>();
@@ -53,9 +53,9 @@ public class OwnClassTests
         Assert.Equal("sp00099999", sent.Last());
     }
 
-    // Jobs 15/29: DatePicker picks a day up to today; a future day is refused; months wrap over years.
+    // DatePicker picks a day up to today; a future day is refused; months wrap over years.
     [Fact]
-    public void Job29_DatePicker()
+    public void DatePickerPicksUpToToday()
     {
         Player.Reset();
         var picker = Kit.Make<DatePicker>("picker");
@@ -90,7 +90,7 @@ public class OwnClassTests
         Assert.Equal(today.ToString("yyyy-MM-dd"), picker.SelectedDate);
     }
 
-    // Job 1: EventDispatcher: handlers that unsubscribe during a dispatch; a handler removed by an earlier one is
+    // EventDispatcher: handlers that unsubscribe during a dispatch; a handler removed by an earlier one is
     // not called; a dispatch calls only the handlers of its shape.
     [Fact]
     public void EventDispatcherRobustDispatch()
@@ -116,7 +116,7 @@ public class OwnClassTests
         Assert.Equal(new[] { "arg x" }, calls);
     }
 
-    // Job 5: Criptography.Decrypt gives null for what is not an encrypted message (the round trip is Job05).
+    // Criptography.Decrypt gives null for what is not an encrypted message (the round trip is WebGLTransport).
     [Fact]
     public void CriptographyRefusesPlainText()
     {

@@ -1,4 +1,4 @@
-// Jobs 1-9: the start, update check, bundles, connection upkeep, WebGL transport, exit, window, panels and login,
+// The start, update check, bundles, connection upkeep, WebGL transport, exit, window, panels and login,
 // through the host's scenes against the game server stand-in; then the socket framing and Receiver routing rules.
 using System;
 using System.IO;
@@ -18,9 +18,9 @@ using static Host;
 
 public class ShellTests
 {
-    // Job 1: Main's parts come up and stay across loads; the socket connects and the first message is routed.
+    // Main's parts come up and stay across loads; the socket connects and the first message is routed.
     [Fact]
-    public void Job01_StartConnectsAndKeepsMain()
+    public void StartConnectsAndKeepsMain()
     {
         using var _ = Start();
         Assert.NotNull(MainController.Instance);
@@ -31,10 +31,10 @@ public class ShellTests
         Assert.False(Shown("NoInternetPanel") || Shown("ProgressPanel"));
     }
 
-    // Job 2: same version -> "No updates available." and MainMenu; newer -> update button; update now downloads the
+    // Same version -> "No updates available." and MainMenu; newer -> update button; update now downloads the
     // installer and, when it cannot be started, shows the toast.
     [Fact]
-    public void Job02_UpdateCheck()
+    public void UpdateCheck()
     {
         using (Start())
         {
@@ -70,10 +70,10 @@ public class ShellTests
         }
     }
 
-    // Job 3: a game in the manifest loads through the loader (shared assets first, cached); a bundle that cannot be
+    // A game in the manifest loads through the loader (shared assets first, cached); a bundle that cannot be
     // fetched is retried, then BundleLoadFailed shows the popup and goes back to the scene that was left.
     [Fact]
-    public void Job03_GameBundles()
+    public void GameBundles()
     {
         using var _ = Start();
         var mc = MainController.Instance;
@@ -94,10 +94,10 @@ public class ShellTests
         Assert.False(Shown("ProgressPanel") || mc.loadedBundles.ContainsKey("Spin_95_Timer"));
     }
 
-    // Job 4: a drop while a game is open -> MainMenu and the no-internet panel, reconnect every second, indicator
+    // A drop while a game is open -> MainMenu and the no-internet panel, reconnect every second, indicator
     // follows; InternetChecker shows / hides the panel, "reconnect" re-checks.
     [Fact]
-    public void Job04_ConnectionUpkeep()
+    public void ConnectionUpkeep()
     {
         using var _ = Start();
         Sprite Indicator() => Obj("ConnectionIndicator").GetComponent<Image>().sprite;
@@ -128,9 +128,9 @@ public class ShellTests
         Assert.True(Loaded("MainMenu"));
     }
 
-    // Job 5: the WebGL transport receives the server's encrypted first message; Receiver routes the decrypted JSON.
+    // The WebGL transport receives the server's encrypted first message; Receiver routes the decrypted JSON.
     [Fact]
-    public void Job05_WebGLTransport()
+    public void WebGLTransport()
     {
         using var _ = Start(waitMenu: false, webgl: true);
         RunUntil(() => Globe.SessionKey != "", 10);
@@ -139,9 +139,9 @@ public class ShellTests
         RunUntil(() => Loaded("MainMenu"));
     }
 
-    // Job 6: Escape opens the exit dialog and the quit panel (its path tween); No hides; quit and Yes send logout_me and quit.
+    // Escape opens the exit dialog and the quit panel (its path tween); No hides; quit and Yes send logout_me and quit.
     [Fact]
-    public void Job06_ExitAndQuit()
+    public void ExitAndQuit()
     {
         using (Start())
         {
@@ -169,9 +169,9 @@ public class ShellTests
         }
     }
 
-    // Job 7: the lobby's full-screen button toggles full screen; minimize does nothing off Windows.
+    // The lobby's full-screen button toggles full screen; minimize does nothing off Windows.
     [Fact]
-    public void Job07_Window()
+    public void Window()
     {
         using var _ = Start(waitMenu: false);
         MainController.Instance.LoadScene("Lobby", LoadSceneMode.Additive);
@@ -185,9 +185,9 @@ public class ShellTests
         Assert.Equal(full, Screen.fullScreen);
     }
 
-    // Job 8: the progress panel shows its value and resets on hide; the loading panel shows and hides.
+    // The progress panel shows its value and resets on hide; the loading panel shows and hides.
     [Fact]
-    public void Job08_ProgressAndLoadingPanels()
+    public void ProgressAndLoadingPanels()
     {
         using var _ = Start(waitMenu: false);
         RunUntil(() => UIController.Instance != null && Loaded("Main"));
@@ -207,9 +207,9 @@ public class ShellTests
         Assert.False(Shown("LoadingPanel"));
     }
 
-    // Job 9: empty fields, the three refusals, version_wrong, then Enter logs in: user data stored and the lobby loads.
+    // Empty fields, the three refusals, version_wrong, then Enter logs in: user data stored and the lobby loads.
     [Fact]
-    public void Job09_Login()
+    public void LoginRefusalsThenEnter()
     {
         using var _ = Start();
         string Msg() => Text("Login/Message");

@@ -1,4 +1,4 @@
-// Jobs 22-23 (Lucky Card) and 24-27 (Spin 95), and the claim replies: the host's scenes against the game server stand-in.
+// Lucky Card and Spin 95, and the claim replies: the host's scenes against the game server stand-in.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -29,10 +29,10 @@ public class Spin95LuckyTests
         RunUntil(() => Shown("Scan_Msg") && Message == expected, 3);
     }
 
-    // Job 22: the desk: F8 scan of a ticket shows its cards, reprint prints, a drawn ticket can't be cancelled,
+    // The desk: F8 scan of a ticket shows its cards, reprint prints, a drawn ticket can't be cancelled,
     // claim updates the coins, report, toggles.
     [Fact]
-    public void Job22_Lucky_TicketDesk()
+    public void Lucky_TicketDesk()
     {
         using (Start())
         {
@@ -78,7 +78,7 @@ public class Spin95LuckyTests
 
     // Rules: the claim replies, from the seeded tickets: won (coins added), no win, already claimed, cancelled;
     // by ACK No. and by barcode; and the mistakes: nothing typed, an unknown ACK No., an unknown or foreign barcode.
-    // (Not drawn yet, lc4000000005, is gone after the fixture's first 12-second round: Job26_Spin95_TicketDesk covers that reply.)
+    // (Not drawn yet, lc4000000005, is gone after the fixture's first 12-second round: Spin95_TicketDesk covers that reply.)
     [Fact]
     public void Rules_Lucky_ClaimReplies()
     {
@@ -107,10 +107,10 @@ public class Spin95LuckyTests
         }
     }
 
-    // Job 23: the info page (gameId lc): history rows with claim state and drawn cards, a row's details, reprint,
+    // The info page (gameId lc): history rows with claim state and drawn cards, a row's details, reprint,
     // claim and cancel replies, results with card art, report and its print.
     [Fact]
-    public void Job23_Lucky_InfoPage()
+    public void Lucky_InfoPage()
     {
         using (Start())
         {
@@ -191,10 +191,10 @@ public class Spin95LuckyTests
         return GameKit.NewReceipt(before);
     }
 
-    // Job 24: joining between rounds waits locked; the history strip; a timer update opens betting; the result
+    // Joining between rounds waits locked; the history strip; a timer update opens betting; the result
     // spins the wheel, then shows the win, its panel and type badge and refreshes the strip.
     [Fact]
-    public void Job24_Spin95_RoundResult()
+    public void Spin95_RoundResult()
     {
         using (Start())
         using (GameKit.RealRounds())
@@ -227,10 +227,10 @@ public class Spin95LuckyTests
         }
     }
 
-    // Job 25: the board: a number, ODD, EVEN, double, delete mode, right-click remove, the low-coin check, clear;
+    // The board: a number, ODD, EVEN, double, delete mode, right-click remove, the low-coin check, clear;
     // PLAY sends the stakes, prints the accepted ticket and debits the balance; repeat restores them.
     [Fact]
-    public void Job25_Spin95_Board()
+    public void Spin95_Board()
     {
         using (Start())
         using (GameKit.RealRounds())
@@ -278,10 +278,10 @@ public class Spin95LuckyTests
         }
     }
 
-    // Job 26: the desk: scan a printed ticket, reprint prints, claim before the draw, cancel refunds; claim all
+    // The desk: scan a printed ticket, reprint prints, claim before the draw, cancel refunds; claim all
     // claims each drawn win; toggles; mistakes: nothing typed, a foreign barcode.
     [Fact]
-    public void Job26_Spin95_TicketDesk()
+    public void Spin95_TicketDesk()
     {
         using (Start())
         using (GameKit.RealRounds())
@@ -334,10 +334,10 @@ public class Spin95LuckyTests
         }
     }
 
-    // Job 27: the history panel over the second socket (port 24000) lists the played ticket; the info page
+    // The history panel over the second socket (port 24000) lists the played ticket; the info page
     // (gameId sp) lists it unclaimed; leave to the lobby and back, log out.
     [Fact]
-    public void Job27_Spin95_HistoryInfoLeaveLogout()
+    public void Spin95_HistoryInfoLeaveLogout()
     {
         using (Start())
         using (GameKit.RealRounds())

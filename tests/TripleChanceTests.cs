@@ -1,4 +1,4 @@
-// Jobs 16-21 (Triple Chance) and the rules they rest on: the host's TripleChance scene against the game server stand-in.
+// Triple Chance and the rules they rest on: the host's TripleChance scene against the game server stand-in.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -186,10 +186,10 @@ public class TripleChanceTests
         return GameKit.NewReceipt(before);
     }
 
-    // Job 16: the join reply sets the limits, the history strip and the wheels' pose; timer updates set
+    // The join reply sets the limits, the history strip and the wheels' pose; timer updates set
     // countdown and phase (betting at 60, waiting at 96), and each is acknowledged.
     [Fact]
-    public void Job16_Round()
+    public void Round()
     {
         using (Start())
         using (GameKit.RealRounds())
@@ -257,10 +257,10 @@ public class TripleChanceTests
         }
     }
 
-    // Job 17: chips on a single, a double, a triple and a double row, double-up, remove; PLAY sends the stakes,
+    // Chips on a single, a double, a triple and a double row, double-up, remove; PLAY sends the stakes,
     // the accepted ticket is printed and the balance debited; repeat restores the sent set.
     [Fact]
-    public void Job17_Betting()
+    public void Betting()
     {
         using (Start())
         using (GameKit.RealRounds())
@@ -388,10 +388,10 @@ public class TripleChanceTests
         }
     }
 
-    // Job 18: the result spins the wheels to the drawn number, reveals it, marks the winning cell, shows the win
+    // The result spins the wheels to the drawn number, reveals it, marks the winning cell, shows the win
     // and its panel and refreshes the history strip.
     [Fact]
-    public void Job18_Result()
+    public void Result()
     {
         using (Start())
         using (GameKit.RealRounds())
@@ -413,10 +413,10 @@ public class TripleChanceTests
         }
     }
 
-    // Job 19: the ticket desk: scan a printed ticket (F8 panel, then the scanner wedge), reprint prints, claim before
+    // The ticket desk: scan a printed ticket (F8 panel, then the scanner wedge), reprint prints, claim before
     // the draw, cancel refunds, claim a drawn ticket by ACK No., report, toggles; mistakes get their messages.
     [Fact]
-    public void Job19_TicketDesk()
+    public void TicketDesk()
     {
         using (Start())
         using (GameKit.RealRounds())
@@ -491,10 +491,10 @@ public class TripleChanceTests
         }
     }
 
-    // Job 20: the info page (gameId tr): unclaimed and history rows, row details / reprint / cancel, results,
+    // The info page (gameId tr): unclaimed and history rows, row details / reprint / cancel, results,
     // claim all, the report and its print (only after viewing it).
     [Fact]
-    public void Job20_InfoPage()
+    public void InfoPage()
     {
         using (Start())
         using (GameKit.RealRounds())
@@ -546,9 +546,9 @@ public class TripleChanceTests
         }
     }
 
-    // Job 21: bet mode buttons and chip hover; leave (with its No) to the lobby, back in, and log out.
+    // Bet mode buttons and chip hover; leave (with its No) to the lobby, back in, and log out.
     [Fact]
-    public void Job21_ModesLeaveLogout()
+    public void ModesLeaveLogout()
     {
         using (Start())
         using (GameKit.RealRounds())
