@@ -286,7 +286,7 @@ public class TripleChance_BetManager : MonoBehaviour
             {
                 Globe.userCoins = System.Math.Round(newCoin, 2);
                 totalAmount = Globe.userCoins;
-                if ((UnityEngine.Object)totalAmountText != (UnityEngine.Object)null)
+                if (totalAmountText != null)
                     totalAmountText.text = totalAmount.ToString("F2");
             }
         }
@@ -303,7 +303,7 @@ public class TripleChance_BetManager : MonoBehaviour
         // Bet accepted -> now clear the felt.
         AutoClearBet();
         int sec = Globe.Triple_running_timer;
-        isUserAlreadyBet = (sec >= 11 && sec <= 89) ? true : false;
+        isUserAlreadyBet = sec >= 11 && sec <= 89;
     }
 
     void CaptureBetsForPrint()
@@ -422,7 +422,7 @@ public class TripleChance_BetManager : MonoBehaviour
             totalAmount = TotalCoin;
             Debug.Log("Total Amount ------> " + TotalCoin.ToString());
             Debug.Log("totalAmount ------> " + totalAmount.ToString());
-            Receiver.UserAddCoinMsg = false;;
+            Receiver.UserAddCoinMsg = false;
         }
     }
     public void SetCoinValue(int amount)
@@ -518,7 +518,7 @@ public class TripleChance_BetManager : MonoBehaviour
     }
     Sprite TripleNormalSprite(int n)
     {
-        if (Convert.ToInt32((((n % 100) / 10)) + (n % 10)) % 2 != 0)
+        if (((n % 100) / 10 + n % 10) % 2 != 0)
             return buttonNormalSprite2;
         return buttonNormalSprite1;
     }
@@ -628,8 +628,7 @@ public class TripleChance_BetManager : MonoBehaviour
                 if ((j + k) % 2 == 0)
                 {
                     GameObject tempSingleDubleGrid = Instantiate(gridPrefabBox1, doubleBetParent);
-                    int tnum = (j) * 10;
-                    tnum = tnum + (k);
+                    int tnum = j * 10 + k;
                     tempSingleDubleGrid.name = tnum.ToString("D2");
                     tempSingleDubleGrid.transform.GetChild(0).GetComponent<TextMeshProUGUI>().text = tnum.ToString("D2");
                     tempSingleDubleGrid.transform.GetChild(2).transform.GetChild(0).GetComponent<TextMeshProUGUI>().text = "No: " + tnum.ToString("D3");
@@ -639,8 +638,7 @@ public class TripleChance_BetManager : MonoBehaviour
                 else
                 {
                     GameObject tempSingleDubleGrid = Instantiate(gridPrefabBox2, doubleBetParent);
-                    int tnum = (j) * 10;
-                    tnum = tnum + (k);
+                    int tnum = j * 10 + k;
                     tempSingleDubleGrid.name = tnum.ToString("D2");
                     tempSingleDubleGrid.transform.GetChild(0).GetComponent<TextMeshProUGUI>().text = tnum.ToString("D2");
                     tempSingleDubleGrid.transform.GetChild(2).transform.GetChild(0).GetComponent<TextMeshProUGUI>().text = "No: " + tnum.ToString("D3");
@@ -781,11 +779,11 @@ public class TripleChance_BetManager : MonoBehaviour
                         singleGameObjects[index].GetComponent<Image>().sprite = SingleNormalSprite(index);
                     }
 
-                    TextMeshProUGUI numberText1 = singleGameObjects[index].transform.GetChild(0).GetComponent<TextMeshProUGUI>();
-                    TextMeshProUGUI betText1 = singleGameObjects[index].transform.GetChild(1).GetComponent<TextMeshProUGUI>();
-                    SetBetLayout(numberText1, false);
-                    numberText1.color = Color.black;
-                    betText1.text = "";
+                    TextMeshProUGUI numberText = singleGameObjects[index].transform.GetChild(0).GetComponent<TextMeshProUGUI>();
+                    TextMeshProUGUI betText = singleGameObjects[index].transform.GetChild(1).GetComponent<TextMeshProUGUI>();
+                    SetBetLayout(numberText, false);
+                    numberText.color = Color.black;
+                    betText.text = "";
                     totalBetAmount -= singlesBet[index];
                     totalAmount += singlesBet[index];
                     singlesBet[index] = 0;
@@ -822,11 +820,11 @@ public class TripleChance_BetManager : MonoBehaviour
                 {
                     singleBetDetails[index.ToString()] = singlesBet[index];
                     singleGameObjects[index].GetComponent<Image>().sprite = betHighlightSprite;
-                    TextMeshProUGUI numberText1 = singleGameObjects[index].transform.GetChild(0).GetComponent<TextMeshProUGUI>();
-                    TextMeshProUGUI betText1 = singleGameObjects[index].transform.GetChild(1).GetComponent<TextMeshProUGUI>();
-                    SetBetLayout(numberText1, true);
-                    numberText1.color = Color.white;
-                    betText1.text = singlesBet[index].ToString();
+                    TextMeshProUGUI numberText = singleGameObjects[index].transform.GetChild(0).GetComponent<TextMeshProUGUI>();
+                    TextMeshProUGUI betText = singleGameObjects[index].transform.GetChild(1).GetComponent<TextMeshProUGUI>();
+                    SetBetLayout(numberText, true);
+                    numberText.color = Color.white;
+                    betText.text = singlesBet[index].ToString();
                     totalBetAmount += currentCoinValue;
                     totalAmount -= currentCoinValue;
                     singlePlayAmount += currentCoinValue;
@@ -835,11 +833,11 @@ public class TripleChance_BetManager : MonoBehaviour
                 {
                     singleBetDetails.Add(index.ToString(), currentCoinValue);
                     singleGameObjects[index].GetComponent<Image>().sprite = betHighlightSprite;
-                    TextMeshProUGUI numberText1 = singleGameObjects[index].transform.GetChild(0).GetComponent<TextMeshProUGUI>();
-                    TextMeshProUGUI betText1 = singleGameObjects[index].transform.GetChild(1).GetComponent<TextMeshProUGUI>();
-                    SetBetLayout(numberText1, true);
-                    numberText1.color = Color.white;
-                    betText1.text = singlesBet[index].ToString();
+                    TextMeshProUGUI numberText = singleGameObjects[index].transform.GetChild(0).GetComponent<TextMeshProUGUI>();
+                    TextMeshProUGUI betText = singleGameObjects[index].transform.GetChild(1).GetComponent<TextMeshProUGUI>();
+                    SetBetLayout(numberText, true);
+                    numberText.color = Color.white;
+                    betText.text = singlesBet[index].ToString();
                     totalBetAmount += currentCoinValue;
                     totalAmount -= currentCoinValue;
                     singlePlayAmount += currentCoinValue;
@@ -879,8 +877,7 @@ public class TripleChance_BetManager : MonoBehaviour
                     {
                         if ((j + k) % 2 == 0)
                         {
-                            int num = (j) * 10;
-                            num = num + (k);
+                            int num = j * 10 + k;
                             if (index == num)
                             {
                                 doubleGameObjects[num].GetComponent<Image>().sprite = buttonNormalSprite1;
@@ -890,8 +887,7 @@ public class TripleChance_BetManager : MonoBehaviour
                         }
                         else
                         {
-                            int num = (j) * 10;
-                            num = num + (k);
+                            int num = j * 10 + k;
                             if (index == num)
                             {
                                 doubleGameObjects[num].GetComponent<Image>().sprite = buttonNormalSprite2;
@@ -934,8 +930,7 @@ public class TripleChance_BetManager : MonoBehaviour
                         {
                             if ((j + k) % 2 == 0)
                             {
-                                int num = (j) * 10;
-                                num = num + (k);
+                                int num = j * 10 + k;
                                 if (index == num)
                                 {
                                     doubleGameObjects[num].GetComponent<Image>().sprite = buttonNormalSprite1;
@@ -945,8 +940,7 @@ public class TripleChance_BetManager : MonoBehaviour
                             }
                             else
                             {
-                                int num = (j) * 10;
-                                num = num + (k);
+                                int num = j * 10 + k;
                                 if (index == num)
                                 {
                                     doubleGameObjects[num].GetComponent<Image>().sprite = buttonNormalSprite2;
@@ -973,8 +967,8 @@ public class TripleChance_BetManager : MonoBehaviour
             }
             else
             {
-                int singleBetAmount = doubleBet[int.Parse(buttonName)];
-                if (currentCoinValue < doubleBetMin && singleBetAmount < doubleBetMin)
+                int doubleBetAmount = doubleBet[int.Parse(buttonName)];
+                if (currentCoinValue < doubleBetMin && doubleBetAmount < doubleBetMin)
                 {
                     MinBetText.text = "Minimum Bet is " + doubleBetMin;
                     MinBetPannel.SetActive(true);
@@ -1050,8 +1044,8 @@ public class TripleChance_BetManager : MonoBehaviour
                 int index;
                 if (tripleBetIndex != 0)
                 {
-                    int check = tripleBetIndex * 100;
-                    index = int.Parse(buttonName) - check;
+                    int pageStart = tripleBetIndex * 100;
+                    index = int.Parse(buttonName) - pageStart;
                 }
                 else
                 {
@@ -1066,8 +1060,7 @@ public class TripleChance_BetManager : MonoBehaviour
                     {
                         for (int k = 0; k < 10; k++)
                         {
-                            int num = (j) * 10;
-                            num = num + (k);
+                            int num = j * 10 + k;
                             if (index == num)
                             {
                                 tripleBetObjects[tripleBetIndex].tripleGameObjects[num].GetComponent<Image>().sprite = TripleNormalSprite(num);
@@ -1109,8 +1102,8 @@ public class TripleChance_BetManager : MonoBehaviour
                 int index;
                 if (tripleBetIndex != 0)
                 {
-                    int check = tripleBetIndex * 100;
-                    index = int.Parse(buttonName) - check;
+                    int pageStart = tripleBetIndex * 100;
+                    index = int.Parse(buttonName) - pageStart;
                 }
                 else
                 {
@@ -1159,9 +1152,9 @@ public class TripleChance_BetManager : MonoBehaviour
                 }
                 if (Receiver.isWindow)
                 {
-                    Transform tripleBetDetails = tripleBetObjects[tripleBetIndex].tripleGameObjects[index].transform.GetChild(2).transform;
-                    TextMeshProUGUI whiteDottedTripleUp = tripleBetDetails.GetChild(1).GetComponent<TextMeshProUGUI>();
-                    TextMeshProUGUI yellowDottedTripleDown = tripleBetDetails.GetChild(2).GetComponent<TextMeshProUGUI>();
+                    Transform tripleDetails = tripleBetObjects[tripleBetIndex].tripleGameObjects[index].transform.GetChild(2).transform;
+                    TextMeshProUGUI whiteDottedTripleUp = tripleDetails.GetChild(1).GetComponent<TextMeshProUGUI>();
+                    TextMeshProUGUI yellowDottedTripleDown = tripleDetails.GetChild(2).GetComponent<TextMeshProUGUI>();
                     whiteDottedTripleUp.text = "Play: " + tripleBet[tripleBetIndex].tripleBetList[index];
                     yellowDottedTripleDown.text = (tripleBet[tripleBetIndex].tripleBetList[index] * 900).ToString();
                     tripleBetObjects[tripleBetIndex].tripleGameObjects[index].gameObject.GetComponent<EventTrigger>().enabled = false;
@@ -1194,8 +1187,8 @@ public class TripleChance_BetManager : MonoBehaviour
             int index;
             if (tripleBetIndex != 0)
             {
-                int check = tripleBetIndex * 100;
-                index = int.Parse(buttonName) - check;
+                int pageStart = tripleBetIndex * 100;
+                index = int.Parse(buttonName) - pageStart;
             }
             else
             {
@@ -1212,8 +1205,7 @@ public class TripleChance_BetManager : MonoBehaviour
                     {
                         if ((j + k) % 2 == 0)
                         {
-                            int num = (j) * 10;
-                            num = num + (k);
+                            int num = j * 10 + k;
                             if (index == num)
                             {
                                 tripleBetObjects[tripleBetIndex].tripleGameObjects[num].GetComponent<Image>().sprite = buttonNormalSprite1;
@@ -1222,8 +1214,7 @@ public class TripleChance_BetManager : MonoBehaviour
                         }
                         else
                         {
-                            int num = (j) * 10;
-                            num = num + (k);
+                            int num = j * 10 + k;
                             if (index == num)
                             {
                                 tripleBetObjects[tripleBetIndex].tripleGameObjects[num].GetComponent<Image>().sprite = buttonNormalSprite2;
@@ -1692,9 +1683,9 @@ public class TripleChance_BetManager : MonoBehaviour
                 triplePlayAmount -= tripleBet[tripleBetIndex].tripleBetList[increaseIndexValue];
                 if (Receiver.isWindow)
                 {
-                    Transform tripleBetDetails = tripleBetObjects[tripleBetIndex].tripleGameObjects[increaseIndexValue].transform.GetChild(2).transform;
-                    TextMeshProUGUI whiteDottedTripleUp = tripleBetDetails.GetChild(1).GetComponent<TextMeshProUGUI>();
-                    TextMeshProUGUI yellowDottedTripleDown = tripleBetDetails.GetChild(2).GetComponent<TextMeshProUGUI>();
+                    Transform tripleDetails = tripleBetObjects[tripleBetIndex].tripleGameObjects[increaseIndexValue].transform.GetChild(2).transform;
+                    TextMeshProUGUI whiteDottedTripleUp = tripleDetails.GetChild(1).GetComponent<TextMeshProUGUI>();
+                    TextMeshProUGUI yellowDottedTripleDown = tripleDetails.GetChild(2).GetComponent<TextMeshProUGUI>();
                     whiteDottedTripleUp.text = "Play: ";
                     yellowDottedTripleDown.text = "";
                     tripleBetObjects[tripleBetIndex].tripleGameObjects[increaseIndexValue].gameObject.GetComponent<EventTrigger>().enabled = false;
@@ -1758,9 +1749,9 @@ public class TripleChance_BetManager : MonoBehaviour
                     triplePlayAmount -= tripleBet[tripleBetIndex].tripleBetList[increaseIndexValue];
                     if (Receiver.isWindow)
                     {
-                        Transform tripleBetDetails = tripleBetObjects[tripleBetIndex].tripleGameObjects[increaseIndexValue].transform.GetChild(2).transform;
-                        TextMeshProUGUI whiteDottedTripleUp = tripleBetDetails.GetChild(1).GetComponent<TextMeshProUGUI>();
-                        TextMeshProUGUI yellowDottedTripleDown = tripleBetDetails.GetChild(2).GetComponent<TextMeshProUGUI>();
+                        Transform tripleDetails = tripleBetObjects[tripleBetIndex].tripleGameObjects[increaseIndexValue].transform.GetChild(2).transform;
+                        TextMeshProUGUI whiteDottedTripleUp = tripleDetails.GetChild(1).GetComponent<TextMeshProUGUI>();
+                        TextMeshProUGUI yellowDottedTripleDown = tripleDetails.GetChild(2).GetComponent<TextMeshProUGUI>();
                         whiteDottedTripleUp.text = "Play: " + tripleBet[tripleBetIndex].tripleBetList[increaseIndexValue];
                         yellowDottedTripleDown.text = "";
                         tripleBetObjects[tripleBetIndex].tripleGameObjects[increaseIndexValue].gameObject.GetComponent<EventTrigger>().enabled = false;
@@ -1876,9 +1867,9 @@ public class TripleChance_BetManager : MonoBehaviour
                 }
                 if (Receiver.isWindow)
                 {
-                    Transform tripleBetDetails = tripleBetObjects[tripleBetIndex].tripleGameObjects[increaseIndexValue].transform.GetChild(2).transform;
-                    TextMeshProUGUI whiteDottedTripleUp = tripleBetDetails.GetChild(1).GetComponent<TextMeshProUGUI>();
-                    TextMeshProUGUI yellowDottedTripleDown = tripleBetDetails.GetChild(2).GetComponent<TextMeshProUGUI>();
+                    Transform tripleDetails = tripleBetObjects[tripleBetIndex].tripleGameObjects[increaseIndexValue].transform.GetChild(2).transform;
+                    TextMeshProUGUI whiteDottedTripleUp = tripleDetails.GetChild(1).GetComponent<TextMeshProUGUI>();
+                    TextMeshProUGUI yellowDottedTripleDown = tripleDetails.GetChild(2).GetComponent<TextMeshProUGUI>();
                     whiteDottedTripleUp.text = "Play: " + tripleBet[tripleBetIndex].tripleBetList[increaseIndexValue];
                     yellowDottedTripleDown.text = (tripleBet[tripleBetIndex].tripleBetList[increaseIndexValue] * 900).ToString();
                     tripleBetObjects[tripleBetIndex].tripleGameObjects[increaseIndexValue].gameObject.GetComponent<EventTrigger>().enabled = false;
@@ -1930,9 +1921,9 @@ public class TripleChance_BetManager : MonoBehaviour
                 triplePlayAmount -= tripleBet[tripleBetIndex].tripleBetList[increaseIndexValue];
                 if (Receiver.isWindow)
                 {
-                    Transform tripleBetDetails = tripleBetObjects[tripleBetIndex].tripleGameObjects[increaseIndexValue].transform.GetChild(2).transform;
-                    TextMeshProUGUI whiteDottedTripleUp = tripleBetDetails.GetChild(1).GetComponent<TextMeshProUGUI>();
-                    TextMeshProUGUI yellowDottedTripleDown = tripleBetDetails.GetChild(2).GetComponent<TextMeshProUGUI>();
+                    Transform tripleDetails = tripleBetObjects[tripleBetIndex].tripleGameObjects[increaseIndexValue].transform.GetChild(2).transform;
+                    TextMeshProUGUI whiteDottedTripleUp = tripleDetails.GetChild(1).GetComponent<TextMeshProUGUI>();
+                    TextMeshProUGUI yellowDottedTripleDown = tripleDetails.GetChild(2).GetComponent<TextMeshProUGUI>();
                     whiteDottedTripleUp.text = "Play: ";
                     yellowDottedTripleDown.text = "";
                     currentTotalAmount -= tripleBet[tripleBetIndex].tripleBetList[increaseIndexValue];
@@ -1995,9 +1986,9 @@ public class TripleChance_BetManager : MonoBehaviour
                     triplePlayAmount -= tripleBet[tripleBetIndex].tripleBetList[increaseIndexValue];
                     if (Receiver.isWindow)
                     {
-                        Transform tripleBetDetails = tripleBetObjects[tripleBetIndex].tripleGameObjects[increaseIndexValue].transform.GetChild(2).transform;
-                        TextMeshProUGUI whiteDottedTripleUp = tripleBetDetails.GetChild(1).GetComponent<TextMeshProUGUI>();
-                        TextMeshProUGUI yellowDottedTripleDown = tripleBetDetails.GetChild(2).GetComponent<TextMeshProUGUI>();
+                        Transform tripleDetails = tripleBetObjects[tripleBetIndex].tripleGameObjects[increaseIndexValue].transform.GetChild(2).transform;
+                        TextMeshProUGUI whiteDottedTripleUp = tripleDetails.GetChild(1).GetComponent<TextMeshProUGUI>();
+                        TextMeshProUGUI yellowDottedTripleDown = tripleDetails.GetChild(2).GetComponent<TextMeshProUGUI>();
                         whiteDottedTripleUp.text = "Play: ";
                         yellowDottedTripleDown.text = "";
                         currentTotalAmount -= tripleBet[tripleBetIndex].tripleBetList[increaseIndexValue];
@@ -2114,9 +2105,9 @@ public class TripleChance_BetManager : MonoBehaviour
                 }
                 if (Receiver.isWindow)
                 {
-                    Transform tripleBetDetails = tripleBetObjects[tripleBetIndex].tripleGameObjects[increaseIndexValue].transform.GetChild(2).transform;
-                    TextMeshProUGUI whiteDottedTripleUp = tripleBetDetails.GetChild(1).GetComponent<TextMeshProUGUI>();
-                    TextMeshProUGUI yellowDottedTripleDown = tripleBetDetails.GetChild(2).GetComponent<TextMeshProUGUI>();
+                    Transform tripleDetails = tripleBetObjects[tripleBetIndex].tripleGameObjects[increaseIndexValue].transform.GetChild(2).transform;
+                    TextMeshProUGUI whiteDottedTripleUp = tripleDetails.GetChild(1).GetComponent<TextMeshProUGUI>();
+                    TextMeshProUGUI yellowDottedTripleDown = tripleDetails.GetChild(2).GetComponent<TextMeshProUGUI>();
                     whiteDottedTripleUp.text = "Play: " + tripleBet[tripleBetIndex].tripleBetList[increaseIndexValue];
                     yellowDottedTripleDown.text = (tripleBet[tripleBetIndex].tripleBetList[increaseIndexValue] * 900).ToString();
                     currentTotalAmount += tripleBet[tripleBetIndex].tripleBetList[increaseIndexValue];
@@ -2183,7 +2174,7 @@ public class TripleChance_BetManager : MonoBehaviour
             }
         }
     }
-    bool ischeckZero = false;
+    bool hasPageBet = false;
     bool TripleAmountCheckGreenHigiLight()
     {
         // true when the current triple page holds any bet (green highlight)
@@ -2191,15 +2182,15 @@ public class TripleChance_BetManager : MonoBehaviour
         {
             if (tripleBet[tripleBetIndex].tripleBetList[i] != 0)
             {
-                ischeckZero = true;
+                hasPageBet = true;
                 break;
             }
             else
             {
-                ischeckZero = false;
+                hasPageBet = false;
             }
         }
-        return ischeckZero;
+        return hasPageBet;
     }
     public void TripleIndexSelect(int index)
     {
@@ -2264,14 +2255,12 @@ public class TripleChance_BetManager : MonoBehaviour
                 {
                     if ((j + k) % 2 == 0)
                     {
-                        int num = (j) * 10;
-                        num = num + (k);
+                        int num = j * 10 + k;
                         doubleGameObjects[num].GetComponent<Image>().sprite = buttonNormalSprite1;
                     }
                     else
                     {
-                        int num = (j) * 10;
-                        num = num + (k);
+                        int num = j * 10 + k;
                         doubleGameObjects[num].GetComponent<Image>().sprite = buttonNormalSprite2;
                     }
                 }
@@ -2303,17 +2292,17 @@ public class TripleChance_BetManager : MonoBehaviour
             buttonSound.Play();
             for (int i = 0; i < tripleBet[tripleBetIndex].tripleBetList.Count; i++)
             {
-                int check = tripleBetIndex * 100;
-                int check1 = i + check;
-                string Key = check1.ToString("D3");
-                if (tripleBetDetails.ContainsKey(Key))
+                int pageStart = tripleBetIndex * 100;
+                int tripleNumber = i + pageStart;
+                string key = tripleNumber.ToString("D3");
+                if (tripleBetDetails.ContainsKey(key))
                 {
-                    totalAmount = totalAmount + tripleBetDetails[Key];
-                    totalBetAmount = totalBetAmount - tripleBetDetails[Key];
-                    triplePlayAmount -= tripleBetDetails[Key];
-                    tripleBetDetails.Remove(Key);
+                    totalAmount = totalAmount + tripleBetDetails[key];
+                    totalBetAmount = totalBetAmount - tripleBetDetails[key];
+                    triplePlayAmount -= tripleBetDetails[key];
+                    tripleBetDetails.Remove(key);
 
-                    print("Random getBetName :  " + Key);
+                    print("Random getBetName :  " + key);
                     print("is Removed");
                 }
 
@@ -2510,10 +2499,10 @@ public class TripleChance_BetManager : MonoBehaviour
         int[] randomNumbers = GenerateUniqueRandomNumbers(new System.Random(), 0, 99, number);
         for (int i = 0; i < randomNumbers.Length; i++)
         {
-            int temp = tripleBetIndex * 100;
+            int pageStart = tripleBetIndex * 100;
             if (tripleBetIndex != 0)
             {
-                rnum = (randomNumbers[i]) + temp;
+                rnum = randomNumbers[i] + pageStart;
                 tempDic.Add(rnum, currentCoinValue);
             }
             else
@@ -2524,10 +2513,10 @@ public class TripleChance_BetManager : MonoBehaviour
         }
         if (number == 99)
         {
-            int temp = tripleBetIndex * 100;
+            int pageStart = tripleBetIndex * 100;
             if (tripleBetIndex != 0)
             {
-                rnum = (temp);
+                rnum = pageStart;
                 tempDic.Add(rnum, currentCoinValue);
             }
             else
@@ -2549,46 +2538,46 @@ public class TripleChance_BetManager : MonoBehaviour
         increaseIndexValue = 0;
         for (int i = 0; i < tempDic.Count; i++)
         {
-            int temp = tripleBetIndex * 100;
+            int pageStart = tripleBetIndex * 100;
             increaseIndexValue = listOfKeys[i];
-            int tgetnumber = increaseIndexValue - temp;
-            tripleBet[tripleBetIndex].tripleBetList[tgetnumber] = tripleBet[tripleBetIndex].tripleBetList[tgetnumber] + tempDic[increaseIndexValue];
+            int cellIndex = increaseIndexValue - pageStart;
+            tripleBet[tripleBetIndex].tripleBetList[cellIndex] = tripleBet[tripleBetIndex].tripleBetList[cellIndex] + tempDic[increaseIndexValue];
             if (tripleBetDetails.ContainsKey(increaseIndexValue.ToString("D3")))
             {
-                tripleBetDetails[increaseIndexValue.ToString("D3")] = tripleBet[tripleBetIndex].tripleBetList[tgetnumber];
-                tripleBetObjects[tripleBetIndex].tripleGameObjects[tgetnumber].GetComponent<Image>().sprite = betHighlightSprite;
-                TextMeshProUGUI numberText = tripleBetObjects[tripleBetIndex].tripleGameObjects[tgetnumber].transform.GetChild(0).GetComponent<TextMeshProUGUI>();
-                TextMeshProUGUI betText = tripleBetObjects[tripleBetIndex].tripleGameObjects[tgetnumber].transform.GetChild(1).GetComponent<TextMeshProUGUI>();
+                tripleBetDetails[increaseIndexValue.ToString("D3")] = tripleBet[tripleBetIndex].tripleBetList[cellIndex];
+                tripleBetObjects[tripleBetIndex].tripleGameObjects[cellIndex].GetComponent<Image>().sprite = betHighlightSprite;
+                TextMeshProUGUI numberText = tripleBetObjects[tripleBetIndex].tripleGameObjects[cellIndex].transform.GetChild(0).GetComponent<TextMeshProUGUI>();
+                TextMeshProUGUI betText = tripleBetObjects[tripleBetIndex].tripleGameObjects[cellIndex].transform.GetChild(1).GetComponent<TextMeshProUGUI>();
                 SetBetLayout(numberText, true);
                 numberText.color = Color.white;
-                betText.text = tripleBet[tripleBetIndex].tripleBetList[tgetnumber].ToString();
+                betText.text = tripleBet[tripleBetIndex].tripleBetList[cellIndex].ToString();
                 totalBetAmount += tempDic[increaseIndexValue];
-                totalAmount -= tripleBet[tripleBetIndex].tripleBetList[tgetnumber];
+                totalAmount -= tripleBet[tripleBetIndex].tripleBetList[cellIndex];
                 triplePlayAmount += tempDic[increaseIndexValue];
             }
             else
             {
-                tripleBetDetails.Add(increaseIndexValue.ToString("D3"), tripleBet[tripleBetIndex].tripleBetList[tgetnumber]);
-                tripleBetObjects[tripleBetIndex].tripleGameObjects[tgetnumber].GetComponent<Image>().sprite = betHighlightSprite;
-                TextMeshProUGUI numberText = tripleBetObjects[tripleBetIndex].tripleGameObjects[tgetnumber].transform.GetChild(0).GetComponent<TextMeshProUGUI>();
-                TextMeshProUGUI betText = tripleBetObjects[tripleBetIndex].tripleGameObjects[tgetnumber].transform.GetChild(1).GetComponent<TextMeshProUGUI>();
+                tripleBetDetails.Add(increaseIndexValue.ToString("D3"), tripleBet[tripleBetIndex].tripleBetList[cellIndex]);
+                tripleBetObjects[tripleBetIndex].tripleGameObjects[cellIndex].GetComponent<Image>().sprite = betHighlightSprite;
+                TextMeshProUGUI numberText = tripleBetObjects[tripleBetIndex].tripleGameObjects[cellIndex].transform.GetChild(0).GetComponent<TextMeshProUGUI>();
+                TextMeshProUGUI betText = tripleBetObjects[tripleBetIndex].tripleGameObjects[cellIndex].transform.GetChild(1).GetComponent<TextMeshProUGUI>();
                 SetBetLayout(numberText, true);
                 numberText.color = Color.white;
-                betText.text = tripleBet[tripleBetIndex].tripleBetList[tgetnumber].ToString();
+                betText.text = tripleBet[tripleBetIndex].tripleBetList[cellIndex].ToString();
                 totalBetAmount += tempDic[increaseIndexValue];
-                totalAmount -= tripleBet[tripleBetIndex].tripleBetList[tgetnumber];
+                totalAmount -= tripleBet[tripleBetIndex].tripleBetList[cellIndex];
                 triplePlayAmount += tempDic[increaseIndexValue];
             }
             if (Receiver.isWindow)
             {
-                Transform tripleBetDetails = tripleBetObjects[tripleBetIndex].tripleGameObjects[tgetnumber].transform.GetChild(2).transform;
-                TextMeshProUGUI whiteDottedTripleUp = tripleBetDetails.GetChild(1).GetComponent<TextMeshProUGUI>();
-                TextMeshProUGUI yellowDottedTripleDown = tripleBetDetails.GetChild(2).GetComponent<TextMeshProUGUI>();
-                whiteDottedTripleUp.text = "Play: " + tripleBet[tripleBetIndex].tripleBetList[tgetnumber];
-                yellowDottedTripleDown.text = (tripleBet[tripleBetIndex].tripleBetList[tgetnumber] * 900).ToString();
-                tripleBetObjects[tripleBetIndex].tripleGameObjects[tgetnumber].gameObject.GetComponent<EventTrigger>().enabled = false;
+                Transform tripleDetails = tripleBetObjects[tripleBetIndex].tripleGameObjects[cellIndex].transform.GetChild(2).transform;
+                TextMeshProUGUI whiteDottedTripleUp = tripleDetails.GetChild(1).GetComponent<TextMeshProUGUI>();
+                TextMeshProUGUI yellowDottedTripleDown = tripleDetails.GetChild(2).GetComponent<TextMeshProUGUI>();
+                whiteDottedTripleUp.text = "Play: " + tripleBet[tripleBetIndex].tripleBetList[cellIndex];
+                yellowDottedTripleDown.text = (tripleBet[tripleBetIndex].tripleBetList[cellIndex] * 900).ToString();
+                tripleBetObjects[tripleBetIndex].tripleGameObjects[cellIndex].gameObject.GetComponent<EventTrigger>().enabled = false;
             }
-            currentTotalAmount = currentTotalAmount + tripleBet[tripleBetIndex].tripleBetList[tgetnumber];
+            currentTotalAmount = currentTotalAmount + tripleBet[tripleBetIndex].tripleBetList[cellIndex];
             tripleHightlightList[tripleBetIndex].sprite = tripleHighlightSprite[tripleBetIndex];
         }
         foreach (KeyValuePair<string, int> pair in tripleBetDetails)
@@ -2649,10 +2638,10 @@ public class TripleChance_BetManager : MonoBehaviour
         {
             foreach (KeyValuePair<string, int> pair in singleBetDetails)
             {
-                SingleBetArray singleBet = new SingleBetArray();
-                singleBet.chips_value = pair.Value;
-                singleBet.value = pair.Key;
-                BetDetails.single_bet_array.Add(singleBet);
+                SingleBetArray singleEntry = new SingleBetArray();
+                singleEntry.chips_value = pair.Value;
+                singleEntry.value = pair.Key;
+                BetDetails.single_bet_array.Add(singleEntry);
             }
         }
 
@@ -2660,10 +2649,10 @@ public class TripleChance_BetManager : MonoBehaviour
         {
             foreach (KeyValuePair<string, int> pair in doubleBetDetails)
             {
-                DoubleBetArray doubleBet = new DoubleBetArray();
-                doubleBet.chips_value = pair.Value;
-                doubleBet.value = pair.Key;
-                BetDetails.double_bet_array.Add(doubleBet);
+                DoubleBetArray doubleEntry = new DoubleBetArray();
+                doubleEntry.chips_value = pair.Value;
+                doubleEntry.value = pair.Key;
+                BetDetails.double_bet_array.Add(doubleEntry);
             }
         }
 
@@ -2671,10 +2660,10 @@ public class TripleChance_BetManager : MonoBehaviour
         {
             foreach (KeyValuePair<string, int> pair in tripleBetDetails)
             {
-                TripleBetArray tripleBet = new TripleBetArray();
-                tripleBet.chips_value = pair.Value;
-                tripleBet.value = pair.Key;
-                BetDetails.triple_bet_array.Add(tripleBet);
+                TripleBetArray tripleEntry = new TripleBetArray();
+                tripleEntry.chips_value = pair.Value;
+                tripleEntry.value = pair.Key;
+                BetDetails.triple_bet_array.Add(tripleEntry);
             }
         }
         string betData = JsonUtility.ToJson(BetDetails);
@@ -2908,14 +2897,12 @@ public class TripleChance_BetManager : MonoBehaviour
                 {
                     if ((j + k) % 2 == 0)
                     {
-                        int num = (j) * 10;
-                        num = num + (k);
+                        int num = j * 10 + k;
                         doubleGameObjects[num].GetComponent<Image>().sprite = buttonNormalSprite1;
                     }
                     else
                     {
-                        int num = (j) * 10;
-                        num = num + (k);
+                        int num = j * 10 + k;
                         doubleGameObjects[num].GetComponent<Image>().sprite = buttonNormalSprite2;
                     }
                 }
@@ -2945,14 +2932,12 @@ public class TripleChance_BetManager : MonoBehaviour
                     {
                         if ((j + k) % 2 == 0)
                         {
-                            int num = (j) * 10;
-                            num = num + (k);
+                            int num = j * 10 + k;
                             tripleBetObjects[i].tripleGameObjects[num].GetComponent<Image>().sprite = buttonNormalSprite1;
                         }
                         else
                         {
-                            int num = (j) * 10;
-                            num = num + (k);
+                            int num = j * 10 + k;
                             tripleBetObjects[i].tripleGameObjects[num].GetComponent<Image>().sprite = buttonNormalSprite2;
                         }
                     }
@@ -3129,14 +3114,12 @@ public class TripleChance_BetManager : MonoBehaviour
             {
                 if ((j + k) % 2 == 0)
                 {
-                    int num = (j) * 10;
-                    num = num + (k);
+                    int num = j * 10 + k;
                     doubleGameObjects[num].GetComponent<Image>().sprite = buttonNormalSprite1;
                 }
                 else
                 {
-                    int num = (j) * 10;
-                    num = num + (k);
+                    int num = j * 10 + k;
                     doubleGameObjects[num].GetComponent<Image>().sprite = buttonNormalSprite2;
                 }
             }
@@ -3166,14 +3149,12 @@ public class TripleChance_BetManager : MonoBehaviour
                 {
                     if ((j + k) % 2 == 0)
                     {
-                        int num = (j) * 10;
-                        num = num + (k);
+                        int num = j * 10 + k;
                         tripleBetObjects[i].tripleGameObjects[num].GetComponent<Image>().sprite = buttonNormalSprite1;
                     }
                     else
                     {
-                        int num = (j) * 10;
-                        num = num + (k);
+                        int num = j * 10 + k;
                         tripleBetObjects[i].tripleGameObjects[num].GetComponent<Image>().sprite = buttonNormalSprite2;
                     }
                 }
@@ -3344,9 +3325,9 @@ public class TripleChance_BetManager : MonoBehaviour
                             tripleHightlightList[i].sprite = tripleHighlightSprite[i];
                             if (Receiver.isWindow)
                             {
-                                Transform tripleBetDetails = tripleBetObjects[i].tripleGameObjects[j].transform.GetChild(2).transform;
-                                TextMeshProUGUI whiteDottedTripleUp = tripleBetDetails.GetChild(1).GetComponent<TextMeshProUGUI>();
-                                TextMeshProUGUI yellowDottedTripleDown = tripleBetDetails.GetChild(2).GetComponent<TextMeshProUGUI>();
+                                Transform tripleDetails = tripleBetObjects[i].tripleGameObjects[j].transform.GetChild(2).transform;
+                                TextMeshProUGUI whiteDottedTripleUp = tripleDetails.GetChild(1).GetComponent<TextMeshProUGUI>();
+                                TextMeshProUGUI yellowDottedTripleDown = tripleDetails.GetChild(2).GetComponent<TextMeshProUGUI>();
                                 whiteDottedTripleUp.text = "Play: " + tripleBet[i].tripleBetList[j].ToString();
                                 yellowDottedTripleDown.text = (tripleBet[i].tripleBetList[j] * 900).ToString();
                                 tripleBetObjects[i].tripleGameObjects[j].gameObject.GetComponent<EventTrigger>().enabled = false;
@@ -3459,9 +3440,9 @@ public class TripleChance_BetManager : MonoBehaviour
             winningNumberAnimation3.transform.position = singleGameObjects[singleBetWinnerIndex].transform.position;
             winningNumberAnimation3.SetActive(true);
         }
-        foreach (GameObject t1 in tripleBetImages)
+        foreach (GameObject pageImage in tripleBetImages)
         {
-            t1.SetActive(false);
+            pageImage.SetActive(false);
         }
         tripleBetImages[tripleBetWinnerIndex].SetActive(true);
         totalAmountText.text = totalAmount.ToString("F2");
