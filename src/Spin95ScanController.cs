@@ -586,13 +586,13 @@ public class Spin95ScanController : MonoBehaviour
         Globe.Spin95_TicketTime_Print = ticket.TicketTime ?? "";
         Globe.Spin95_DrawTime_print = ticket.DrawTime ?? "";
 
-        double[] bets = new double[ScanMinLength];
+        double[] bets = new double[10];
         Globe.Spin95BetPrint.Clear();
         foreach (string entry in (Globe.SD_bet ?? "").Split(','))
         {
             string[] parts = entry.Split('~');
             if (parts.Length < 2) continue;
-            if (int.TryParse(parts[0].Trim(), out int n) && n >= 0 && n < ScanMinLength
+            if (int.TryParse(parts[0].Trim(), out int n) && n >= 0 && n < bets.Length
                 && double.TryParse(parts[1].Trim(), System.Globalization.NumberStyles.Float,
                     System.Globalization.CultureInfo.InvariantCulture, out double amount))
                 bets[n] = amount;

@@ -37,7 +37,7 @@ public class Spin95SocketControllerHistory : MonoBehaviour
         }
     }
     /// <summary> 	
-    /// Runs in background clientReceiveThread; Listens for incomming data. 	
+    /// Runs in background clientReceiveHistoryThread; Listens for incomming data. 	
     /// </summary>     
     private void ListenForDataHistory()
     {
@@ -85,9 +85,9 @@ public class Spin95SocketControllerHistory : MonoBehaviour
                 }
             }
         }
-        catch (Exception socketException)   // ConnectionStop closes the stream under Read (IOException), which would end the process
+        catch (Exception e)   // ConnectionStop closes the stream under Read (IOException), which would end the process
         {
-            Debug.Log("Socket exception: " + socketException);
+            Debug.Log("Socket exception: " + e);
            
         }
     }

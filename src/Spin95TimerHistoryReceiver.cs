@@ -58,15 +58,15 @@ public class Spin95TimerHistoryReceiver : MonoBehaviour
         if (jsonMessage != null)
         {
             Debug.Log(jsonMessage);
-            GetSessionKey json = JsonUtility.FromJson<GetSessionKey>(jsonMessage);
-            if (json.msg.Equals("user_session_key"))
+            GetSessionKey reply = JsonUtility.FromJson<GetSessionKey>(jsonMessage);
+            if (reply.msg.Equals("user_session_key"))
             {
-                SessionKey = json.session_key;
+                SessionKey = reply.session_key;
                 Debug.Log(jsonMessage);
                 SendHistoryRequest();
                 jsonMessage = null;
             }
-            else if (json.msg.Equals("info_details_received"))
+            else if (reply.msg.Equals("info_details_received"))
             {
                 historyDetails = JsonUtility.FromJson<Spin95TimerHistoryRoot>(jsonMessage);
                 jsonMessage = null;

@@ -221,9 +221,9 @@ public class Spin95_BetManager : MonoBehaviour {
 			}
 
 			else {
-				double totalEvenBet = OddBetBtns.Count * currentCoinValue;
+				double totalOddBet = OddBetBtns.Count * currentCoinValue;
 
-				if (!ValidateBet(currentCoinValue, totalEvenBet, OddBetBtns)) {
+				if (!ValidateBet(currentCoinValue, totalOddBet, OddBetBtns)) {
 					return;
 				}
 
@@ -231,7 +231,7 @@ public class Spin95_BetManager : MonoBehaviour {
 					X.betValue += currentCoinValue;
 				});
 
-				addValue = -totalEvenBet;
+				addValue = -totalOddBet;
 			}
 		}
 
@@ -265,14 +265,14 @@ public class Spin95_BetManager : MonoBehaviour {
 			}
 
 			else {
-				double totalEvenBet = currentCoinValue;
+				double betCost = currentCoinValue;
 
-				if (!ValidateBet(currentCoinValue, totalEvenBet, new List<Spin95_Bet> { bet })) {
+				if (!ValidateBet(currentCoinValue, betCost, new List<Spin95_Bet> { bet })) {
 					return;
 				}
 
 				bet.betValue += currentCoinValue;
-				addValue = -totalEvenBet;
+				addValue = -betCost;
 			}
 		}
 
@@ -309,10 +309,10 @@ public class Spin95_BetManager : MonoBehaviour {
 			return;
 		}
 
-		foreach (var setOfBet in (OddBetBtns.Concat(EvenBetBtns)).ToList()) {
-			var bet = setOfBet.betValue;
+		foreach (var betBtn in (OddBetBtns.Concat(EvenBetBtns)).ToList()) {
+			var bet = betBtn.betValue;
 			if (bet > 0) {
-				if (!ValidateBet(bet, bet, new List<Spin95_Bet> {setOfBet})) {
+				if (!ValidateBet(bet, bet, new List<Spin95_Bet> {betBtn})) {
 					return;
 				}
 			}

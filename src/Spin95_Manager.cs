@@ -355,7 +355,7 @@ public class Spin95_Manager : MonoBehaviour
         WinAmountTextWinPanel.text = winStr;
         BetAmountTextWinPanel.text = betStr;
         winType.ForEach(X => X.SetActive(false));
-        int slot = (int)Globe.Spin95_Doublex;
+        int slot = Globe.Spin95_Doublex;
         if (slot >= 0 && slot < winType.Count) winType[slot].SetActive(true);
         winPanel.SetActive(winAmount > 0);
         SendSessionRequest("spin_95_timer_history");   // refresh the history after the result
@@ -508,10 +508,7 @@ public class Spin95_Manager : MonoBehaviour
     public void Logout()
     {
         Receiver.isLoginSuccess = false;
-        string session = Globe.SessionKey;
-        string device = Receiver.connectDevice;
-        string msgType = "logout_me";
-        string jsonData = "{\"msg\":\"" + msgType + "\",\"session_key\":\"" + session + "\",\"CONNECTIVITY_DEVICE\":\"" + device + "\",\"soft\":\"" + Receiver.Software + "\"}";
+        string jsonData = "{\"msg\":\"logout_me\",\"session_key\":\"" + Globe.SessionKey + "\",\"CONNECTIVITY_DEVICE\":\"" + Receiver.connectDevice + "\",\"soft\":\"" + Receiver.Software + "\"}";
         SendServerMsg.SendMsg(jsonData);
         MainController.Instance.UnloadSceneAsync(gameObject.scene.name);
         MainController.Instance.LoadScene("MainMenu", UnityEngine.SceneManagement.LoadSceneMode.Additive);
