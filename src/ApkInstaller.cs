@@ -131,7 +131,7 @@ public class ApkInstaller : MonoBehaviour
             if (isUpdate)
             {
                 Debug.Log("update available");
-                updateStatusText.text = $"Update available!<size={20}>\nNew version: {config.latest_version}</size>";
+                updateStatusText.text = $"Update available!<size=20>\nNew version: {config.latest_version}</size>";
                 updateButton.gameObject.SetActive(true);
             }
             else

@@ -54,12 +54,8 @@ public class GameQuit : MonoBehaviour
     public void Game_Quit()
     {
 
-        string sessionkeyy = Globe.SessionKey;
-        string CONNECTIVITY_DEVICE = Receiver.connectDevice;
-        string mess = "logout_me";
-        string soft = Receiver.Software;
         // The logout message is sent before Application.Quit, which is ignored in the Editor.
-        SendServerMsg.SendMsg("{\"msg\":\"" + mess + "\",\"session_key\":\"" + sessionkeyy + "\",\"CONNECTIVITY_DEVICE\":\"" + CONNECTIVITY_DEVICE + "\", \"soft\":\"" + soft + "\"}");
+        SendServerMsg.SendMsg("{\"msg\":\"logout_me\",\"session_key\":\"" + Globe.SessionKey + "\",\"CONNECTIVITY_DEVICE\":\"" + Receiver.connectDevice + "\", \"soft\":\"" + Receiver.Software + "\"}");
         Application.Quit();
     }
 

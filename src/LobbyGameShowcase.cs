@@ -264,12 +264,12 @@ public class LobbyManager : MonoBehaviour
     public void ChangePasswordUpdateResult(string jsonmsg)
     {
         // Any reply msg other than the two handled below leaves warningText unchanged.
-        ChangePasswordClass temp = JsonUtility.FromJson<ChangePasswordClass>(jsonmsg);
-        if (temp.msg == "old_password_wrong")
+        ChangePasswordClass reply = JsonUtility.FromJson<ChangePasswordClass>(jsonmsg);
+        if (reply.msg == "old_password_wrong")
         {
             warningText.text = "Old Password Wrong";
         }
-        if (temp.msg == "password_update_success")
+        if (reply.msg == "password_update_success")
         {
             warningText.text = "Password update success";
         }

@@ -15,16 +15,16 @@ public class SpinWheel : MonoBehaviour
     public List<AnimationCurve> animationCurves;
     bool spinning;
     float angelPerItem;
-    int randomTime;
+    int fullTurns;
     int itemNumber;
     public bool isRotateOpposite = false;
-    float maxAngle1;
+    float targetAngle;
     public GameObject numbersParent;
     public List<GameObject> numbers;
     public AudioSource wheelStopSound;
     int resultNumber;
     public List<int> NumberAngle;
-    int wheelangle;
+    int angleIndex;
     [SerializeField]
     TextMeshProUGUI timerText;
 
@@ -53,24 +53,24 @@ public class SpinWheel : MonoBehaviour
 
     public void AngleSet(string WinningNumber)
     {
-    if (!int.TryParse(WinningNumber, out wheelangle))
+    if (!int.TryParse(WinningNumber, out angleIndex))
     {
         return;
     }
 
-    if (NumberAngle == null || wheelangle < 0 || wheelangle >= NumberAngle.Count)
+    if (NumberAngle == null || angleIndex < 0 || angleIndex >= NumberAngle.Count)
     {
         return;
     }
 
-    transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, NumberAngle[wheelangle]);
+    transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, NumberAngle[angleIndex]);
     }
     public void RotateWheel(string resutl, float rot, float t)
     {
         // int.Parse throws on a non-numeric result. If no prize entry matches, itemNumber keeps
         // its value from the previous spin.
         resultNumber = int.Parse(resutl);
-        randomTime = 5;
+        fullTurns = 5;
         timer = 0;
         for (int i = 0; i < prize.Count; i++)
         {
@@ -83,17 +83,17 @@ public class SpinWheel : MonoBehaviour
 
         if (isRotateOpposite)
         {
-            maxAngle1 = -360 * randomTime - itemNumber * angelPerItem + rot;
+            targetAngle = -360 * fullTurns - itemNumber * angelPerItem + rot;
 
         }
         else
         {
             // Example: 10 prizes, result in slot 3, rot 0: 1800 - 3 * 36 = 1692 degrees, which is
             // five turns and then 252.
-            maxAngle1 = 360 * randomTime - itemNumber * angelPerItem + rot;
+            targetAngle = 360 * fullTurns - itemNumber * angelPerItem + rot;
         }
 
-        c = StartCoroutine(SpinWheels(t, maxAngle1));
+        c = StartCoroutine(SpinWheels(t, targetAngle));
     }
     IEnumerator SpinWheels(float time, float maxAngle)
     {

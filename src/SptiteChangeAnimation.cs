@@ -86,8 +86,7 @@ public class SptiteChangeAnimation : MonoBehaviour
                     if (moveIndex >= target_length)
                     {
                         loop = false;
-                        string number = DiceNumber.ToString();
-                        targetImage.sprite = FinalFaceSprite[int.Parse(number) - 1]; ;
+                        targetImage.sprite = FinalFaceSprite[DiceNumber - 1];
                         if (crossmovetype >= 2)
                         {
                             crossmovetype = 0;

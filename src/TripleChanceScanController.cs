@@ -501,8 +501,8 @@ public class TripleChanceScanController : MonoBehaviour
         if (RecBetText != null)
         {
             // The bet text may have been disabled elsewhere; force it on.
-            ((Component)RecBetText).gameObject.SetActive(true);
-            ((Behaviour)RecBetText).enabled = true;
+            RecBetText.gameObject.SetActive(true);
+            RecBetText.enabled = true;
             RecBetText.text = Globe.SD_bet;
         }
 
