@@ -881,11 +881,11 @@ public class InfoPageController : MonoBehaviour
         if (rank != null)
         {
             int k = n / 4;
-            float sx = H1Rank[k, 2] * s, syn = H1Rank[k, 3] * s;
+            float sx = H1Rank[k, 2] * s, sy = H1Rank[k, 3] * s;
             float pad = GlowPad(rank);
-            float ks = sx / (rank.rect.width - pad * 2), kn = syn / (rank.rect.height - pad * 2);
-            Img(row, "rank", rank, x + H1Rank[k, 0] * s - pad * ks, top + H1Rank[k, 1] * s - pad * kn,
-                sx + pad * 2 * ks, syn + pad * 2 * kn, false);
+            float kx = sx / (rank.rect.width - pad * 2), ky = sy / (rank.rect.height - pad * 2);
+            Img(row, "rank", rank, x + H1Rank[k, 0] * s - pad * kx, top + H1Rank[k, 1] * s - pad * ky,
+                sx + pad * 2 * kx, sy + pad * 2 * ky, false);
         }
         if (suit != null)
         {

@@ -672,7 +672,7 @@ public class TripleChance_Manager : MonoBehaviour
         StoreServerClock(message);
         EventDispatcher.Instance.Dispatch<string>("TRIPLE_CHANCE_RESULT_EVENT", message);
 
-        float currentPlayAnimation = tripleChanceData.running_timer;
+        float runningTimer = tripleChanceData.running_timer;
 
         // Each limit of zero or less falls back to the default. For example, singleBetMin 0 and
         // singleBetMax 5000 show and enforce 10 and 5000.
@@ -690,11 +690,11 @@ public class TripleChance_Manager : MonoBehaviour
         TripleChance_BetManager.TripleBetMin = tripleChanceData.TripleBetMin > 0 ? tripleChanceData.TripleBetMin : DefaultBetMin;
         TripleChance_BetManager.TripleBetMax = tripleChanceData.TripleBetMax > 0 ? tripleChanceData.TripleBetMax : DefaultBetMax;
 
-        SyncRunningTimer((int)currentPlayAnimation);
+        SyncRunningTimer((int)runningTimer);
 
         // Joining at 90 or above lands outside the betting window, so the player gets the
         // two-second please-wait popup.
-        if ((int)currentPlayAnimation >= 90)
+        if ((int)runningTimer >= 90)
         {
             ShowGameMessage(pleaseWaitPopup);
         }
@@ -710,9 +710,9 @@ public class TripleChance_Manager : MonoBehaviour
     /// </summary>
     private void HistoryDisplay()
     {
-        string cValue = "";
-        string cValue1 = "";
-        string cValue2 = "";
+        string hundredsDigit = "";
+        string tensDigit = "";
+        string onesDigit = "";
 
         List<string> drawHistory = (tripleChanceData.winning_history != null
                                     && tripleChanceData.winning_history.Count > 0)
@@ -743,9 +743,9 @@ public class TripleChance_Manager : MonoBehaviour
 
                 // These are overwritten on every pass, so after the loop they hold the digits of
                 // the last slot filled, which set the resting wheel angles below.
-                cValue = hundredthReminder.ToString();
-                cValue1 = tensReminder.ToString();
-                cValue2 = uniteReminder.ToString();
+                hundredsDigit = hundredthReminder.ToString();
+                tensDigit = tensReminder.ToString();
+                onesDigit = uniteReminder.ToString();
             }
         }
         else
@@ -767,19 +767,19 @@ public class TripleChance_Manager : MonoBehaviour
                 tensText.text = full3.Substring(1, 2);
                 uniteText.text = full3.Substring(2, 1);
 
-                cValue = (winningHistory / 100 % 100).ToString();
-                cValue1 = tensReminder.ToString();
-                cValue2 = uniteReminder.ToString();
+                hundredsDigit = (winningHistory / 100 % 100).ToString();
+                tensDigit = tensReminder.ToString();
+                onesDigit = uniteReminder.ToString();
             }
         }
 
         // The wheels are posed only when at least one history entry was read; with an empty
         // history the strings stay empty and the wheels keep their angles.
-        if (!isHistoryAngle && cValue.Length > 0 && cValue1.Length > 0 && cValue2.Length > 0)
+        if (!isHistoryAngle && hundredsDigit.Length > 0 && tensDigit.Length > 0 && onesDigit.Length > 0)
         {
-            spinSingleWheel1.AngleSet(cValue);
-            spinSingleWheel2.AngleSet(cValue1);
-            spinSingleWheel3.AngleSet(cValue2);
+            spinSingleWheel1.AngleSet(hundredsDigit);
+            spinSingleWheel2.AngleSet(tensDigit);
+            spinSingleWheel3.AngleSet(onesDigit);
 
             isHistoryAngle = true;
         }
@@ -910,7 +910,6 @@ public class TripleChance_Manager : MonoBehaviour
     /// </summary>
     IEnumerator ResultWinningNumber(int winningNumber)
     {
-        int winnumber = winningNumber;
         yield return new WaitForSeconds(8f);
         wheelSound.Stop();
         winningnumberSound.Play();
@@ -961,7 +960,7 @@ public class TripleChance_Manager : MonoBehaviour
             firstNumber[hundredsDigit].SetActive(false);
             SecondNumber[tensDigit].SetActive(false);
             ThirdNumber[onesDigit].SetActive(false);
-            centerNumberText.text = winnumber.ToString("000");
+            centerNumberText.text = winningNumber.ToString("000");
             centerNumberText.gameObject.SetActive(true);
         }
 
@@ -982,9 +981,9 @@ public class TripleChance_Manager : MonoBehaviour
         wheelPinkNumbers[onesDigit].SetActive(true);
 
 
-        EventDispatcher.Instance.Dispatch<int>("TRIPLE_CHANCE_WINNING_NUMBER_EVENT", winnumber);
-        Debug.Log("TRIPLE_CHANCE_WINNING_AMOUNT_EVENT calleddd" + winnumber);
-        EventDispatcher.Instance.Dispatch<int>("TRIPLE_CHANCE_WINNING_AMOUNT_EVENT", winnumber);
+        EventDispatcher.Instance.Dispatch<int>("TRIPLE_CHANCE_WINNING_NUMBER_EVENT", winningNumber);
+        Debug.Log("TRIPLE_CHANCE_WINNING_AMOUNT_EVENT calleddd" + winningNumber);
+        EventDispatcher.Instance.Dispatch<int>("TRIPLE_CHANCE_WINNING_AMOUNT_EVENT", winningNumber);
 
         // The coin animation runs only when winning_money is above 1800; ApplyTimer hides it again
         // at the next Betting phase.
